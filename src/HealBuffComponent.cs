@@ -1,0 +1,42 @@
+using UnityEngine;
+
+namespace GalriVo.Inverse
+{
+    /// <summary>
+    /// Multiplies values queried under "HealBuff". For example, a heal of 50 with HealTimes 2 gives
+    /// 100.
+    /// </summary>
+    [AddComponentMenu("Inverse/GamePlay/HealBuffComponent")]
+    public class HealBuffComponent : BuffDebuffComponent
+    {
+        public float HealTimes = 1;
+
+        private HealBuffComponent()
+        {
+            Criteria = "HealBuff";
+        }
+
+        public override void Serialize(out System.Collections.Generic.List<string> parameter)
+        {
+            parameter = new System.Collections.Generic.List<string>(1);
+            parameter.Add(HealTimes.ToString());
+        }
+
+        public override void Deserialize(System.Collections.Generic.List<string> parameter)
+        {
+            if (null != parameter && parameter.Count > 0)
+            {
+                HealTimes = float.Parse(parameter[0]);
+            }
+        }
+
+        public override float ApplyEffect(float value, string criteria)
+        {
+            if (criteria == Criteria)
+            {
+                return value * HealTimes;
+            }
+            return value;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Common.Structs;
+
+namespace GalriVo.Inverse
+{
+	/// <summary>
+	/// Holds no members; all behavior comes from UIPage.
+	/// </summary>
+	public class HeroPage : UIPage
+	{
+	}
+
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using MorphoPlugin;
+
+namespace GalriVo.Inverse
+{
+    /// <summary>
+    /// Normal attack power up buff logic component
+    /// </summary>
+    [AddComponentMenu("Inverse/GamePlay/NormalAttackPowerUpBuffComponent")]
+    public class NormalAttackPowerUpBuffComponent : BuffDebuffComponent
+    {
+    }
+}
