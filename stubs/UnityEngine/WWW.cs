@@ -1,0 +1,96 @@
+// Stand-in for UnityEngine.WWW: does the real work. file:// reads a file; http:// sends a GET, or a
+// POST when there is a body. Host.Frame waits for the requests in flight, so a reply arrives within
+// the frame that follows the request.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        private static readonly List<Task> s_InFlight = new List<Task>();
+        private readonly Task m_Task;
+        private byte[] m_Bytes = new byte[0];
+        private string m_Error;
+
+        public WWW(string url) : this(url, null, null) { }
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            this.url = url;
+            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            {
+                string path = url.Substring("file://".Length);
+                try { m_Bytes = File.ReadAllBytes(path); }
+                catch (Exception e) { m_Error = "Couldn't open file " + path + ": " + e.Message; }
+                m_Task = Task.CompletedTask;
+                return;
+            }
+            m_Task = Send(url, postData, headers);
+            lock (s_InFlight) s_InFlight.Add(m_Task);
+        }
+
+        private async Task Send(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            try
+            {
+                var request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
+                if (postData != null)
+                {
+                    request.Content = new ByteArrayContent(postData);
+                    request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+                }
+                if (headers != null)
+                    foreach (var h in headers)
+                        if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
+                        {
+                            request.Content.Headers.Remove(h.Key);
+                            request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                        }
+                using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
+                {
+                    m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
+            }
+        }
+
+        /// <summary>Waits, in real time, for every request in flight (the host's frame calls this).</summary>
+        internal static void WaitForRequests()
+        {
+            Task[] tasks;
+            lock (s_InFlight)
+            {
+                tasks = s_InFlight.ToArray();
+                s_InFlight.Clear();
+            }
+            Task.WaitAll(tasks, TimeSpan.FromSeconds(60));
+        }
+
+        public string url { get; private set; }
+        public bool isDone { get { return m_Task.IsCompleted; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
+        public string error { get { return isDone ? m_Error : null; } }
+        public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
+        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+        public Texture2D texture
+        {
+            get
+            {
+                var t = new Texture2D(2, 2) { name = url };
+                t.LoadImage(bytes);
+                return t;
+            }
+        }
+        public override bool keepWaiting { get { return !isDone; } }
+        public void Dispose() { }
+    }
+}
