@@ -154,12 +154,11 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// Needs Initialize to have built the table; with no config, m_AdsInfoList is null and this
-        /// throws.
+        /// Gives 0 while Initialize has built no table (no config loaded).
         /// </summary>
         public int GetAdsGoldAmount(int requestID)
         {
-            if (m_AdsInfoList.ContainsKey(requestID))
+            if (null != m_AdsInfoList && m_AdsInfoList.ContainsKey(requestID))
             {
                 return m_AdsInfoList[requestID].Gold;
             }
@@ -171,7 +170,7 @@ namespace GalriVo.Inverse
 
         public int GetAdsSoulAmount(int requestID)
         {
-            if (m_AdsInfoList.ContainsKey(requestID))
+            if (null != m_AdsInfoList && m_AdsInfoList.ContainsKey(requestID))
             {
                 return m_AdsInfoList[requestID].Soul;
             }
@@ -190,7 +189,7 @@ namespace GalriVo.Inverse
         {
             if (Advertisement.isReady())
             {
-                if (m_AdsInfoList.ContainsKey(requestID))
+                if (null != m_AdsInfoList && m_AdsInfoList.ContainsKey(requestID))
                 {
                     var deltaTime = m_AdsInfoList[requestID].NextAllowedRequestTime - DateTime.Now;
 

@@ -93,7 +93,7 @@ namespace GalriVo.Inverse
         /// Base power is clamped to at least 1; with Power 3, EquipmentPower 2, PowerTimes 1.5 and
         /// CriticalTimes 2 the damage is 5*1.5*2 = 15.
         /// </summary>
-        public static float Apply(GameObject attacker, GameObject receiver, int hitCount, bool canBeReflected = true)
+        public static float Apply(GameObject attacker, GameObject receiver, int hitCount = 0, bool canBeReflected = true)
         {
             //Damage = (Power + EquipPower) * SkillDamage
             float damageAmount = Mathf.Max(1f, Power + EquipmentPower) * PowerTimes * CriticalTimes;

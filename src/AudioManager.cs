@@ -67,6 +67,12 @@ namespace GalriVo.Inverse {
             TeamSkillHeld,
             EnemyKnockdown,
             AttackParticleTrail,
+            ClickLock,
+            MessageChooseYes,
+            ClickUnitLocked,
+            ClickUnitUnlocked,
+            EquipmentLock,
+            EquipmentUnlock,
         };
 
         /// <summary>
@@ -167,6 +173,12 @@ namespace GalriVo.Inverse {
             {EventType.TagItem, "ui/soundui_0004a" },
             {EventType.ItemLock, "ui/soundui_0002" },
             {EventType.ItemUnlock, "ui/soundui_0003" },
+            {EventType.ClickLock, "ui/soundui_0003" },
+            {EventType.MessageChooseYes, "ui/soundui_0002" },
+            {EventType.ClickUnitLocked, "ui/soundui_0002" },
+            {EventType.ClickUnitUnlocked, "ui/soundui_0003" },
+            {EventType.EquipmentLock, "ui/soundui_0002" },
+            {EventType.EquipmentUnlock, "ui/soundui_0003" },
         };
 
         /// <summary>
@@ -205,7 +217,7 @@ namespace GalriVo.Inverse {
                 {
                     ContentResLoadManager.Instance.Load(soundResName, (resource) =>
                         {
-                            AudioClip soundRes = resource.GetData<AudioClip>(string.Empty);
+                            AudioClip soundRes = (resource != null) ? resource.GetData<AudioClip>(string.Empty) : null;
                             this.PlaySound(soundRes, volume, isSinglePlaying);
                         });
                 }

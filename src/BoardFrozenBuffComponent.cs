@@ -25,7 +25,6 @@ namespace GalriVo.Inverse
         public override void Start()
         {
             base.Start();
-            m_ClickedCount = 0;
             // The buff effect and the frozen board are both placed at "WheelEffectList"; if that
             // object is missing, neither is moved and no frozen board is spawned.
             GameObject go = GameObject.Find("WheelEffectList");

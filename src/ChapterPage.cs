@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using UnityEngine.EventSystems;
-using Vectrosity;
 using UnityEngine.Events;
 
 namespace GalriVo.Inverse

@@ -1,6 +1,5 @@
 using HutongGames.PlayMaker;
 using UnityEngine;
-using Tooltip = HutongGames.PlayMaker.TooltipAttribute;
 
 namespace GalriVo.Inverse
 {

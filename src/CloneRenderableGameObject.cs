@@ -3,7 +3,6 @@ using UnityEngine;
 using HutongGames.PlayMaker;
 using UnityEngine.UI;
 using Spine;
-using Spine.Unity;
 using System.Reflection;
 
 namespace GalriVo.Inverse

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System;
-using SampleClassLibrary;
 using GalriVo.Inverse;
 
 namespace GalriVo.Inverse

@@ -418,8 +418,9 @@ namespace GalriVo.Inverse
 							
 							if (data != null) {
 								// Byte-data resources are read by reflection through a baseContent
-								// property, so the parsed type must expose one.
-								BaseContent baseContent = (BaseContent)data.GetType().GetProperty("baseContent").GetValue(data, null);
+								// property; data that failed to decode (the "invalid" marker) has none.
+								System.Reflection.PropertyInfo baseContentProperty = data.GetType().GetProperty("baseContent");
+								BaseContent baseContent = (baseContentProperty != null) ? (BaseContent)baseContentProperty.GetValue(data, null) : null;
 								
 								if (baseContent != null) {
 									ContentManager.Instance.AddContent(baseContent.id, (int)baseContent.type, data);

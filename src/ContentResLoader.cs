@@ -196,16 +196,13 @@ namespace GalriVo.Inverse
 				m_IsNotExists = true;
 			}
 			
-			// After a failed check, the next location is tried; only when all are used up does it
-			// fall through with m_IsNotExists set.
+			// After a failed check, the next location is tried; when all are used up, TryGo has
+			// already ended the load as not found, with no resource.
 			if (m_IsNotExists)
 			{
 				TryGo();
 				
-				if(m_ResPathType != ResPathType.Invalid)
-				{
-					return;
-				}
+				return;
 			}
 			
 			UnityEngine.Debug.Log(string.Format("Load Complete : {0}, {1}, {2}", m_ContentID, m_ContentType, m_ResourceName));

@@ -101,7 +101,7 @@ namespace GalriVo.Inverse
 				}
 				else
 				{
-					Debug.LogError("SyncFriendList error");
+					Debug.LogError("RequestCrystalExchange error");
 				}
 			}
 

@@ -51,7 +51,7 @@ namespace GalriVo.Inverse
         /// Reads from the first ClickDetectHandler only, but the setter writes to every one in the
         /// list.
         /// </summary>
-        public System.Action OnClickEvent
+        public virtual System.Action OnClickEvent
         {
             get 
             {

@@ -453,9 +453,20 @@ namespace GalriVo.Inverse
 		/// </summary>
 		private bool _isLinkItem = default(bool);
 		private int _linkID = default(int);
-		private int _linkType = default(int);
+		private StoreEvent.Type _linkType = default(StoreEvent.Type);
 		public StoreEvent()
 		{
+		}
+
+		/// <summary>
+		/// The store page a linked banner opens.
+		/// </summary>
+		public enum Type
+		{
+			Iap = 1,
+			Lottery = 2,
+			Soul = 3,
+			Crystal = 4,
 		}
 	
 		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"image", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
@@ -480,8 +491,8 @@ namespace GalriVo.Inverse
 			set { _linkID = value; }
 		}
 		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"linkType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-		[global::System.ComponentModel.DefaultValue(default(int))]
-		public int linkType
+		[global::System.ComponentModel.DefaultValue(default(StoreEvent.Type))]
+		public StoreEvent.Type linkType
 		{
 			get { return _linkType; }
 			set { _linkType = value; }

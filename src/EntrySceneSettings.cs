@@ -75,7 +75,7 @@ namespace GalriVo.Inverse
             }
             // Start is enabled only when a server toggle was restored and a usable patch toggle
             // was switched on.
-            StartButton.interactable = patchSelectionRequired;
+            StartButton.interactable = patchSelectionRequired && (null != PatchTypeList.Find(each => each.interactable && each.isOn));
         }
 
         private void ServerTypeHandler(bool isOn)

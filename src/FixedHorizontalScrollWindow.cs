@@ -69,9 +69,7 @@ namespace GalriVo.Inverse
             {
                 float spacing = layout.spacing;
                 float width = 0.0f;
-                // The last child is left out of the width total. The vertical window counts every
-                // child.
-                for (int index = 0; index < ContentRect.childCount - 1; ++index)
+                for (int index = 0; index < ContentRect.childCount; ++index)
                 {
                     RectTransform item = ContentRect.GetChild(index) as RectTransform;
 

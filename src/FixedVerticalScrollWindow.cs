@@ -70,8 +70,6 @@ namespace GalriVo.Inverse
             {
                 float spacing = layout.spacing;
                 float height = 0.0f;
-                // Every child is counted here, including the last one, which the horizontal window
-                // leaves out.
                 for(int index = 0; index < ContentRect.childCount; ++index)
                 {
                     RectTransform item = ContentRect.GetChild(index) as RectTransform;

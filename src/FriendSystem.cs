@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using GalriVo;
 using GalriVo.Inverse;
-using GalriVo.Inverse.GameRecovery;
 
 namespace GalriVo.Inverse
 {
@@ -345,7 +344,7 @@ namespace GalriVo.Inverse
 
 			foreach(ReplyFriendList packet in packets)
 			{
-				switch(packet.Data.Tag)
+				switch((RequestFriendList.TagType)packet.Data.Tag)
 				{
 				case RequestFriendList.TagType.REQUEST_FRIEND_GET_NONFRIEND:
 				{
@@ -1192,7 +1191,7 @@ namespace GalriVo.Inverse
 				if (FriendOperation != null)
 				{
 					AnalyticsManager.SendInvitationEvent (FriendOperation.Type);
-					switch (group.ReplyPacket<ReplyFriendOperationByPlayerID>().Data.Tag)
+					switch ((ReplyFriendOperationByPlayerID.TagType)group.ReplyPacket<ReplyFriendOperationByPlayerID>().Data.Tag)
 					{
 					case ReplyFriendOperationByPlayerID.TagType.REQUEST_FRIEND_INVITE:
 						break;
@@ -1573,7 +1572,7 @@ namespace GalriVo.Inverse
 				}
 				else
 				{
-					Debug.LogError("SyncFriendList error");
+					Debug.LogError("ResetUsedPlayerID error");
 				}
 				
 				return serverConnection;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GalriVo.Core;
 
 namespace GalriVo.Inverse
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GalriVo.Core;
 using System;
 
 namespace GalriVo.Inverse
@@ -139,7 +138,7 @@ namespace GalriVo.Inverse
 			}
 		}
 
-		public bool Execute(List<GemComponent.GemType> gemTypeList, float extraTimeRate, Action<bool> callback)
+		public bool Execute(List<GemComponent.GemType> gemTypeList, float extraTimeRate, Action<bool> callback = null)
 		{
 			bool ret = false;
 			m_UsedGemList.Clear();

@@ -193,8 +193,8 @@ namespace GalriVo.Inverse
     public class ReplyFriendDataListSchema : IExtensible
     {
         [ProtoMember(1, IsRequired = false, Name = @"Tag", DataFormat = DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValue(default(uint))]
-        public uint Tag { get; set; }
+        [global::System.ComponentModel.DefaultValue(default(RequestFriendList.TagType))]
+        public RequestFriendList.TagType Tag { get; set; }
         private readonly List<Inverse.DetailFriendDataSchema> _DataList = new List<Inverse.DetailFriendDataSchema>();
         [ProtoMember(2, Name = @"DataList", DataFormat = DataFormat.Default)]
         public List<Inverse.DetailFriendDataSchema> DataList
@@ -218,8 +218,8 @@ namespace GalriVo.Inverse
     public class ReplyFriendByPlayerIDSchema : IExtensible
     {
         [ProtoMember(1, IsRequired = false, Name = @"Tag", DataFormat = DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValue(default(uint))]
-        public uint Tag { get; set; }
+        [global::System.ComponentModel.DefaultValue(default(ReplyFriendOperationByPlayerID.TagType))]
+        public ReplyFriendOperationByPlayerID.TagType Tag { get; set; }
         private IExtension extensionObject;
         #region IExtensible Members
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)

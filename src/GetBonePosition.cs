@@ -1,7 +1,6 @@
 using HutongGames.PlayMaker;
 using UnityEngine;
 using Spine;
-using Spine.Unity;
 
 namespace GalriVo.Inverse
 {

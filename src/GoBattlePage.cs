@@ -88,7 +88,7 @@ namespace GalriVo.Inverse
                 }
             }
 
-            int left_cost = PlayerSystem.Instance.PlayerInfo.Cost - team_info.TotalCost;
+            int left_cost = PlayerSystem.Instance.PlayerInfo.Cost - (int)team_info.TotalCost;
 
             return left_cost < min_cost;
         }

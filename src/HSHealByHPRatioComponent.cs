@@ -13,7 +13,7 @@ namespace GalriVo.Inverse
         /// </summary>
         public override void CastSkill( GameObject target )
         {
-            if ( target != null && HeroTeamComponent.Current != null )
+            if ( target != null && HeroTeamComponent.Current != null && m_HeroComponent != null )
             {
                 // Reset the shared ApplyHeal state before setting only Power and CriticalTimes.
                 ApplyHeal.ResetParameters();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GalriVo.Inverse;
-using GalriVo.Inverse.Item;
 using UnityEngine.UI;
 
 namespace GalriVo.Inverse

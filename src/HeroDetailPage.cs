@@ -1,5 +1,4 @@
 using System.Collections;
-using Common.ServerPacket;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -531,12 +530,12 @@ namespace GalriVo.Inverse
 		public void OnUpgradeButtonClick()
 		{
 			/// data
-			if(this.AbilityInfoUI.Info.UnlockGold > (long)BagSystem.Instance.Gold)
+			if(this.AbilityInfoUI.NextLevelAbilityInfo.UnlockGold > (long)BagSystem.Instance.Gold)
 			{
 				UIUtility.ShowOKPage( "id_failed_to_unlock_ability_no_gold_title", "id_failed_to_unlock_ability_no_gold_content", null, MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_QUESTION);
 				return;
 			}
-			else if(this.AbilityInfoUI.Info.UnlockSoul > (long)BagSystem.Instance.Soul)
+			else if(this.AbilityInfoUI.NextLevelAbilityInfo.UnlockSoul > (long)BagSystem.Instance.Soul)
 			{
 				UIUtility.ShowOKPage( "id_failed_to_unlock_ability_no_soul_title", "id_failed_to_unlock_ability_no_soul_content", null, MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_QUESTION);
 				return;

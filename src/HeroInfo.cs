@@ -29,6 +29,17 @@ namespace GalriVo.Inverse
 			WEAPON_TYPE_GUN   = 9, // 槍
 		}
 
+		/// <summary>
+		/// Values of Rarity (the unit's rank). They share the rank-frame switch with the equipment
+		/// grades, which come after them.
+		/// </summary>
+		public enum RarityType
+		{
+			RARITY_TYPE_ONE   = 1,
+			RARITY_TYPE_TWO   = 2,
+			RARITY_TYPE_THREE = 3,
+		}
+
 		public ulong SerialID = 0;
 		public ulong EquipmentGUID = 0;
 		public ClassType ClassTypeObject = ClassType.CLASS_TYPE_ITEM;

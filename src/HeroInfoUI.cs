@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Structs;
 
 namespace GalriVo.Inverse
 {
@@ -269,8 +268,8 @@ namespace GalriVo.Inverse
 
 				if(equipmentInfo != null)
 				{
-					// Equipment rarity is offset from the E_C rank index to pick the frame sprite.
-					SpriteManager.Instance.SetRankImage(this.EquipmentRankFrame.GetComponentInChildren<ImageSpriteLoader>(), equipmentInfo.Rarity + (int)SpriteManager.RankIndex.E_C);
+					// Equipment rarity is offset by the manager's equipment rank offset to pick the frame sprite.
+					SpriteManager.Instance.SetRankImage(this.EquipmentRankFrame.GetComponentInChildren<ImageSpriteLoader>(), equipmentInfo.Rarity + SpriteManager.Instance.RANK_IMAGE_OFFSET);
 				}
 			}
 

@@ -9,7 +9,7 @@ namespace GalriVo.Inverse
     /// Screen that spends selected material items and gold to add experience to one hero,
     /// previewing level, HP and power gains before asking the server to apply them.
     /// </summary>
-    public class HeroPowerUpPage : UIPage
+    public class HeroPowerupPage : UIPage
     {
         public HeroInfoUI HeroInfoUI = null;
         public BagUI BagUI = null;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GalriVo.Inverse.Item;
 using UnityEngine.UI;
 
 

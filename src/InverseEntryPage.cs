@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GalriVo.Inverse
@@ -186,7 +184,7 @@ namespace GalriVo.Inverse
                 }
                 else
                 {
-                    Debug.LogError("RequestChangeDeviceCode error");
+                    Debug.LogError("RequestChangeDevice error");
                 }
             }
         }

@@ -577,6 +577,17 @@ namespace GalriVo.Inverse
         public class LevelActTrigger : global::ProtoBuf.IExtensible
         {
             /// <summary>
+            /// The values of mode: the kind of time window the trigger opens.
+            /// </summary>
+            public enum TriggerMode
+            {
+                ONLY_ONE_TIME = 1,
+                EVERYDAY = 2,
+                WEEK = 3,
+                MONTH = 4,
+            }
+
+            /// <summary>
             /// False is omitted, so only a true state is written.
             /// </summary>
             private bool _state;

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using ProtoBuf;
-using SampleClassLibrary;
-using Meta.Extensions;
 using GalriVo.Utility;
-using GalriVo.GamePlay;
-using GalriVo.TaskFlow;
-using GalriVo.System;
 using GalriVo.Inverse;
 
 namespace GalriVo.Inverse

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GalriVo.Utility;
-using GalriVo.System;
 using UnityEngine.UI;
 
 namespace GalriVo.Inverse

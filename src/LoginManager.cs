@@ -436,6 +436,11 @@ namespace GalriVo.Inverse
                             GameRecoveryManager.Instance.ClearData();
                         }
                     }
+                    else
+                    {
+                        OnNo();
+                        GameRecoveryManager.Instance.ClearData();
+                    }
                 };
 
                 connection.ConnectionTimeOutHandler = delegate ()

@@ -30,6 +30,16 @@ namespace GalriVo.Inverse
             set { m_LongPressDragEventHaneler.OnClick = value; }
         }
 
+        /// <summary>
+        /// Raised on a tap (a release before the long press), for listeners such as a tutorial
+        /// click on a team-wheel slot; kept by the handler, so it may be set before Start.
+        /// </summary>
+        public override System.Action OnClickEvent
+        {
+            get { return m_LongPressDragEventHaneler.OnClickEvent; }
+            set { m_LongPressDragEventHaneler.OnClickEvent = value; }
+        }
+
         public bool EnableClick
         {
             get { return m_LongPressDragEventHaneler.EnableClick; }

@@ -21,6 +21,7 @@ namespace GalriVo.Inverse
         public FnOnPointerEvent OnLongPressEndDrag;
         public FnOnPointerEvent OnDoubleClick;
         public FnOnPointerEvent OnClick;
+        public System.Action OnClickEvent;
 
         private float m_PressCounter = 0;
         PointerEventData m_lastEvent = null;
@@ -125,6 +126,8 @@ namespace GalriVo.Inverse
 			{
                 if (OnClick != null)
                     OnClick(eventData);
+                if (OnClickEvent != null)
+                    OnClickEvent();
 			}
 
             IsPressing = false;

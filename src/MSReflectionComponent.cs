@@ -8,7 +8,7 @@ namespace GalriVo.Inverse
     public class MSReflectionComponent : MonsterSkillCastComponent
     {
         /// <summary>
-        /// m_ReflectionRate is parsed from index 2 but is never passed to the buff in this class.
+        /// m_ReflectionRate is parsed from index 2 and set as the buff's reflect rate.
         /// </summary>
         protected float m_ReflectionRate;
         protected float m_AffectTime;
@@ -72,9 +72,13 @@ namespace GalriVo.Inverse
         {
             if (m_Caster != null && m_MonsterComponent != null && target != null)
             {
-                // The buff component is picked by its type name. Its return value is not used, so
-                // no rate is configured here.
-                ApplyBuff.Apply(m_Caster, target, "ReflectionBuffComponent", m_AffectTime, 1, m_SkillPrefabName, false, m_SkillType);
+                // The buff component is picked by its type name; the rate goes onto the buff it
+                // returns.
+                ReflectionBuffComponent buff = ApplyBuff.Apply(m_Caster, target, "ReflectionBuffComponent", m_AffectTime, 1, m_SkillPrefabName, false, m_SkillType) as ReflectionBuffComponent;
+                if (buff != null)
+                {
+                    buff.ReflectRate = m_ReflectionRate;
+                }
             }
         }
     }

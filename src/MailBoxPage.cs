@@ -169,9 +169,7 @@ namespace GalriVo.Inverse
                 conn.ConnectionTimeOutHandler = ConnectionTimeOutDelegate;
                 conn.CanConnectionFailedRetryHandler = CanConnectionFailedRetryDelegate;
                 conn.CanTimeOutRetryHandler = CanTimeOutRetryDelegate;
-                // The delete request uses the read-mail retry heading. The delete-mail heading
-                // handler is not attached anywhere in this code.
-                conn.UpdateRetryConnectionMessageHandler = UpdateRetryConnectionMessageDelegateReadMail;
+                conn.UpdateRetryConnectionMessageHandler = UpdateRetryConnectionMessageDelegateDeleteMail;
                 conn.UpdateTimeOutMessageHandler = UpdateTimeOutMessageDelegate;
             }
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using GalriVo.Inverse.Utility;
 using System.Collections.Generic;
-using GalriVo.Inverse.Logging;
 
 namespace GalriVo.Inverse
 {

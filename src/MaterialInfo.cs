@@ -1,4 +1,3 @@
-using LitJson;
 using GalriVo.Inverse.Utility;
 using UnityEngine;
 

@@ -12,9 +12,7 @@ namespace GalriVo.Inverse
 
         public void OnMenuButtonClicked()
         {
-            // The box is created before the guard is checked, so a repeat click still calls
-            // CreateMessageBox.
-            MessageBoxComponent messageBox = MessageBoxComponent.CreateMessageBox("MenuMessageBox", true);
+            MessageBoxComponent messageBox = m_IsShowingMenuMessageBox ? null : MessageBoxComponent.CreateMessageBox("MenuMessageBox", true);
 
             if (messageBox != null && !m_IsShowingMenuMessageBox)
             {

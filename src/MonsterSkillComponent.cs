@@ -173,6 +173,10 @@ namespace GalriVo.Inverse
             set
             {
                 m_CurrentLoopIndex = value;
+                if (m_ClonedSkillTerms != null)
+                {
+                    m_CurrentSkillInfo = m_ClonedSkillTerms.GetSkillInfo(m_CurrentLoopIndex);
+                }
             }
         }
         public bool MoveOnToNextCycle()

@@ -101,13 +101,17 @@ public class MonsterSkillPoolComponent : MonoBehaviour  {
 	}
 	
 	/// <summary>
-	/// Only child objects are destroyed; skill components sit on the holder itself and are not
-	/// removed here.
+	/// Removes the skill components from the holder at once, so a new setup starts with none of
+	/// the old terms, and destroys its child objects.
 	/// </summary>
 	void ClearSkillList()
 	{
 		if (m_SkillList != null)
 		{
+            foreach (MonsterSkillComponent skill in m_SkillList.GetComponents<MonsterSkillComponent>())
+            {
+                DestroyImmediate(skill);
+            }
             foreach (Transform child in m_SkillList.transform)
             {
                 Destroy(child.gameObject);
@@ -185,7 +189,7 @@ public class MonsterSkillPoolComponent : MonoBehaviour  {
 			for(int i = 0; i < skill.Length; i++)
 			{
 				if (skill[i].IsWinthinHealthBound(currentHPPercentage) && !skill[i].IsReachedCallingCount()
-				    && Random.Range(0, 100) <= skill[i].Probability)
+				    && Random.Range(0, 100) < skill[i].Probability)
 				{
 					skill[i].ResetSkill();
 					return skill[i];

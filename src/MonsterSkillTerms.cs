@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using LevelContent;
-using UnitContent;
+using static GalriVo.Inverse.LevelContent;
+using static GalriVo.Inverse.UnitContent;
 using UnityEngine;
 
 // -------------------------------------------------------

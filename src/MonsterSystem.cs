@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnitContent;
-using LevelContent;
+using static GalriVo.Inverse.LevelContent;
 
 namespace GalriVo.Inverse
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GalriVo.Consts;
 
 namespace GalriVo.Inverse
 {

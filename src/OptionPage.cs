@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GalriVo.Consts;
 using GalriVo.Inverse;
-using GalriVo.Localization;
-using GalriVo.MessageProtocol;
 
 namespace GalriVo.Inverse
 {

@@ -1,6 +1,3 @@
-using ProtoBuf;
-using System;
-using System.ComponentModel;
 namespace GalriVo.Inverse
 {
   /// <summary>

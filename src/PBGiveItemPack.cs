@@ -1,7 +1,3 @@
-using ProtoBuf;
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
 namespace GalriVo.Inverse
 {
   /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SmartLocalization;
 using UnityEngine.UI;
 using System;
 namespace GalriVo.Inverse

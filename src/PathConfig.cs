@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace GalriVo.Inverse
 {
     public class PathConfig

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GalriVo.Inverse;
 
 namespace GalriVo.Inverse
 {

@@ -1,6 +1,5 @@
 using HutongGames.PlayMaker;
 using UnityEngine;
-using SampleClassLibrary;
 
 namespace GalriVo.Inverse
 {

@@ -76,6 +76,11 @@ namespace GalriVo.Inverse
 
         protected float m_ForceFinishedTimer = 0f;
 
+        /// <summary>
+        /// Trails of this entry still flying; the hits are played once, when the last one lands.
+        /// </summary>
+        protected int m_PendingTrailCount = 0;
+
         protected abstract void OnBeforeEnter();
         protected abstract void OnAfterEnter();
         protected abstract void OnAfterSpawnBezierPathEffect();
@@ -136,6 +141,7 @@ namespace GalriVo.Inverse
 
             m_IsWaiting = false;
             m_ForceFinishedTimer = 0f;
+            m_PendingTrailCount = 0;
             // Copied on every entry so the extra CUSTOM_SKILL_WAIT never accumulates in Wait
             // itself.
             m_Wait = Wait.Value;
@@ -184,12 +190,16 @@ namespace GalriVo.Inverse
                     if (null != bezierPathComp)
                     {
                         Vector3 endPoint = targetPosition;
-                        // The hit effect is spawned from the trail's completion callback, not
-                        // right away.
+                        // The hit effects are spawned from the completion callback of the last
+                        // trail, not right away, so one trail per target still hits each once.
+                        ++m_PendingTrailCount;
                         bezierPathComp.Init(bezierPathComp.Duration, sourcePoint, endPoint, Color.white, ControlPath.Value,
                             () =>
                             {
-                                PlayEffect();
+                                if (--m_PendingTrailCount <= 0)
+                                {
+                                    PlayEffect();
+                                }
                             });
 
                         AudioManager.Instance.PlaySound(AudioManager.EventType.AttackParticleTrail, 1f, true, false);

@@ -1,6 +1,3 @@
-using LitJson;
-using Newtonsoft.Json;
-
 namespace GalriVo.Inverse
 {
     /// <summary>

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using GalriVo.Inverse;
-using GalriVo.Consts;
-using GalriVo.MessageProtocol;
 
 namespace GalriVo.Inverse
 {
@@ -26,6 +23,7 @@ namespace GalriVo.Inverse
         public Text Stamina;
         public Text StaminaTime;
         private int m_LastStamina;
+        private Coroutine m_StaminaAnimation;
 
         public override void InitPageContent(ArrayList pageContent)
         {
@@ -151,10 +149,9 @@ namespace GalriVo.Inverse
         {
             if (m_LastStamina != stamina)
             {
-                // Stopping by name only affects coroutines started by name; this one is started
-                // from an enumerator.
-                StopCoroutine("AnimateStamina");
-                StartCoroutine(AnimateStamina(m_LastStamina, stamina, totalStamina, 0.3f));
+                if (null != m_StaminaAnimation)
+                    StopCoroutine(m_StaminaAnimation);
+                m_StaminaAnimation = StartCoroutine(AnimateStamina(m_LastStamina, stamina, totalStamina, 0.3f));
             }
             m_LastStamina = stamina;
         }

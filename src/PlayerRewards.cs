@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using GalriVo.Inverse;
-using GalriVo.Consts;
 
 namespace GalriVo.Inverse
 {

@@ -1,8 +1,5 @@
 using System;
-using System.Text;
-using LitJson;
 using UnityEngine;
-using Random = System.Random;
 using Newtonsoft.Json;
 
 namespace GalriVo.Inverse

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MorphoPlugin;
 using System.Collections.Generic;
 
 namespace GalriVo.Inverse

@@ -328,7 +328,7 @@ namespace GalriVo.Inverse
                     {
                         ConfigContent.ExpTableProperty.DataProperty table =
                                                           m_Info.GetExpTableDataByLevel(curLevel);
-                        Fill.fillAmount     = 1.0f - (m_Info.NextLevelExperience * 100) / table.needExp / 100f;
+                        Fill.fillAmount     = (curLevel == m_Info.Level) ? 1.0f - (m_Info.NextLevelExperience * 100) / table.needExp / 100f : 0.0f;
 
                         while (Fill.fillAmount < 1.0f)
                         {
@@ -345,6 +345,7 @@ namespace GalriVo.Inverse
                     }
                     else
                     {
+                        Fill.fillAmount     = 0.0f;
                         CurLevel.text       = (++curLevel).ToString();
                     }
                 }

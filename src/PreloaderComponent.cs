@@ -36,7 +36,7 @@ namespace GalriVo.Inverse
 	                            {
 	                                // The instance only has to exist until ClearPreloadSpineTask
 	                                // destroys it, so it is made tiny and moved off the origin.
-	                                GameObject prefab = resource.GetData<GameObject>(String.Empty);
+	                                GameObject prefab = (resource != null) ? resource.GetData<GameObject>(String.Empty) : null;
 	                                if (null != prefab)
 	                                {
 	                                    GameObject go = (GameObject)GameObject.Instantiate(prefab);                                
@@ -177,7 +177,7 @@ namespace GalriVo.Inverse
         /// </summary>
         class ClearPreloadSpineTask : Task
         {
-
+            private bool m_IsCleared = false;
 
             public override void Start()
             {
@@ -186,6 +186,7 @@ namespace GalriVo.Inverse
                     GameObject.Destroy(m_PreloadGameObjectList[i]);
                 }
                 m_PreloadGameObjectList.Clear();
+                m_IsCleared = true;
             }
 
             public override void Update()
@@ -200,7 +201,8 @@ namespace GalriVo.Inverse
 
             public override bool IsDone()
             {
-                return true;
+                // Done only once Start has run, so a wait on it holds until the task was queued.
+                return m_IsCleared;
             }
         }
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
-using SampleClassLibrary;
 
 namespace GalriVo.Inverse
 {

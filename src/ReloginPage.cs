@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
-using System;
 using System.Collections;
 
 namespace GalriVo.Inverse

@@ -52,6 +52,7 @@ namespace GalriVo.Inverse
 
         public override void OnEnter()
         {
+            Apply(Receiver.Value, RemovedBuffName.Value, IsRemoveAll.Value, RemovedBuffCount.Value, IsBuff.Value);
             Finish();
         }
 
@@ -59,7 +60,7 @@ namespace GalriVo.Inverse
         /// Precedence is a name first, then remove-all, then a count of random removals. A count of
         /// zero or less removes nothing, and isBuff picks buffs or debuffs for the last two.
         /// </summary>
-        public static void Apply(GameObject target, string removedBuffName, bool isRemoveAll, int removedBuffCount, bool isBuff)
+        public static void Apply(GameObject target, string removedBuffName, bool isRemoveAll = false, int removedBuffCount = 1, bool isBuff = false)
         {
             if (null != target)
             {

@@ -1,9 +1,7 @@
 #pragma warning disable 1591, 0612, 3021
 #region Designer generated code
 
-using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace GalriVo.Inverse {
   /// <summary>

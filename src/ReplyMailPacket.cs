@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using GalriVo;
-using GalriVo.Inverse;
 
 namespace GalriVo.Inverse
 {

@@ -1,6 +1,3 @@
-using GalriVo;
-using GalriVo.Inverse;
-
 namespace GalriVo.Inverse
 {
 	[ServerReply]

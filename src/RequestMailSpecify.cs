@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using GalriVo.Utility;
 
 namespace GalriVo.Inverse

@@ -1,5 +1,3 @@
-using GalriVo.Utility;
-
 namespace GalriVo.Inverse
 {
 	public class RequestStaminaRecover : RequestPacket

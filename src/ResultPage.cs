@@ -471,7 +471,7 @@ namespace GalriVo.Inverse
 					// NextRewardPoint is taken as the points still missing before the next reward.
 					// When one point is enough, the bar is filled to 100% and the reach-zone
 					// animation plays before the next pass.
-					if(add >= WorldChallengeSystem.Instance.CurrentAct.NextRewardPoint)
+					if(WorldChallengeSystem.Instance.CurrentAct.NextRewardPoint > 0 && add >= WorldChallengeSystem.Instance.CurrentAct.NextRewardPoint)
 					{
 						add = WorldChallengeSystem.Instance.CurrentAct.NextRewardPoint;
 						WCPlayerPoint -= add;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using GalriVo.Inverse;
-using LevelFlowContent.LevelAct;
+using static GalriVo.Inverse.LevelFlowContent.LevelAct;
 
 namespace GalriVo.Inverse
 {

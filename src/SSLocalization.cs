@@ -99,11 +99,10 @@ namespace GalriVo.Inverse
         // 取得暫存語系號
         public void LoadFromPlayerPreference()
         {
-            // A saved value is not read back: any saved key sets the language to the system
-            // locale, and with no key it stays null until GetLocale fills it.
+            // The saved language is read back; with no key it stays null until GetLocale fills it.
             if(PlayerPrefs.HasKey("CurrentLanguage") )
             {
-                m_CurrentLanguage = GetSystemLocale();
+                m_CurrentLanguage = PlayerPrefs.GetString("CurrentLanguage");
             }
             else
             {

@@ -72,7 +72,11 @@ namespace GalriVo.Inverse
                 }
             }
 
-            Finish();
+            // With a FinishedEvent to send, the action stays until the clip has stopped (OnUpdate).
+            if (null == FinishedEvent)
+            {
+                Finish();
+            }
         }
 
         /// <summary>

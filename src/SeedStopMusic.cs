@@ -26,6 +26,7 @@ namespace GalriVo.Inverse
         public override void OnEnter()
         {
             AudioManager.Instance.StopMuisc();
+            Finish();
         }
     }
 }

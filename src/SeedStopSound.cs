@@ -27,6 +27,7 @@ namespace GalriVo.Inverse
         {
             // Stops sounds matching SoundName through the AudioManager.
             AudioManager.Instance.StopSoundByName(SoundName.Value);
+            Finish();
         }
     }
 }

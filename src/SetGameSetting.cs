@@ -1,5 +1,4 @@
 using HutongGames.PlayMaker;
-using GalriVo.GamePlay;
 
 namespace GalriVo.Inverse
 {

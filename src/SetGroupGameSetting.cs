@@ -1,6 +1,5 @@
 using HutongGames.PlayMaker;
 
-using GalriVo.GamePlay;
 
 namespace GalriVo.Inverse
 {

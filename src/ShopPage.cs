@@ -53,8 +53,7 @@ namespace GalriVo.Inverse
         /// </summary>
         private int m_RetryCounter = 0;
         /// <summary>
-        /// Set from the full event list, not from m_BannerList, so it can be larger than the number
-        /// of banners actually shown when linked events are filtered out.
+        /// Number of banners shown (m_BannerList): one dot each, and the arrows when above one.
         /// </summary>
         private int m_BannerCount;
         private float BannerTimeCounter;
@@ -85,8 +84,7 @@ namespace GalriVo.Inverse
                 }
             }
 
-            // Every frame, each dot's sprite is reloaded to match the current banner. If
-            // m_BannerCount is zero while dots exist, the modulo below throws.
+            // Every frame, each dot's sprite is reloaded to match the current banner.
             for (int i = 0; i < Dots.childCount; i++)
             {  
                 Transform child = Dots.GetChild(i);
@@ -266,10 +264,8 @@ namespace GalriVo.Inverse
 
             if (Dots != null)
             {
-                // storeContent is used here without the null check made above, so a null store
-                // content throws at this point when Dots is assigned.
-                m_BannerCount = storeContent.eventList.Count;
-                for (int i = 0; i < storeContent.eventList.Count; i++)
+                m_BannerCount = m_BannerList.Count;
+                for (int i = 0; i < m_BannerList.Count; i++)
                 {
                     var loader = ImageSpriteLoader.CreateImageSpriteLader(SpriteManager.Instance.SHOP_BANNER_DOT_OFF);
                     loader.transform.SetParent(Dots);

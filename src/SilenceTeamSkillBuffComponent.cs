@@ -1,5 +1,4 @@
 using UnityEngine;
-using MorphoPlugin;
 
 namespace GalriVo.Inverse
 {

@@ -126,7 +126,7 @@ namespace GalriVo.Inverse
                 }
                 else
                 {
-                    Debug.LogError("SyncFriendList error");
+                    Debug.LogError("RequestStoreBuy error");
                 }
             }
 

@@ -315,7 +315,7 @@ namespace GalriVo.Inverse
             {
                 try
                 {
-
+                    m_Soul = 0;
                     // This throws VerifyGachaConditionException when the roll is not allowed; no
                     // request is sent in that case.
                     StoreSystem.Instance.CheckGachaValidation(m_GachaData);

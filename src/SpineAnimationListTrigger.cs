@@ -1,5 +1,4 @@
 using UnityEngine;
-using Chars;
 
 namespace GalriVo.Inverse
 {

@@ -47,6 +47,15 @@ namespace GalriVo.Inverse
 
         public readonly int RANK_IMAGE_OFFSET = 3;
 
+        /// <summary>
+        /// Rank frame indexes for SetRankImage: an equipment's rarity plus E_C gives its grade frame,
+        /// the same shift as RANK_IMAGE_OFFSET.
+        /// </summary>
+        public enum RankIndex
+        {
+            E_C = 3,
+        }
+
         public readonly string CLASS_SWORD = "UI_Icon_Class01";
         public readonly string CLASS_STAFF = "UI_Icon_Class02";
         public readonly string CLASS_BOW = "UI_Icon_Class03";

@@ -106,7 +106,7 @@ namespace GalriVo.Inverse
 					ContentResLoadManager.Instance.Load(StoryName,
 					                                    (resource) =>
 					                                    {
-						m_StoryObject = GameObject.Instantiate(resource.GetGameObject()) as GameObject;
+						m_StoryObject = (resource != null && resource.GetGameObject() != null) ? GameObject.Instantiate(resource.GetGameObject()) as GameObject : null;
 						if(m_StoryObject != null)
 						{
 							SetupStoryObject(parentObject);

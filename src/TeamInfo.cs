@@ -327,7 +327,7 @@ namespace GalriVo.Inverse
         /// <summary>
         /// GUID 0, or a GUID not in the bag, clears the slot.
         /// </summary>
-        public bool AssignHeroByGUID(int slotIndex, ulong guid, int abilityIndex)
+        public bool AssignHeroByGUID(int slotIndex, ulong guid, int abilityIndex = 0)
         {
             HeroInfo hero = null;
             if (guid != 0)
@@ -340,7 +340,7 @@ namespace GalriVo.Inverse
         /// <summary>
         /// Returns false only for a slot outside 0..5. A null slot gets a new MemberInfo first.
         /// </summary>
-        public bool AssignHero(int slotIndex, HeroInfo hero, int abilityIndex, bool shouldCheckAbilityIndex = true)
+        public bool AssignHero(int slotIndex, HeroInfo hero, int abilityIndex = 0, bool shouldCheckAbilityIndex = true)
         {
             bool result = false;
             if (slotIndex >= 0 && slotIndex < m_Team.Length)

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using SampleClassLibrary;
 using Object = UnityEngine.Object;
 
 namespace GalriVo.Inverse
@@ -181,10 +180,7 @@ namespace GalriVo.Inverse
 
                     if (i - 1 < Places.Length && Places[i - 1] != null)
                     {
-                        // Rotate adds to the current rotation instead of setting it, so each call
-                        // to UpdateTeamInfo (also run from ReActivePage) rotates by another -60 *
-                        // (index - 1) degrees.
-                        Places[i - 1].Rotate(new Vector3(0, 0, -60 * (nMemberIndex - 1)));
+                        Places[i - 1].localRotation = Quaternion.Euler(0, 0, -60 * (nMemberIndex - 1));
                     }
                 }
 

@@ -114,12 +114,12 @@ namespace GalriVo.Inverse
             // Stopping by name ends an earlier check that is still waiting, so only the newest FSM
             // decides the mask state.
             StopCoroutine("CheckFsmAction");
-            StartCoroutine(CheckFsmAction(fsm));
+            StartCoroutine("CheckFsmAction", fsm);
         }
 
         System.Collections.IEnumerator CheckFsmAction(HutongGames.PlayMaker.Fsm fsm)
         {
-            if (fsm != null)
+            if (fsm != null && Mask != null)
             {
                 // Waiting one frame lets the FSM move into its next state before its actions are
                 // inspected.

@@ -213,7 +213,7 @@ namespace GalriVo.Inverse
             return PushPage(pageName, pageName, dontHideLastPage, null, UIUtility.UI_ROOT_ANIMATOR_STATE_PAGE_FADE_IN, UIUtility.UI_ROOT_ANIMATOR_STATE_PAGE_FADE_OUT);
         }
 
-        public bool PushPage(string pageName, string pageID, bool dontHideLastPage)
+        public bool PushPage(string pageName, string pageID, bool dontHideLastPage = false)
         {
             return PushPage(pageName, pageID, dontHideLastPage, null);
         }

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using HutongGames.PlayMaker;
-using GalriVo.GamePlay;
 
 namespace GalriVo.Inverse
 {

@@ -211,7 +211,7 @@ namespace GalriVo.Inverse
             return false;
         }
 
-        public static bool ShowOKPage(string header, string content, MessageBoxComponent.HandleOKEvent FnOK, MessageBoxComponent.MessageAlertType alertType, params string[] strings)
+        public static bool ShowOKPage(string header, string content, MessageBoxComponent.HandleOKEvent FnOK = null, MessageBoxComponent.MessageAlertType alertType = MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_GENERAL, params string[] strings)
         {
             return ShowOKPage(header, content, string.Empty, FnOK, alertType, null, strings);
         }
@@ -238,7 +238,7 @@ namespace GalriVo.Inverse
             return false;
         }
 
-        public static bool ShowYesNoPage(string header, string content, string contentPrefabName, MessageBoxComponent.MessageAlertType alertType, MessageBoxComponent.HandleYesEvent FnYes, MessageBoxComponent.HandleNoEvent FnNo, Action<MessageBoxComponent> FnMessageBoxCreatedCallback)
+        public static bool ShowYesNoPage(string header, string content, string contentPrefabName, MessageBoxComponent.MessageAlertType alertType, MessageBoxComponent.HandleYesEvent FnYes, MessageBoxComponent.HandleNoEvent FnNo = null, Action<MessageBoxComponent> FnMessageBoxCreatedCallback = null)
         {
             UIPageSystem pageSystem = UIPageManager.Instance.GetPageSystem("MessageBox");
             if (pageSystem == null)

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LevelContent;
 
 namespace GalriVo.Inverse
 {
@@ -29,7 +28,7 @@ namespace GalriVo.Inverse
                 SpineOffsetX = rhs.SpineOffsetX;
                 SpineOffsetY = rhs.SpineOffsetY;
                 SpineOffsetZ = rhs.SpineOffsetZ;
-                MonsterDropList = new List<DropSystem.DifficultyDropMapSchema>(rhs.MonsterDropList);
+                MonsterDropList = new List<DifficultyDropMapSchema>(rhs.MonsterDropList);
             }
 
             public LevelContent.PatternProperty.WaveEnemyProperty Property
@@ -77,7 +76,7 @@ namespace GalriVo.Inverse
             {
                 get { return new Vector2(m_MonsterProperty.hpOffsetX, m_MonsterProperty.hpOffsetY); }
             }
-            public List<DropSystem.DifficultyDropMapSchema> MonsterDropList = new List<DropSystem.DifficultyDropMapSchema>();
+            public List<DifficultyDropMapSchema> MonsterDropList = new List<DifficultyDropMapSchema>();
             private LevelContent.PatternProperty.WaveEnemyProperty m_MonsterProperty;
 
             public Monster Clone()

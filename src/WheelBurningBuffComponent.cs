@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MorphoPlugin;
 
 namespace GalriVo.Inverse
 {
@@ -30,9 +29,6 @@ namespace GalriVo.Inverse
         public override void Start()
         {
             base.Start();
-
-            // The count starts at 0 on each start, after any restored value.
-            m_SkillMatchCount = 0;
 
             // Reset parent transform
             if (null != m_Effect)
@@ -74,11 +70,15 @@ namespace GalriVo.Inverse
 
         /// <summary>
         /// Damage grows with total hero HP and the angle turned, for example 0.001 × 1000 HP × 30
-        /// degrees = 30; Abs makes either direction hurt.
+        /// degrees = 30; Abs makes either direction hurt, and no turn does no damage.
         /// </summary>
         public void ApplyRotationDamage(float degree)
         {
-            ApplyDamage(Mathf.Abs(degree * ExtraDamageRatio * HeroTeamComponent.Current.TotalHP));
+            float damage = Mathf.Abs(degree * ExtraDamageRatio * HeroTeamComponent.Current.TotalHP);
+            if (damage > 0f)
+            {
+                ApplyDamage(damage);
+            }
         }
 
         /// <summary>

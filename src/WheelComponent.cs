@@ -285,9 +285,9 @@ namespace GalriVo.Inverse
 				
 				m_LastMousePosition = Input.mousePosition;
 				m_RotateDegree = 0.0f;
-				// Stopping by name only affects coroutines started by name. The ones here are
-				// started with an IEnumerator, so a running snap is not stopped by this call.
-				StopCoroutine ("RotateToAnchoredPosition");
+				// The snaps are this component's only coroutines, started with an IEnumerator, so
+				// stopping them all stops a running snap before the new drag.
+				StopAllCoroutines ();
 				m_MouseDownTime = Time.time;
 				m_AbilityShownHintObjet = null;
 				

@@ -136,7 +136,7 @@ namespace GalriVo.Inverse
 		public void SetRatio(float ratio)
 		{
 			m_CurrentTime = ratio * m_CDTime;
-			ProcessSetValue(m_CurrentValue);
+			ProcessSetValue(m_CurrentTime);
 		}
 
 		private void GetTriggered()

@@ -320,7 +320,7 @@ namespace GalriVo.Inverse
         }
         private void UpdateRetryConnectionMessageDelegateReadMail(int errorID, string errorMessage, ref ServerConnection.MessageBoxOption messageboxOption)
         {
-            messageboxOption.heading = "id_mail_page_retry_connection_read_mail_title";
+            messageboxOption.heading = "id_world_challenge_page_retry_connection_title";
         }
 
 

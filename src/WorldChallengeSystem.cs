@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Utility;
-using Core;
 using UnityEngine;
-using ClientServiceRequest;
 
 namespace GalriVo.Inverse
 {
@@ -22,7 +19,7 @@ namespace GalriVo.Inverse
                 // An ID of 0 means no leader, so there is no icon.
                 if (LeaderItemID > 0)
                 {
-                    LevelContent.UnitContent uc = ContentManager.Instance.GetUnitContent((int)LeaderItemID);
+                    UnitContent uc = ContentManager.Instance.GetUnitContent((int)LeaderItemID);
                     return ContentManager.Instance.GetUnitIconName(uc.baseContent.id);
                 }
                 return string.Empty;

@@ -322,7 +322,7 @@ namespace GalriVo.Inverse
         private void UpdateRetryConnectionMessageDelegateReadMail(int errorID, string errorMessage,
             ref ServerConnection.MessageBoxOption messageboxOption)
         {
-            messageboxOption.heading = "id_mail_page_retry_connection_read_mail_title";
+            messageboxOption.heading = "id_world_rank_page_retry_connection_title";
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace GalriVo.Inverse.CustomEffect
         }
 
 
-        private static Material m_Material = null;
+        private Material m_Material = null;
         protected Material material
         {
             get

@@ -1,6 +1,7 @@
-// Stand-in for PlayMaker's runtime: FsmStateAction, Fsm (it keeps the events that reach it), the
-// variables, FsmEvent, FsmOwnerDefault and PlayMakerFSM. FSM graphs are engine assets and none
-// exists here: the host sets an action's Fsm and calls its OnEnter/OnUpdate as a state would.
+// Stand-in for PlayMaker's runtime: FsmStateAction, Fsm (it keeps the events that reach it, and
+// the active FsmState the host puts it in), the variables, FsmEvent, FsmOwnerDefault and
+// PlayMakerFSM. FSM graphs are engine assets and none exists here: the host sets an action's Fsm
+// and calls its OnEnter/OnUpdate as a state would.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,7 +33,13 @@ namespace HutongGames.PlayMaker
         public MonoBehaviour Owner { get; set; }
         public GameObject GameObject { get { return Owner != null ? Owner.gameObject : null; } }
         public FsmVariables Variables { get; set; }
-        public string ActiveStateName { get; set; } = "";
+        /// <summary>The state the host has the FSM in, with the actions it runs.</summary>
+        public FsmState ActiveState { get; set; }
+        public string ActiveStateName
+        {
+            get { return ActiveState != null ? ActiveState.Name : ""; }
+            set { ActiveState = new FsmState { Name = value }; }
+        }
         /// <summary>The names of the events sent to this FSM, oldest first.</summary>
         public List<string> ReceivedEvents { get; } = new List<string>();
 
@@ -50,6 +57,12 @@ namespace HutongGames.PlayMaker
             if (ownerDefault == null) return null;
             return ownerDefault.OwnerOption == OwnerDefaultOption.UseOwner ? GameObject : ownerDefault.GameObject.Value;
         }
+    }
+
+    public class FsmState
+    {
+        public string Name { get; set; } = "";
+        public FsmStateAction[] Actions { get; set; } = new FsmStateAction[0];
     }
 
     public class FsmEvent

@@ -1,10 +1,15 @@
 // Stand-in for the Unity player loop. The host (the example program or a test) calls Host.Frame():
-// it advances Time by a fixed step and runs one frame: Start, Update, Invoke, coroutines,
-// LateUpdate, end of frame, then the deferred Destroy calls. Scene holds the live objects.
+// it advances Time by a fixed step and runs one frame: the SDK callbacks due, Start, Update, Invoke,
+// coroutines, LateUpdate, OnGUI, end of frame, the deferred Destroy calls, then a requested scene
+// load and Quit. Scene holds the live objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+
+// The tests reach the stand-ins' test-only hooks (such as completing a purchase); the game code cannot.
+[assembly: InternalsVisibleTo("Game.Tests")]
 
 namespace UnityEngine
 {
@@ -15,6 +20,17 @@ namespace UnityEngine
 
         /// <summary>Unity logs an exception thrown by a script and goes on; a test may have it thrown instead.</summary>
         public static bool ThrowScriptExceptions;
+
+        /// <summary>The scenes of the build, by index; Application.LoadLevel knows only these.</summary>
+        public static string[] Levels = { "EntryScene", "MainMenu", "GamePlay", "StoryScene" };
+
+        /// <summary>Raised after a scene load, with the scene's name: the host creates its objects here.</summary>
+        public static event Action<string> LevelLoaded;
+
+        /// <summary>Set by Application.Quit; the host stops running frames.</summary>
+        public static bool QuitRequested { get; internal set; }
+
+        internal static void RaiseLevelLoaded(string level) { LevelLoaded?.Invoke(level); }
 
         public static void Frame()
         {
@@ -45,6 +61,8 @@ namespace UnityEngine
             foreach (GameObject go in Scene.Objects.Where(g => g.transform.parent == null).ToList()) Scene.DestroyNow(go);
             Scene.Clear();
             Time.Reset();
+            Application.loadedLevelName = Levels[0];
+            QuitRequested = false;
         }
     }
 
@@ -53,11 +71,19 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         private static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly List<Action> s_Later = new List<Action>();
+        private static string s_PendingLevel;
+        private static AsyncOperation s_PendingLoad;
+        private static bool s_QuitSent;
 
         internal static void Clear()
         {
             Objects.Clear();
             s_PendingDestroy.Clear();
+            s_Later.Clear();
+            s_PendingLevel = null;
+            s_PendingLoad = null;
+            s_QuitSent = false;
             Coroutine.All.Clear();
             MonoBehaviour.Invokes.Clear();
         }
@@ -195,22 +221,80 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Runs an SDK's callback at the start of the next frame, as a plug-in's message arrives.</summary>
+        internal static void Later(Action action) { s_Later.Add(action); }
+
+        internal static void RequestLevel(string name, AsyncOperation op)
+        {
+            if (Array.IndexOf(Host.Levels, name) < 0)
+            {
+                Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                return;
+            }
+            s_PendingLevel = name;
+            s_PendingLoad = op;
+        }
+
+        private static void RunLater()
+        {
+            Action[] due = s_Later.ToArray();
+            s_Later.Clear();
+            foreach (Action a in due)
+            {
+                try
+                {
+                    a();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    if (ThrowExceptions) throw;
+                }
+            }
+        }
+
+        /// <summary>Destroys every root object not kept by DontDestroyOnLoad, then reports the new scene.</summary>
+        private static void LoadPendingLevel()
+        {
+            string level = s_PendingLevel;
+            AsyncOperation op = s_PendingLoad;
+            s_PendingLevel = null;
+            s_PendingLoad = null;
+            foreach (GameObject go in Objects.Where(g => g.transform.parent == null && !g.m_DontDestroyOnLoad).ToList()) DestroyNow(go);
+            Application.loadedLevelName = level;
+            Time.LevelLoaded();
+            if (op != null) op.isDone = true;
+            Host.RaiseLevelLoaded(level);
+        }
+
+        private static void CallAll(string message)
+        {
+            foreach (Behaviour b in Running().ToList())
+                if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled) Call(b, message);
+        }
+
         internal static void RunFrame()
         {
+            RunLater();
             foreach (Behaviour b in Running().ToList())
             {
                 if (b.m_Started || b.m_Destroyed || !b.isActiveAndEnabled) continue;
                 b.m_Started = true;
                 Call(b, "Start");
             }
-            foreach (Behaviour b in Running().ToList())
-                if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled) Call(b, "Update");
+            CallAll("Update");
             MonoBehaviour.RunInvokes();
             Coroutine.Resume(Coroutine.Phase.Update);
-            foreach (Behaviour b in Running().ToList())
-                if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled) Call(b, "LateUpdate");
+            CallAll("LateUpdate");
+            CallAll("OnGUI");
             Coroutine.Resume(Coroutine.Phase.EndOfFrame);
             FlushDestroys();
+            if (s_PendingLevel != null) LoadPendingLevel();
+            if (Host.QuitRequested && !s_QuitSent)
+            {
+                s_QuitSent = true;
+                foreach (Behaviour b in Running().ToList()) Call(b, "OnApplicationQuit");
+            }
         }
 
         internal static void ScheduleDestroy(Object obj, float delay)

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Object: the base of every engine object, with Unity's null for a
-// destroyed object, deferred Destroy, Instantiate (a deep copy of a hierarchy) and the scene searches.
+// destroyed object, deferred Destroy, Instantiate (a deep copy of a hierarchy), the scene searches
+// and the engine's exceptions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,6 +39,8 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Scene.ScheduleDestroy(obj, t);
         }
+        /// <summary>The old name of Destroy.</summary>
+        public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
         {
             if (IsNull(obj)) return;
@@ -184,6 +187,18 @@ namespace UnityEngine
             return (Object[])arr;
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
+    }
+
+    public class UnityException : SystemException
+    {
+        public UnityException() { }
+        public UnityException(string message) : base(message) { }
+    }
+
+    public class MissingComponentException : SystemException
+    {
+        public MissingComponentException() { }
+        public MissingComponentException(string message) : base(message) { }
     }
 
     public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }

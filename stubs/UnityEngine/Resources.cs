@@ -27,10 +27,22 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
+    /// <summary>Holds its pixels (white at first); nothing is uploaded or drawn.</summary>
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        private Color[] m_Pixels;
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+            m_Pixels = new Color[width * height];
+            for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = Color.white;
+        }
+        public static Texture2D whiteTexture { get; } = new Texture2D(4, 4) { name = "whiteTexture" };
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = color; }
+        /// <summary>Uploads the pixels set to the GPU in Unity; here they are already in place.</summary>
+        public void Apply() { }
     }
 
     public class Sprite : Object

@@ -90,6 +90,9 @@ namespace UnityEngine
                 return t;
             }
         }
+        private AssetBundle m_Bundle;
+        /// <summary>The downloaded bundle (see AssetBundle); null while loading or after an error.</summary>
+        public AssetBundle assetBundle { get { return isDone && m_Error == null ? m_Bundle ?? (m_Bundle = new AssetBundle(url)) : null; } }
         public override bool keepWaiting { get { return !isDone; } }
         public void Dispose() { }
     }

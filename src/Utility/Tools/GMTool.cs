@@ -38,7 +38,7 @@ namespace GalriVo.Inverse.Utility.Tools
 
         public static void HandleSingleCommand(string Command, params string[] parameters)
         {
-            if (m_Instance.m_HandleCommands.ContainsKey(Command.ToLower()))
+            if (m_Instance != null && m_Instance.m_HandleCommands.ContainsKey(Command.ToLower()))
             {
                 m_Instance.m_HandleCommands[Command.ToLower()](parameters);
             }
