@@ -18,6 +18,10 @@ namespace UnityEngine
         /// <summary>Game time one frame advances, before Time.timeScale.</summary>
         public static float FrameTime = 1f / 30f;
 
+        /// <summary>Real seconds a frame waits, at most, for the requests in flight; 0 lets a frame
+        /// run on at once (a test of a server that never answers).</summary>
+        public static float RequestWait = 10f;
+
         /// <summary>Unity logs an exception thrown by a script and goes on; a test may have it thrown instead.</summary>
         public static bool ThrowScriptExceptions;
 
@@ -34,7 +38,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            WWW.WaitForRequests();
+            WWW.WaitForRequests(RequestWait);
             Time.Advance(FrameTime);
             Scene.RunFrame();
         }

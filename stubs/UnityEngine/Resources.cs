@@ -2,7 +2,8 @@
 // with the game code loads as a TextAsset; art (Sprite, Texture2D, AudioClip, Font, Material, Shader,
 // RuntimeAnimatorController, ...) is a blank placeholder named after its path; a prefab is a
 // placeholder GameObject named after the path's last part, carrying the project's MonoBehaviour of
-// that name when there is one, with its empty serialized object fields filled by blank placeholders.
+// that name (or of that name and "Component", the project's naming) when there is one, with its
+// empty serialized object fields filled by blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -79,9 +80,18 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (string.IsNullOrEmpty(path)) return null;
-            string key = path + "|" + systemTypeInstance;
+            Type type = systemTypeInstance;
+            string file = FindFile(path);
+            if (type == null || type == typeof(Object))
+                type = file != null ? typeof(TextAsset) : s_FolderTypes.TryGetValue(path.Split('/')[0], out Type t) ? t : typeof(GameObject);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject prefab = (GameObject)Load(path, typeof(GameObject));
+                return prefab.GetComponent(type) ?? prefab.AddComponent(type);
+            }
+            string key = path + "|" + type.FullName;
             if (!s_Cache.TryGetValue(key, out Object asset) || asset == null)
-                s_Cache[key] = asset = Create(path, systemTypeInstance);
+                s_Cache[key] = asset = Create(path, type, file);
             return asset;
         }
 
@@ -108,19 +118,11 @@ namespace UnityEngine
             return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
         }
 
-        private static Object Create(string path, Type type)
+        private static Object Create(string path, Type type, string file)
         {
-            string file = FindFile(path);
-            if (file != null && (type == null || type == typeof(TextAsset) || type == typeof(Object)))
-                return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
-            if (type == null || type == typeof(Object))
-            {
-                string folder = path.Split('/')[0];
-                type = s_FolderTypes.TryGetValue(folder, out Type t) ? t : typeof(GameObject);
-            }
+            if (type == typeof(TextAsset))
+                return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
             if (type == typeof(GameObject)) return Prefab(path);
-            if (typeof(Component).IsAssignableFrom(type)) return Prefab(path).GetComponent(type) ?? Prefab(path).AddComponent(type);
-            if (type == typeof(TextAsset)) return null;
             return Blank(type, path);
         }
 
@@ -138,7 +140,7 @@ namespace UnityEngine
             GameObject go = new GameObject(name, true);
             bool ui = path.StartsWith("Prefabs/UI/", StringComparison.Ordinal);
             if (ui) go.ReplaceTransform(typeof(RectTransform));
-            Type script = ProjectScript(name);
+            Type script = ProjectScript(name) ?? ProjectScript(name + "Component");
             if (script != null)
             {
                 Component c = go.AddComponent(script);

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.WWW: does the real work. file:// reads a file; http:// sends a GET, or a
-// POST when there is a body. Host.Frame waits for the requests in flight, so a reply arrives within
-// the frame that follows the request.
+// POST when there is a body. Host.Frame waits for the requests in flight (up to Host.RequestWait seconds
+// of real time), so a reply from a server that answers arrives by the next frame.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,16 +63,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Waits, in real time, for every request in flight (the host's frame calls this).</summary>
-        internal static void WaitForRequests()
+        /// <summary>Waits, in real time and at most the given seconds, for the requests in flight;
+        /// one that is still open then stays in flight.</summary>
+        internal static void WaitForRequests(float seconds)
         {
             Task[] tasks;
-            lock (s_InFlight)
-            {
-                tasks = s_InFlight.ToArray();
-                s_InFlight.Clear();
-            }
-            Task.WaitAll(tasks, TimeSpan.FromSeconds(60));
+            lock (s_InFlight) tasks = s_InFlight.ToArray();
+            Task.WaitAll(tasks, TimeSpan.FromSeconds(seconds));
+            lock (s_InFlight) s_InFlight.RemoveAll(t => t.IsCompleted);
         }
 
         public string url { get; private set; }

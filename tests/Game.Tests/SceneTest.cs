@@ -18,9 +18,11 @@ namespace Game.Tests
             Host.Reset();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Host.Reset();
+            Host.FrameTime = 1f / 30f;
+            Host.RequestWait = 10f;
         }
     }
 }

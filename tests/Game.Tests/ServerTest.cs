@@ -1,0 +1,70 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using GalriVo.Inverse;
+using GameServer;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A test with the game server stand-in running on a free loopback port, the client's settings
+    /// pointing at it and a fresh data folder; it also does the host's part for the connection UI
+    /// prefab and the connection FSM.
+    /// </summary>
+    public abstract class ServerTest : SceneTest
+    {
+        protected readonly StandInServer Server;
+
+        protected ServerTest()
+        {
+            Server = new StandInServer(FreePort());
+            Server.Start();
+            ClientRequester.SERVICE_SERVER_IP = Server.Address;
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameTests", Path.GetRandomFileName());
+
+            GameObject ui = Resources.Load<GameObject>("Prefabs/UI/ServerConnectionUI");
+            if (ui.GetComponent<ServerConnection>() == null)
+                ui.AddComponent<ServerConnection>().FSM = ui.AddComponent<PlayMakerFSM>();
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            Server.Dispose();
+        }
+
+        protected static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Plays the connection FSM without retries: "Request" makes the request, and the first
+        /// outcome event calls the handler the FSM calls for it. Returns that event.
+        /// </summary>
+        protected static string RunConnection(ServerConnection connection, int maxFrames = 300)
+        {
+            var events = connection.FSM.Fsm.ReceivedEvents;
+            for (int frame = 0, seen = 0; frame < maxFrames; frame++, Host.Frame())
+            {
+                for (; seen < events.Count; seen++)
+                {
+                    switch (events[seen])
+                    {
+                        case "Request": connection.MakeRequest(); break;
+                        case "Success": connection.HandleConnectionSucceeded(); connection.OnExit(); return events[seen];
+                        case "TimeOut": connection.HandleConnectionTimeOut(); connection.OnExit(); return events[seen];
+                        case "Maintenance": connection.OnExit(); return events[seen];
+                        default: connection.HandleConnectionFailed(); connection.OnExit(); return events[seen];
+                    }
+                }
+            }
+            return null;
+        }
+    }
+}
