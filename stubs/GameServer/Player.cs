@@ -1,9 +1,10 @@
-// The game server stand-in's state of one player, kept in memory from account creation on.
+// The game server stand-in's state of one player, kept in memory from account creation on; each
+// area's part of it sits in a file of its own (Player.*.cs).
 using System;
 
 namespace GameServer
 {
-    public class Player
+    public partial class Player
     {
         public string PlayerID;
         public string PrivateID;

@@ -6,13 +6,38 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Collections.Specialized;
 using System.Net;
+using System.Reflection;
 using Task = System.Threading.Tasks.Task;
 using GalriVo.Inverse;
 using GalriVo.Utility;
 
 namespace GameServer
 {
+    /// <summary>Marks a method of the server that answers the request packet of this id.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class HandlesAttribute : Attribute
+    {
+        public HandlesAttribute(uint packetID) { PacketID = packetID; }
+        public uint PacketID { get; }
+        /// <summary>Sent before the player has a session: account creation and login.</summary>
+        public bool WithoutSession { get; set; }
+    }
+
+    /// <summary>Marks a method of the server that answers a GET of this path (the content patch).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class ServesAttribute : Attribute
+    {
+        public ServesAttribute(string path) { Path = path; }
+        public string Path { get; }
+    }
+
+    /// <summary>Marks a method of the server that adds an area's packets to every login reply.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class AddsToLoginAttribute : Attribute { }
+
+    /// <summary>The server; each area's requests are answered in a file of its own (StandInServer.*.cs).</summary>
     public sealed partial class StandInServer : IDisposable
     {
         public const int ERROR_UNKNOWN_REQUEST = 1;
@@ -22,9 +47,6 @@ namespace GameServer
         /// <summary>Seconds for one point of stamina to come back.</summary>
         public const uint STAMINA_RECOVER_CYCLE = 300;
         public const string TIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
-
-        private const uint LOGIN = 257;
-        private const uint CREATE_NEW_ACCOUNT = 258;
 
         /// <summary>One request being answered: its envelope, its player and the packets of the reply.</summary>
         public sealed class Request
@@ -51,7 +73,9 @@ namespace GameServer
         private readonly HttpListener m_Listener = new HttpListener();
         private readonly Dictionary<string, Player> m_Players = new Dictionary<string, Player>();
         private readonly Dictionary<uint, Action<Request>> m_Handlers = new Dictionary<uint, Action<Request>>();
-        private readonly HashSet<uint> m_WithoutSession = new HashSet<uint> { LOGIN, CREATE_NEW_ACCOUNT };
+        private readonly HashSet<uint> m_WithoutSession = new HashSet<uint>();
+        private readonly List<Action<Request>> m_LoginParts = new List<Action<Request>>();
+        private readonly Dictionary<string, Func<NameValueCollection, byte[]>> m_Gets = new Dictionary<string, Func<NameValueCollection, byte[]>>();
         private readonly Random m_Random = new Random();
         private Task m_Loop;
 
@@ -59,8 +83,18 @@ namespace GameServer
         {
             Address = string.Format("http://127.0.0.1:{0}/", port);
             m_Listener.Prefixes.Add(Address);
-            m_Handlers[LOGIN] = Login;
-            m_Handlers[CREATE_NEW_ACCOUNT] = CreateNewAccount;
+            foreach (MethodInfo m in GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+            {
+                var handles = m.GetCustomAttribute<HandlesAttribute>();
+                if (handles != null)
+                {
+                    m_Handlers[handles.PacketID] = (Action<Request>)m.CreateDelegate(typeof(Action<Request>), this);
+                    if (handles.WithoutSession) m_WithoutSession.Add(handles.PacketID);
+                }
+                if (m.IsDefined(typeof(AddsToLoginAttribute))) m_LoginParts.Add((Action<Request>)m.CreateDelegate(typeof(Action<Request>), this));
+                var serves = m.GetCustomAttribute<ServesAttribute>();
+                if (serves != null) m_Gets[serves.Path] = (Func<NameValueCollection, byte[]>)m.CreateDelegate(typeof(Func<NameValueCollection, byte[]>), this);
+            }
         }
 
         /// <summary>What the client's settings point at: ClientRequester.SERVICE_SERVER_IP.</summary>
@@ -107,7 +141,11 @@ namespace GameServer
         private void Answer(HttpListenerContext context)
         {
             byte[] body = null;
-            if (context.Request.HttpMethod == "POST")
+            if (context.Request.HttpMethod == "GET" && m_Gets.TryGetValue(context.Request.Url.AbsolutePath.TrimStart('/'), out var get))
+            {
+                lock (m_Players) body = get(context.Request.QueryString);
+            }
+            else if (context.Request.HttpMethod == "POST")
             {
                 string form = new StreamReader(context.Request.InputStream).ReadToEnd();
                 body = AnswerGameRequest(FormField(form, "Request"));
@@ -168,67 +206,6 @@ namespace GameServer
             };
             reply.ServerPackets.AddRange(request.Replies);
             return Serializer.Serialize(reply);
-        }
-
-        // ---- account ----
-
-        private void Login(Request request)
-        {
-            if (!m_Players.TryGetValue(request.Envelope.PlayerID ?? "", out Player player))
-            {
-                request.Error(ERROR_NO_PLAYER, "No such player");
-                return;
-            }
-            if (player.PrivateID != request.Envelope.PrivateID)
-            {
-                request.Error(ERROR_FAILED_TO_LOGIN, "Wrong private id");
-                return;
-            }
-            request.Player = player;
-            player.SessionID = m_Random.Next(1, int.MaxValue);
-            AddLoginReplies(request);
-        }
-
-        /// <summary>A new player with a 9-digit player id and a GUID private id, logged in at once.</summary>
-        private void CreateNewAccount(Request request)
-        {
-            string playerID;
-            do playerID = m_Random.Next(100000000, 1000000000).ToString(CultureInfo.InvariantCulture);
-            while (m_Players.ContainsKey(playerID));
-            var player = new Player
-            {
-                PlayerID = playerID,
-                PrivateID = Guid.NewGuid().ToString(),
-                SessionID = m_Random.Next(1, int.MaxValue),
-                Name = request.Read<RequestChangeNameSchema>().NewName,
-            };
-            m_Players[playerID] = player;
-            request.Player = player;
-            AddLoginReplies(request);
-        }
-
-        private void AddLoginReplies(Request request)
-        {
-            Player p = request.Player;
-            request.Add(PacketIDType.REPLY_LOGIN, new ReplyLoginSchema
-            {
-                Success = true,
-                SessionID = p.SessionID,
-                PlayerInfo = new PlayerInfoSchema
-                {
-                    PrivateID = p.PrivateID,
-                    PlayerID = p.PlayerID,
-                    Name = p.Name,
-                    Experience = p.Experience,
-                    Level = p.Level,
-                    MaxStamina = p.MaxStamina,
-                    Stamina = p.Stamina,
-                    StaminaRecoverTime = p.StaminaRecoverStart.ToString(TIME_FORMAT, CultureInfo.InvariantCulture),
-                    Cost = p.Cost,
-                    LevelProgress = p.LevelProgress,
-                },
-            });
-            request.Add(PacketIDType.REPLY_STAMINA_RECOVER_CYCLE, new ReplyStaminaRecoverCycle { StaminaRecoverCycle = STAMINA_RECOVER_CYCLE });
         }
     }
 }
