@@ -1,0 +1,132 @@
+using GalriVo.Inverse;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The host's part of the UI: the scene's root objects with the names the code looks up (the
+    /// "MessageBoxCanvas", a root canvas holding the "Content", "Cover" and "MessageBox" page
+    /// systems and "TopMost"), and the wiring the page prefabs hold as assets (button clicks as
+    /// persistent calls, the scripts a prefab carries under another name).
+    /// </summary>
+    internal sealed class PageScene
+    {
+        public readonly ContentPageSystem Content;
+        public readonly UIPageSystem Cover, MessageBox;
+        public readonly GameObject MessageBoxCanvas, TopMost;
+        public readonly Button BackButton;
+
+        public PageScene()
+        {
+            Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GameTests", System.IO.Path.GetRandomFileName());
+            UIPopUpPageTask.ResetTasks();
+            ContentPageSystem.HasNewsShowed = false;
+            MessageBoxCanvas = UI("MessageBoxCanvas", null);
+            MessageBoxCanvas.AddComponent<Canvas>();
+            GameObject root = UI("UICanvas", null);
+            root.AddComponent<Canvas>();
+            root.AddComponent<Animator>();
+            Cover = UI("Cover", root.transform).AddComponent<UIPageSystem>();
+            MessageBox = UI("MessageBox", root.transform).AddComponent<UIPageSystem>();
+
+            GameObject header = UI("Header", root.transform);
+            BackButton = UI("BackButton", header.transform).AddComponent<Button>();
+            GameObject title = UI("Title", header.transform);
+            Content = UI("Content", root.transform).AddComponent<ContentPageSystem>();
+            Content.PlayPageAnimation = true;
+            Content.BackButton = BackButton.gameObject;
+            Content.Title = title;
+            Content.PageTitle = UI("TitleText", title.transform).AddComponent<LocalizationComponent>();
+            Content.SortList = UI("SortList", header.transform);
+            BackButton.onClick.AddListener(Content.OnBackButtonClick);
+            TopMost = UI("TopMost", root.transform);
+
+            WireMessageBox();
+            Prefab<ServerConnectionAnimation>("Prefabs/UI/UIPages/LoadingPage");
+        }
+
+        /// <summary>The message box shown last.</summary>
+        public GameObject Box
+        {
+            get { return MessageBoxCanvas.transform.GetChild(MessageBoxCanvas.transform.childCount - 1).gameObject; }
+        }
+
+        /// <summary>Loads these localization rows (id, text) through the client's own path; none
+        /// clears them.</summary>
+        public static void Localize(params string[] idThenText)
+        {
+            var content = new LocalizationContent();
+            content.languages.Add("TraditionalChinese#zh-tw");
+            for (int i = 0; i + 1 < idThenText.Length; i += 2)
+            {
+                var row = new LocalizationRow { id = idThenText[i] };
+                row.values.Add(idThenText[i + 1]);
+                content.locUI.Add(row);
+            }
+            SSLocalization.Instance.Load(content);
+        }
+
+        public static GameObject UI(string name, Transform parent)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        /// <summary>The cached page prefab with the script T it carries added when missing.</summary>
+        public static T Prefab<T>(string path) where T : Component
+        {
+            GameObject prefab = Resources.Load<GameObject>(path);
+            return prefab.GetComponent<T>() ?? prefab.AddComponent<T>();
+        }
+
+        /// <summary>A child of a prefab: an object outside the scene, as the asset's own.</summary>
+        public static GameObject AssetChild(string name, Transform prefab)
+        {
+            var go = new GameObject(name, true);
+            go.ReplaceTransform(typeof(RectTransform));
+            go.transform.SetParent(prefab, false);
+            return go;
+        }
+
+        /// <summary>A button of a prefab (its child of that name, made when missing) whose click
+        /// calls the given method of the prefab's script, as the prefab's OnClick list holds it.</summary>
+        public static Button Wire(Component script, string buttonName, UnityAction call)
+        {
+            Transform child = script.transform.Find(buttonName);
+            Button button = child != null ? child.GetComponent<Button>() : AssetChild(buttonName, script.transform).AddComponent<Button>();
+            if (button.onClick.GetPersistentEventCount() == 0) button.onClick.AddPersistentListener(call);
+            return button;
+        }
+
+        private static void WireMessageBox()
+        {
+            var box = Prefab<MessageBoxComponent>(PathConfig.GAMEPLAY_PREFABS_PATH + "MessageBox");
+            Wire(box, "m_OKButton", box.OnOKEvent);
+            Wire(box, "m_YesButton", box.OnYesEvent);
+            Wire(box, "m_NoButton", box.OnNoEvent);
+            Wire(box, "m_CloseButton", box.OnCloseEvent);
+        }
+
+        /// <summary>Clicks the button of that name under the object.</summary>
+        public static void Click(GameObject under, string buttonName)
+        {
+            Find<Button>(under, buttonName).onClick.Invoke();
+        }
+
+        public static T Find<T>(GameObject under, string name) where T : Component
+        {
+            foreach (T c in under.GetComponentsInChildren<T>(true))
+                if (c.name == name) return c;
+            return null;
+        }
+
+        /// <summary>The text of the child of that name.</summary>
+        public static string Text(GameObject under, string name)
+        {
+            return Find<Text>(under, name).text;
+        }
+    }
+}
