@@ -185,19 +185,22 @@ namespace UnityEngine
 
         // ---- scene searches ----
         /// <summary>An active object by name, or by a path of names such as "Parent/Child".</summary>
+        /// <summary>By name, or by a path of names ("A/B"); as in Unity, a leading '/' asks for A
+        /// at the root, and without it A may sit anywhere.</summary>
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
+            bool rooted = name.StartsWith("/");
             string path = name.TrimStart('/');
             int slash = path.IndexOf('/');
             foreach (GameObject go in Scene.Objects.ToArray())
             {
-                if (go.m_Destroyed || !go.activeInHierarchy) continue;
+                if (go.m_Destroyed || !go.activeInHierarchy || (rooted && go.transform.m_Parent != null)) continue;
                 if (slash < 0)
                 {
                     if (go.name == path) return go;
                 }
-                else if (go.transform.m_Parent == null && go.name == path.Substring(0, slash))
+                else if (go.name == path.Substring(0, slash))
                 {
                     Transform found = go.transform.Find(path.Substring(slash + 1));
                     if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;

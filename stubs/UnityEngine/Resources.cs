@@ -79,7 +79,8 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (string.IsNullOrEmpty(path)) return null;
+            // A path naming a folder, with no asset name, loads nothing.
+            if (string.IsNullOrEmpty(path) || path.EndsWith("/")) return null;
             Type type = systemTypeInstance;
             string file = FindFile(path);
             if (type == null || type == typeof(Object))

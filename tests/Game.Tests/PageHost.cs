@@ -44,7 +44,12 @@ namespace Game.Tests
             TopMost = UI("TopMost", root.transform);
 
             WireMessageBox();
-            Prefab<ServerConnectionAnimation>("Prefabs/UI/UIPages/LoadingPage");
+            var spinner = Prefab<ServerConnectionAnimation>(PathConfig.UI_PAGES_PATH + "LoadingPage");
+            if (spinner.AnimationRoot == null)
+            {
+                spinner.AnimationRoot = AssetChild("Spinner", spinner.transform);
+                spinner.Animator = spinner.AnimationRoot.AddComponent<Animator>();
+            }
         }
 
         /// <summary>The message box shown last.</summary>
@@ -110,20 +115,19 @@ namespace Game.Tests
             Wire(box, "m_CloseButton", box.OnCloseEvent);
         }
 
-        /// <summary>Clicks the button of that name under the object.</summary>
+        /// <summary>Clicks the button at that path under the object.</summary>
         public static void Click(GameObject under, string buttonName)
         {
             Find<Button>(under, buttonName).onClick.Invoke();
         }
 
-        public static T Find<T>(GameObject under, string name) where T : Component
+        /// <summary>The component T of the child at that path.</summary>
+        public static T Find<T>(GameObject under, string path) where T : Component
         {
-            foreach (T c in under.GetComponentsInChildren<T>(true))
-                if (c.name == name) return c;
-            return null;
+            return under.transform.Find(path).GetComponent<T>();
         }
 
-        /// <summary>The text of the child of that name.</summary>
+        /// <summary>The text of the child at that path.</summary>
         public static string Text(GameObject under, string name)
         {
             return Find<Text>(under, name).text;
