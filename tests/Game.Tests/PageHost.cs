@@ -73,6 +73,30 @@ namespace Game.Tests
             SSLocalization.Instance.Load(content);
         }
 
+        /// <summary>Hands these reply packets (id, schema) to the client as a reply of the server
+        /// does: read through the reply registry into a group that the packet processors get.</summary>
+        public static void Deliver(params object[] idThenData)
+        {
+            var group = new ServerRepliedPacketGroup(new ReplyPacketSchema());
+            for (int i = 0; i + 1 < idThenData.Length; i += 2)
+            {
+                IPacketReadable packet = ServerReplyRegistry.CreatePacket((uint)(PacketIDType)idThenData[i]);
+                var bytes = new System.IO.MemoryStream();
+                ProtoBuf.Serializer.NonGeneric.Serialize(bytes, idThenData[i + 1]);
+                packet.Deserialize(bytes.ToArray());
+                packet.Collect(group);
+            }
+            PacketActionManager.Instance.Process(group);
+        }
+
+        /// <summary>A copy of the page prefab of that name placed in the scene under the parent, as a
+        /// scene holds a page it does not push.</summary>
+        public static T ScenePage<T>(Transform parent) where T : UIPage
+        {
+            GameObject prefab = Resources.Load<GameObject>(PathConfig.UI_PAGES_PATH + typeof(T).Name);
+            return Object.Instantiate(prefab, parent).GetComponent<T>();
+        }
+
         public static GameObject UI(string name, Transform parent)
         {
             var go = new GameObject(name, typeof(RectTransform));

@@ -94,7 +94,7 @@ namespace Game.Tests
         {
             PageScene.Localize("id_friend_system_friends_adventurers_total_reward_ok_content", "{2} gold from helpers",
                 "id_title_settingspage", "Settings");
-            new GameObject("BackKey").AddComponent<BackKeyHandlerComponent>();
+            Assert.NotNull(ManagerList.Instance.GetComponent<BackKeyHandlerComponent>());
             ContentPageSystem content = m_Scene.Content;
             PlayerSystem.Instance.RewardGold = 30;
             int requests = Upsight.ContentRequests.Count;
