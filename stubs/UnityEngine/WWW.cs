@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.WWW: does the real work. file:// reads a file; http:// sends a GET, or a
 // POST when there is a body. Host.Frame waits for the requests in flight (up to Host.RequestWait seconds
-// of real time), so a reply from a server that answers arrives by the next frame.
+// of real time), so a reply from a server that answers arrives by the next frame; as in Unity, a request
+// is never seen done in the frame that made it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +15,7 @@ namespace UnityEngine
         private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         private static readonly List<Task> s_InFlight = new List<Task>();
         private readonly Task m_Task;
+        private readonly int m_StartFrame = Time.frameCount;
         private byte[] m_Bytes = new byte[0];
         private string m_Error;
 
@@ -74,7 +76,7 @@ namespace UnityEngine
         }
 
         public string url { get; private set; }
-        public bool isDone { get { return m_Task.IsCompleted; } }
+        public bool isDone { get { return Time.frameCount != m_StartFrame && m_Task.IsCompleted; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? m_Error : null; } }
         public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }

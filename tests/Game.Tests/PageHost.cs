@@ -73,6 +73,22 @@ namespace Game.Tests
             SSLocalization.Instance.Load(content);
         }
 
+        /// <summary>The scroll view a text page's prefab holds: a vertical scroll window whose
+        /// content lays out the texts, each with its layout element.</summary>
+        public static VerticalScrollWindow TextScroll(Transform page, params Text[] texts)
+        {
+            GameObject view = AssetChild("ScrollView", page);
+            ((RectTransform)view.transform).sizeDelta = new Vector2(600f, 300f);
+            var window = view.AddComponent<VerticalScrollWindow>();
+            window.GetComponent<ScrollRect>().content = (RectTransform)AssetChild("Content", view.transform).transform;
+            foreach (Text text in texts)
+            {
+                text.transform.SetParent(window.GetComponent<ScrollRect>().content, false);
+                text.gameObject.AddComponent<LayoutElement>();
+            }
+            return window;
+        }
+
         /// <summary>Hands these reply packets (id, schema) to the client as a reply of the server
         /// does: read through the reply registry into a group that the packet processors get.</summary>
         public static void Deliver(params object[] idThenData)
@@ -125,7 +141,8 @@ namespace Game.Tests
         public static Button Wire(Component script, string buttonName, UnityAction call)
         {
             Transform child = script.transform.Find(buttonName);
-            Button button = child != null ? child.GetComponent<Button>() : AssetChild(buttonName, script.transform).AddComponent<Button>();
+            GameObject go = child != null ? child.gameObject : AssetChild(buttonName, script.transform);
+            Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
             if (button.onClick.GetPersistentEventCount() == 0) button.onClick.AddPersistentListener(call);
             return button;
         }
