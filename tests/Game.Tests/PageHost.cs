@@ -127,8 +127,8 @@ namespace Game.Tests
             return prefab.GetComponent<T>() ?? prefab.AddComponent<T>();
         }
 
-        /// <summary>A child of a prefab: an object outside the scene, as the asset's own.</summary>
-        public static GameObject AssetChild(string name, Transform prefab)
+        /// <summary>A UI object outside the scene, as an asset is; under the prefab when one is given.</summary>
+        public static GameObject AssetChild(string name, Transform prefab = null)
         {
             var go = new GameObject(name, true);
             go.ReplaceTransform(typeof(RectTransform));
