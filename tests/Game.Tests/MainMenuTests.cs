@@ -65,5 +65,29 @@ namespace Game.Tests
             Assert.Equal("6/20", bar.Stamina.text);
             Assert.StartsWith("4:", bar.StaminaTime.text);
         }
+
+        [Fact]
+        public void ADayLaterTheMenuAsksOnceToLogInAgain()
+        {
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestCreateNewAccount("Tester"))));
+            int session = PlayerSystem.Instance.PlayerInfo.SessionID;
+            MainMenuPage menu = PageScene.ScenePage<MainMenuPage>(m_Scene.Content.transform.parent);
+            menu.m_PageSystem = m_Scene.Content;
+            Host.Frames(3);
+            Assert.Equal(0, m_Scene.MessageBox.transform.childCount);
+
+            Host.FrameTime = 24 * 3600f;
+            Host.Frame();
+            Host.FrameTime = 1f / 30f;
+            Assert.True(Host.RunUntil(() => m_Scene.MessageBox.transform.childCount > 0 && m_Scene.MessageBox.IsIdle, 300));
+            Assert.Equal("id_relogin_message_title", m_Scene.MessageBox.LastPage.name);
+            PageScene.Click(m_Scene.Box, "m_OKButton");
+            Assert.True(Host.RunUntil(() => m_Scene.Content.LastPage != null, 300));
+            Assert.Equal("ReloginPage", m_Scene.Content.LastPage.name);
+            Assert.Equal("Success", RunConnection(m_Scene.Box.GetComponent<ServerConnection>()));
+            Assert.NotEqual(session, PlayerSystem.Instance.PlayerInfo.SessionID);
+            Host.Frames(10);
+            Assert.Equal(0, m_Scene.MessageBox.transform.childCount);
+        }
     }
 }
