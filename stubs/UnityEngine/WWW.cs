@@ -1,9 +1,11 @@
 // Stand-in for UnityEngine.WWW: does the real work. file:// reads a file; http:// sends a GET, or a
 // POST when there is a body. Host.Frame waits for the requests in flight (up to Host.RequestWait seconds
-// of real time), so a reply from a server that answers arrives by the next frame.
+// of real time), so a reply from a server that answers arrives by the next frame, and, as in Unity,
+// never within the frame that sent the request.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -12,8 +14,9 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        private static readonly List<Task> s_InFlight = new List<Task>();
+        private static readonly List<WWW> s_InFlight = new List<WWW>();
         private readonly Task m_Task;
+        private bool m_Arrived;
         private byte[] m_Bytes = new byte[0];
         private string m_Error;
 
@@ -28,10 +31,11 @@ namespace UnityEngine
                 try { m_Bytes = File.ReadAllBytes(path); }
                 catch (Exception e) { m_Error = "Couldn't open file " + path + ": " + e.Message; }
                 m_Task = Task.CompletedTask;
+                m_Arrived = true;
                 return;
             }
             m_Task = Send(url, postData, headers);
-            lock (s_InFlight) s_InFlight.Add(m_Task);
+            lock (s_InFlight) s_InFlight.Add(this);
         }
 
         private async Task Send(string url, byte[] postData, Dictionary<string, string> headers)
@@ -64,17 +68,18 @@ namespace UnityEngine
         }
 
         /// <summary>Waits, in real time and at most the given seconds, for the requests in flight;
-        /// one that is still open then stays in flight.</summary>
+        /// one that is still open then stays in flight. Those that have finished are done from now on.</summary>
         internal static void WaitForRequests(float seconds)
         {
-            Task[] tasks;
-            lock (s_InFlight) tasks = s_InFlight.ToArray();
-            Task.WaitAll(tasks, TimeSpan.FromSeconds(seconds));
-            lock (s_InFlight) s_InFlight.RemoveAll(t => t.IsCompleted);
+            WWW[] open;
+            lock (s_InFlight) open = s_InFlight.ToArray();
+            Task.WaitAll(open.Select(w => w.m_Task).ToArray(), TimeSpan.FromSeconds(seconds));
+            foreach (WWW w in open) w.m_Arrived = w.m_Task.IsCompleted;
+            lock (s_InFlight) s_InFlight.RemoveAll(w => w.m_Arrived);
         }
 
         public string url { get; private set; }
-        public bool isDone { get { return m_Task.IsCompleted; } }
+        public bool isDone { get { return m_Arrived; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? m_Error : null; } }
         public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
