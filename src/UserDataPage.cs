@@ -234,7 +234,7 @@ namespace GalriVo.Inverse
 			{
 				string @string = SSLocalization.Instance.GetString("id_change_locale_page_double_confirm_yes_no_content");
 				@string = string.Format(@string, SSLocalization.Instance.GetCurrentLocaleDescription(), m_ChangeLocaleContentComponent.GetLocaleDescription());
-				UIUtility.ShowYesNoPage("id_change_locale_page_confirm_yes_no_title", @string, string.Empty, MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_QUESTION, OnLocaleConfirmChangeYes, OnNo, null);
+				UIUtility.ShowYesNoPage("id_change_name_page_confirm_yes_no_title", @string, string.Empty, MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_QUESTION, OnLocaleConfirmChangeYes, OnNo, null);
 			}
 		}
 
