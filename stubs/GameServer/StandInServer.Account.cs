@@ -75,15 +75,15 @@ namespace GameServer
             });
         }
 
-        /// <summary>Takes a code on a new device: the account gets a new private id there, the old
-        /// device's id stops working and the code is spent.</summary>
+        /// <summary>Takes a code (issued in capitals) on a new device: the account gets a new private id
+        /// there, the old device's id stops working and the code is spent.</summary>
         [Handles(261, WithoutSession = true)]
         private void ChangeDevice(Request request)
         {
             var move = request.Read<RequestInheritAccountSchema>();
             Player p = FindPlayer(move.PlayerID);
             if (p == null || string.IsNullOrEmpty(p.InheritCode) || p.InheritCodeExpires <= DateTime.UtcNow
-                || !string.Equals(p.InheritCode, move.InheritCode, StringComparison.OrdinalIgnoreCase))
+                || p.InheritCode != move.InheritCode)
             {
                 request.Error(ERROR_WRONG_INHERIT_CODE, "Wrong player id or device-change code");
                 return;

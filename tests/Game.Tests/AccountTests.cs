@@ -135,6 +135,7 @@ namespace Game.Tests
             var page = Push<InverseEntryPage>(PageSystem<UIPageSystem>("EntryPageSystem"), "InverseEntryPage");
             Assert.Equal("Failure", MoveDevice(page, old.PlayerID, "WRONG234"));
             Assert.False(login.HasPlayerInfo);
+            // Typed in lower case: the page sends it in capitals, as the code is issued.
             Assert.Equal("Success", MoveDevice(page, old.PlayerID, old.ChangeDeviceCode.ToLowerInvariant()));
             Assert.Equal("Login", login.FlowControlFSM.Fsm.ReceivedEvents.Last());
             login.Login();
