@@ -45,7 +45,8 @@ namespace Game.Tests
 
         /// <summary>
         /// Plays the connection FSM without retries: "Request" makes the request, and the first
-        /// outcome event calls the handler the FSM calls for it. Returns that event.
+        /// outcome event calls the handler the FSM calls for it, then the FSM's exit: the exit
+        /// callback and the connection UI destroyed. Returns that event.
         /// </summary>
         protected static string RunConnection(ServerConnection connection, int maxFrames = 300)
         {
@@ -54,14 +55,18 @@ namespace Game.Tests
             {
                 for (; seen < events.Count; seen++)
                 {
-                    switch (events[seen])
+                    string outcome = events[seen];
+                    switch (outcome)
                     {
-                        case "Request": connection.MakeRequest(); break;
-                        case "Success": connection.HandleConnectionSucceeded(); connection.OnExit(); return events[seen];
-                        case "TimeOut": connection.HandleConnectionTimeOut(); connection.OnExit(); return events[seen];
-                        case "Maintenance": connection.OnExit(); return events[seen];
-                        default: connection.HandleConnectionFailed(); connection.OnExit(); return events[seen];
+                        case "Request": connection.MakeRequest(); continue;
+                        case "Success": connection.HandleConnectionSucceeded(); break;
+                        case "TimeOut": connection.HandleConnectionTimeOut(); break;
+                        case "Maintenance": break;
+                        default: connection.HandleConnectionFailed(); break;
                     }
+                    connection.OnExit();
+                    Object.Destroy(connection.gameObject);
+                    return outcome;
                 }
             }
             return null;
