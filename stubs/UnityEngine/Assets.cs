@@ -36,8 +36,9 @@ namespace UnityEngine
         public void SetInt(string name, int value) { m_Properties[name] = value; }
     }
 
-    /// <summary>A downloaded bundle. No bundle format exists here: it holds one blank placeholder
-    /// prefab named after the bundle's file.</summary>
+    /// <summary>A downloaded bundle. No bundle format exists here: it holds a blank placeholder
+    /// prefab, texture and audio clip, each named after the bundle's file (what an icon, a Spine
+    /// model or a sound bundle gives).</summary>
     public class AssetBundle : Object
     {
         [NonSerialized] private Object[] m_Assets;
@@ -46,7 +47,7 @@ namespace UnityEngine
             string file = url.Substring(url.LastIndexOfAny(new[] { '/', '\\' }) + 1);
             int dot = file.IndexOf('.');
             name = dot < 0 ? file : file.Substring(0, dot);
-            m_Assets = new Object[] { new GameObject(name, true) };
+            m_Assets = new Object[] { new GameObject(name, true), new Texture2D(2, 2) { name = name }, new AudioClip { name = name } };
         }
         public Object[] LoadAllAssets() { return (Object[])m_Assets.Clone(); }
         /// <summary>With true, the objects loaded from the bundle are destroyed too.</summary>

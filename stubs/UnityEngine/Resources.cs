@@ -1,9 +1,11 @@
 // Stand-in for UnityEngine.Resources and the asset types. A file under the Resources folder shipped
 // with the game code loads as a TextAsset; art (Sprite, Texture2D, AudioClip, Font, Material, Shader,
-// RuntimeAnimatorController, ...) is a blank placeholder named after its path; a prefab is a
-// placeholder GameObject named after the path's last part, carrying the project's MonoBehaviour of
-// that name (or of that name and "Component", the project's naming) when there is one, with its
-// empty serialized object fields filled by blank placeholders.
+// RuntimeAnimatorController, ...) is a blank placeholder named, as in Unity, after the path's last
+// part; the sprites of a sprite sheet (LoadAll<Sprite>) are those its text file beside the code
+// lists, one name a line (src/Resources/Sprites/Core.txt), else one named after the sheet; a prefab
+// is a placeholder GameObject named after the path's last part, carrying the project's
+// MonoBehaviour of that name (or of that name and "Component", the project's naming) when there is
+// one, with its empty serialized object fields filled by blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -104,6 +106,10 @@ namespace UnityEngine
 
         public static T[] LoadAll<T>(string path) where T : Object
         {
+            string sheet = typeof(T) == typeof(Sprite) ? FindFile(path) : null;
+            if (sheet != null)
+                return File.ReadAllLines(sheet).Select(l => l.Trim()).Where(l => l.Length > 0)
+                    .Select(name => Load<T>(path + "/" + name)).ToArray();
             T one = Load<T>(path);
             return one == null ? new T[0] : new[] { one };
         }
@@ -126,11 +132,11 @@ namespace UnityEngine
             return Blank(type, path);
         }
 
-        /// <summary>A blank asset of an art type, named after the path.</summary>
+        /// <summary>A blank asset of an art type, named after the path's last part.</summary>
         internal static Object Blank(Type type, string path)
         {
             Object o = type == typeof(Texture2D) ? new Texture2D(2, 2) : (Object)Activator.CreateInstance(type, true);
-            o.name = path;
+            o.name = path.Substring(path.LastIndexOf('/') + 1);
             return o;
         }
 
@@ -144,7 +150,7 @@ namespace UnityEngine
             if (script != null)
             {
                 Component c = go.AddComponent(script);
-                FillFields(c, go, ui);
+                FillFields(c, go, ui, 0);
             }
             return go;
         }
@@ -162,7 +168,9 @@ namespace UnityEngine
             return null;
         }
 
-        private static void FillFields(Component c, GameObject go, bool ui)
+        /// <summary>Fills a script's empty object fields; a project script added for one gets its own
+        /// filled in turn, a few levels deep (a page's LoadingBar gets its Images).</summary>
+        private static void FillFields(Component c, GameObject go, bool ui, int depth)
         {
             foreach (FieldInfo f in Object.SerializedFields(c.GetType()))
             {
@@ -175,7 +183,11 @@ namespace UnityEngine
                     go.transform.m_Children.Add(child.transform);
                     if (f.FieldType == typeof(GameObject)) f.SetValue(c, child);
                     else if (!f.FieldType.IsAbstract && !f.FieldType.IsInterface)
-                        f.SetValue(c, typeof(Transform).IsAssignableFrom(f.FieldType) ? child.ReplaceTransform(f.FieldType) : child.AddComponent(f.FieldType));
+                    {
+                        Component added = typeof(Transform).IsAssignableFrom(f.FieldType) ? child.ReplaceTransform(f.FieldType) : child.AddComponent(f.FieldType);
+                        f.SetValue(c, added);
+                        if (depth < 3 && f.FieldType.Assembly != typeof(Object).Assembly) FillFields(added, child, ui, depth + 1);
+                    }
                 }
                 else if (!f.FieldType.IsAbstract)
                 {
