@@ -14,9 +14,9 @@ namespace Game.Tests
     public class ContentTests : ServerTest
     {
         /// <summary>The entry scene's login manager, with its flow FSM, runs its "Patch" state.</summary>
-        private LoginManager StartAndPatch()
+        private LoginManager StartAndPatch(string serverHost = null)
         {
-            ContentManager.SERVER_HOST = Server.Address;
+            ContentManager.SERVER_HOST = serverHost ?? Server.Address;
             ContentManager.PATCH_VERSION = "1";
             new GameObject("Content").AddComponent<ContentPageSystem>();
             var go = new GameObject("LoginManager");
@@ -98,6 +98,22 @@ namespace Game.Tests
             Assert.True(ContentHost.RunUntil(() => IsPatched(login)));
             AssertEveryFileSaved();
             Assert.Equal("Ardin", ContentManager.Instance.GetUnitContent(1).baseContent.name);
+        }
+
+        [Fact]
+        public void AFailedPatchShowsTheErrorBoxWhoseOKPatchesAgain()
+        {
+            new GameObject("MessageBox").AddComponent<UIPageSystem>();
+            new GameObject("MessageBoxCanvas");
+            LoginManager login = StartAndPatch("http://127.0.0.1:" + FreePort() + "/");
+            MessageBoxComponent box = null;
+            Assert.True(ContentHost.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<MessageBoxComponent>()) != null));
+            Assert.Equal(1, login.FlowControlFSM.Fsm.ReceivedEvents.Count);
+
+            ContentManager.SERVER_HOST = Server.Address;
+            box.OnOKEvent();
+            Assert.True(ContentHost.RunUntil(() => IsPatched(login)));
+            AssertEveryFileSaved();
         }
 
         [Fact]
