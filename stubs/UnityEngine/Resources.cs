@@ -168,13 +168,15 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Fills a script's empty object fields; a project script added for one gets its own
-        /// filled in turn, a few levels deep (a page's LoadingBar gets its Images).</summary>
+        /// <summary>Fills a script's empty object fields; a project script added for one gets its
+        /// fields of engine types filled in turn (a page's LoadingBar gets its Images).</summary>
         private static void FillFields(Component c, GameObject go, bool ui, int depth)
         {
             foreach (FieldInfo f in Object.SerializedFields(c.GetType()))
             {
                 if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.GetValue(c) as Object != null) continue;
+                bool project = f.FieldType.Assembly != typeof(Object).Assembly;
+                if (depth > 0 && project) continue;
                 if (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))
                 {
                     GameObject child = new GameObject(f.Name, true);
@@ -186,7 +188,7 @@ namespace UnityEngine
                     {
                         Component added = typeof(Transform).IsAssignableFrom(f.FieldType) ? child.ReplaceTransform(f.FieldType) : child.AddComponent(f.FieldType);
                         f.SetValue(c, added);
-                        if (depth < 3 && f.FieldType.Assembly != typeof(Object).Assembly) FillFields(added, child, ui, depth + 1);
+                        if (project) FillFields(added, child, ui, depth + 1);
                     }
                 }
                 else if (!f.FieldType.IsAbstract)
