@@ -57,7 +57,7 @@ namespace Game.Tests
 
             AssertEveryFileSaved();
             int files = StandInServer.Content.PatchContents.Sum(c => c.resources.Count);
-            Assert.Equal(files, Server.ServedFiles.Distinct().Count());
+            Assert.Equal(files, Server.ServedFiles.Count);
             Assert.Equal(1f, page.LoadingBar.FillRight.fillAmount);
             Assert.True(ContentHost.RunUntil(() => page == null));
 
