@@ -37,8 +37,8 @@ namespace UnityEngine
     }
 
     /// <summary>A downloaded bundle. No bundle format exists here: it holds a blank placeholder
-    /// prefab, texture and audio clip, each named after the bundle's file (what an icon, a Spine
-    /// model or a sound bundle gives).</summary>
+    /// prefab (carrying a SkeletonAnimation in a Spine model's bundle), texture and audio clip, each
+    /// named after the bundle's file (what an icon, a Spine model or a sound bundle gives).</summary>
     public class AssetBundle : Object
     {
         [NonSerialized] private Object[] m_Assets;
@@ -47,7 +47,9 @@ namespace UnityEngine
             string file = url.Substring(url.LastIndexOfAny(new[] { '/', '\\' }) + 1);
             int dot = file.IndexOf('.');
             name = dot < 0 ? file : file.Substring(0, dot);
-            m_Assets = new Object[] { new GameObject(name, true), new Texture2D(2, 2) { name = name }, new AudioClip { name = name } };
+            var model = new GameObject(name, true);
+            if (name.EndsWith("spine", StringComparison.Ordinal)) model.AddComponent<SkeletonAnimation>();
+            m_Assets = new Object[] { model, new Texture2D(2, 2) { name = name }, new AudioClip { name = name } };
         }
         public Object[] LoadAllAssets() { return (Object[])m_Assets.Clone(); }
         /// <summary>With true, the objects loaded from the bundle are destroyed too.</summary>

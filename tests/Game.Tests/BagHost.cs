@@ -1,0 +1,129 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using GalriVo.Inverse;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The host's part for the bag, hero and team jobs: the page scene with the header's right and
+    /// sell buttons, the content loaded, the shared systems started as the entry scene starts them,
+    /// a new account logged in (its bag and teams received), and the bag grid's cell asset.
+    /// </summary>
+    public abstract class BagHost : ServerTest
+    {
+        internal readonly PageScene Scene;
+
+        protected BagHost()
+        {
+            Scene = new PageScene();
+            Transform header = Scene.BackButton.transform.parent;
+            GameObject right = PageScene.UI("RightButton", header);
+            right.AddComponent<PageEdgeRightButton>();
+            right.AddComponent<PageEdgeButtonGroup>().ContentPageSystem = Scene.Content;
+            Scene.Content.RightButton = right;
+            Scene.Content.SellButton = PageScene.UI("SellButton", header);
+            Scene.Content.SellButton.AddComponent<Button>();
+
+            var bagPage = Prefab<BagPage>();
+            Prefab<HeroDetailPage>();
+            VerticalInfiniteScrollWindow window = bagPage.BagUI.ScrollWindow;
+            if (window.ItemTemplate == null)
+            {
+                bagPage.SortOption.SetActive(false);
+                ((RectTransform)window.transform).sizeDelta = new Vector2(500f, 400f);
+                window.ColumnCount = 5;
+                window.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/BagItem");
+                ((RectTransform)window.ItemTemplate.transform).sizeDelta = new Vector2(100f, 100f);
+            }
+
+            MainMenuPage menu = PageScene.ScenePage<MainMenuPage>(Scene.Content.transform.parent);
+            menu.m_PageSystem = Scene.Content;
+            ContentHost.Load(Server);
+            ManagerList.Instance.Initialize();
+            Host.Frame();
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestCreateNewAccount("Tester"))));
+            Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady && TeamSystem.Instance.IsTeamSystemReady));
+        }
+
+        /// <summary>The prefab of that page, with the elements of its scripts' arrays of UI parts
+        /// (gems, slots, faces) filled, as the asset holds them.</summary>
+        protected static T Prefab<T>() where T : UIPage
+        {
+            T page = PageScene.Prefab<T>(PathConfig.UI_PAGES_PATH + typeof(T).Name);
+            foreach (MonoBehaviour script in page.GetComponentsInChildren<MonoBehaviour>(true)) FillArrays(script);
+            return page;
+        }
+
+        protected static void FillArrays(Component script)
+        {
+            foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (!(f.GetValue(script) is Object[] parts)) continue;
+                Type type = f.FieldType.GetElementType();
+                for (int i = 0; i < parts.Length; i++)
+                {
+                    if (parts[i] != null) continue;
+                    GameObject part = PageScene.AssetChild(f.Name + i, script.transform);
+                    parts[i] = type == typeof(GameObject) ? part : type == typeof(RectTransform) ? part.transform : part.AddComponent(type);
+                }
+            }
+        }
+
+        protected GameServer.Player Player
+        {
+            get { return Server.FindPlayer(PlayerSystem.Instance.PlayerInfo.PlayerID); }
+        }
+
+        protected T Push<T>(UIPageSystem system, string name, string id = null) where T : UIPage
+        {
+            Assert.True(system.PushPage(name, id ?? name, false));
+            Assert.True(Host.RunUntil(() => system.IsIdle, 300));
+            return system.LastPage.GetComponent<T>();
+        }
+
+        /// <summary>The grid's cells as they now show, in order.</summary>
+        protected static BagItem[] Cells(BagUI bag)
+        {
+            Transform content = bag.ScrollWindow.ContentRect;
+            return Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).GetComponent<BagItem>())
+                .Where(c => c.gameObject.activeSelf).ToArray();
+        }
+
+        protected static BagItem Cell(BagUI bag, ulong guid)
+        {
+            return Cells(bag).First(c => c.Data.GUID == guid && !c.Data.IsEmptyItem);
+        }
+
+        /// <summary>A tap on the cell, as the EventSystem hands it to its event behaviour.</summary>
+        protected static void Tap(BagItem cell)
+        {
+            var tap = new PointerEventData(EventSystem.current) { clickCount = 1, pointerPress = cell.EventHandler.gameObject };
+            cell.EventHandler.OnPointerDown(tap);
+            cell.EventHandler.OnPointerUp(tap);
+        }
+
+        /// <summary>A press held for more than a second, then released.</summary>
+        protected static void LongPress(BagItem cell)
+        {
+            var press = new PointerEventData(EventSystem.current) { clickCount = 1, pointerPress = cell.EventHandler.gameObject };
+            cell.EventHandler.OnPointerDown(press);
+            Host.Frames(40);
+            cell.EventHandler.OnPointerUp(press);
+        }
+
+        /// <summary>Plays the connection FSM of the request the pages make next.</summary>
+        protected static string Answer()
+        {
+            Func<ServerConnection> made = () => Object.FindObjectsOfType<ServerConnection>().SingleOrDefault(c => c.FSM.Fsm.ReceivedEvents.Count == 1);
+            Assert.True(Host.RunUntil(() => made() != null, 300), "no request");
+            ServerConnection connection = made();
+            return RunConnection(connection);
+        }
+    }
+}
