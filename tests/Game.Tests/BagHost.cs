@@ -30,18 +30,10 @@ namespace Game.Tests
             Scene.Content.SellButton = PageScene.UI("SellButton", header);
             Scene.Content.SellButton.AddComponent<Button>();
 
-            var bagPage = Prefab<BagPage>();
+            Prefab<BagPage>().SortOption.SetActive(false);
+            Grid(Prefab<BagPage>().BagUI);
+            Grid(Prefab<HeroPowerupPage>().BagUI);
             Prefab<HeroDetailPage>();
-            VerticalInfiniteScrollWindow window = bagPage.BagUI.ScrollWindow;
-            if (window.ItemTemplate == null)
-            {
-                bagPage.SortOption.SetActive(false);
-                ((RectTransform)window.transform).sizeDelta = new Vector2(500f, 400f);
-                window.ColumnCount = 5;
-                window.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/BagItem");
-                ((RectTransform)window.ItemTemplate.transform).sizeDelta = new Vector2(100f, 100f);
-            }
-
             MainMenuPage menu = PageScene.ScenePage<MainMenuPage>(Scene.Content.transform.parent);
             menu.m_PageSystem = Scene.Content;
             ContentHost.Load(Server);
@@ -73,6 +65,17 @@ namespace Game.Tests
                     parts[i] = type == typeof(GameObject) ? part : type == typeof(RectTransform) ? part.transform : part.AddComponent(type);
                 }
             }
+        }
+
+        /// <summary>The bag grid of a page asset: its size, five columns and the cell asset.</summary>
+        private static void Grid(BagUI bag)
+        {
+            VerticalInfiniteScrollWindow window = bag.ScrollWindow;
+            if (window.ItemTemplate != null) return;
+            ((RectTransform)window.transform).sizeDelta = new Vector2(500f, 400f);
+            window.ColumnCount = 5;
+            window.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/BagItem");
+            ((RectTransform)window.ItemTemplate.transform).sizeDelta = new Vector2(100f, 100f);
         }
 
         protected GameServer.Player Player

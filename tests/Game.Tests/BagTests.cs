@@ -86,5 +86,40 @@ namespace Game.Tests
             ItemDetailPage itemDetail = Scene.Content.LastPage.GetComponent<ItemDetailPage>();
             Assert.Equal(ore, itemDetail.ItemData.GUID);
         }
+    
+        [Fact]
+        public void SellingTheChosenItemsRemovesThemAndAddsTheirGoldAndSoul()
+        {
+            GameServer.Player player = Player;
+            ulong[] ores = player.Items.Where(i => i.ItemID == 101).Select(i => i.GUID).ToArray();
+            ulong crystal = player.Items.Single(i => i.ItemID == 102).GUID;
+            player.FindItem(ores[1]).Locked = true;
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
+            Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
+            BagPage page = Push<BagPage>(Scene.Content, "BagPage");
+
+            Scene.Content.SellButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.True(Host.RunUntil(() => page.Confirm.gameObject.activeSelf && page.BagItemCount.text == "0/8", 300));
+            Tap(Cell(page.BagUI, ores[1]));
+            Tap(Cell(page.BagUI, player.Items[0].GUID));
+            Assert.Equal("0/8", page.BagItemCount.text);
+            Tap(Cell(page.BagUI, ores[0]));
+            Tap(Cell(page.BagUI, crystal));
+            Assert.Equal("2/8", page.BagItemCount.text);
+
+            page.OnConfirmButtonClick();
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.transform.childCount > 0, 300));
+            Assert.Equal("+400", page.SellGoldAmount.text);
+            Assert.Equal("+20", page.SellSoulAmount.text);
+            PageScene.Click(Scene.Box, "m_YesButton");
+            Assert.Equal("Success", Answer());
+            Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
+            Assert.Equal(1400u, BagSystem.Instance.Gold);
+            Assert.Equal(120u, BagSystem.Instance.Soul);
+            Assert.Null(BagSystem.Instance.BagInfoObject.GetUnitInfoByGUID(ores[0]));
+            Assert.Null(player.FindItem(crystal));
+            Assert.DoesNotContain(Cells(page.BagUI), c => c.Data.GUID == ores[0] || c.Data.GUID == crystal);
+            Assert.Equal("0/8", page.BagItemCount.text);
+        }
     }
 }
