@@ -13,15 +13,18 @@ namespace Game.Tests
     /// <summary>
     /// The host's part for the bag, hero and team jobs: the page scene with the header's right and
     /// sell buttons, the content loaded, the shared systems started as the entry scene starts them,
-    /// a new account logged in (its bag and teams received), and the bag grid's cell asset.
+    /// a new account logged in (its bag and teams received), and the bag grid's cell asset. Each test
+    /// starts as a fresh client process.
     /// </summary>
-    public abstract class BagHost : ServerTest
+    public abstract class BagHost : AccountHost
     {
         internal readonly PageScene Scene;
 
         protected BagHost()
         {
             Scene = new PageScene();
+            // As in the entry scene: a box opened from another box's button waits for it to close.
+            Scene.MessageBox.EnableQueuedTask = true;
             Transform header = Scene.BackButton.transform.parent;
             GameObject right = PageScene.UI("RightButton", header);
             right.AddComponent<PageEdgeRightButton>();
@@ -83,7 +86,7 @@ namespace Game.Tests
             get { return Server.FindPlayer(PlayerSystem.Instance.PlayerInfo.PlayerID); }
         }
 
-        protected T Push<T>(UIPageSystem system, string name, string id = null) where T : UIPage
+        protected static T Open<T>(UIPageSystem system, string name, string id = null) where T : UIPage
         {
             Assert.True(system.PushPage(name, id ?? name, false));
             Assert.True(Host.RunUntil(() => system.IsIdle, 300));
@@ -121,7 +124,7 @@ namespace Game.Tests
         }
 
         /// <summary>Plays the connection FSM of the request the pages make next.</summary>
-        protected static string Answer()
+        protected static string Reply()
         {
             Func<ServerConnection> made = () => Object.FindObjectsOfType<ServerConnection>().SingleOrDefault(c => c.FSM.Fsm.ReceivedEvents.Count == 1);
             Assert.True(Host.RunUntil(() => made() != null, 300), "no request");

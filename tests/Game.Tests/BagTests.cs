@@ -26,7 +26,7 @@ namespace Game.Tests
             Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
             Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
 
-            BagPage page = Push<BagPage>(Scene.Content, "BagPage");
+            BagPage page = Open<BagPage>(Scene.Content, "BagPage");
             Assert.Equal("7/50", page.BagItemCount.text);
             Assert.Equal(new uint[] { 1, 3, 2 }, Shown(page, UICardItem.CardItemType.Hero));
             Assert.Equal(new[] { "Hero", "Hero", "Hero", "Material", "Material", "Material", "Equipment", "EmptyBlock" },
@@ -76,7 +76,7 @@ namespace Game.Tests
             Assert.Same(BagSystem.Instance.BagInfoObject.GetHeroByGUID(lyra), detail.HeroInfo);
             detail.HeroInfoUI.SwitchLockStatus();
             Scene.BackButton.onClick.Invoke();
-            Assert.Equal("Success", Answer());
+            Assert.Equal("Success", Reply());
             Assert.True(player.Items[1].Locked);
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage == page.gameObject, 300));
 
@@ -96,7 +96,7 @@ namespace Game.Tests
             player.FindItem(ores[1]).Locked = true;
             Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
             Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
-            BagPage page = Push<BagPage>(Scene.Content, "BagPage");
+            BagPage page = Open<BagPage>(Scene.Content, "BagPage");
 
             Scene.Content.SellButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             Assert.True(Host.RunUntil(() => page.Confirm.gameObject.activeSelf && page.BagItemCount.text == "0/8", 300));
@@ -112,7 +112,7 @@ namespace Game.Tests
             Assert.Equal("+400", page.SellGoldAmount.text);
             Assert.Equal("+20", page.SellSoulAmount.text);
             PageScene.Click(Scene.Box, "m_YesButton");
-            Assert.Equal("Success", Answer());
+            Assert.Equal("Success", Reply());
             Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
             Assert.Equal(1400u, BagSystem.Instance.Gold);
             Assert.Equal(120u, BagSystem.Instance.Soul);

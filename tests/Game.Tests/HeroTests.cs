@@ -21,7 +21,7 @@ namespace Game.Tests
             GameServer.Player player = Player;
             ulong ardin = player.Items[0].GUID, lyra = player.Items[1].GUID;
             ulong ore = player.Items.First(i => i.ItemID == 101).GUID, crystal = player.Items.Single(i => i.ItemID == 102).GUID;
-            BagPage bag = Push<BagPage>(Scene.Content, "BagPage");
+            BagPage bag = Open<BagPage>(Scene.Content, "BagPage");
             Tap(Cell(bag.BagUI, ardin));
             Assert.True(Host.RunUntil(() => Scene.Cover.IsIdle && Scene.Cover.LastPage != null, 300));
             Scene.Cover.LastPage.GetComponent<ItemMenuPage>().PushPowerUpPage();
@@ -35,7 +35,7 @@ namespace Game.Tests
             page.OnConfirmButtonClicked();
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.transform.childCount > 0, 300));
             PageScene.Click(Scene.Box, "m_YesButton");
-            Assert.Equal("Success", Answer());
+            Assert.Equal("Success", Reply());
             Assert.True(Host.RunUntil(() => Scene.Cover.IsIdle && Scene.Cover.LastPage != null, 300));
             PowerUpAnimationPage animation = Scene.Cover.LastPage.GetComponent<PowerUpAnimationPage>();
             Assert.Equal("+250", animation.AddExp.text);
@@ -57,7 +57,7 @@ namespace Game.Tests
             detail.OnUpgradeButtonClick();
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.transform.childCount > 0, 300));
             PageScene.Click(Scene.Box, "m_YesButton");
-            Assert.Equal("Success", Answer());
+            Assert.Equal("Success", Reply());
             Assert.Equal(1, hero.UnlockAbilityIndex);
             Assert.Equal(1, player.FindItem(ardin).UnlockSkillNumber);
             Assert.Equal(300u, BagSystem.Instance.Gold);
@@ -71,6 +71,43 @@ namespace Game.Tests
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null
                 && Scene.MessageBox.LastPage.name == "id_failed_to_unlock_ability_no_gold_title", 300));
             Assert.Equal(0, player.FindItem(lyra).UnlockSkillNumber);
+        }
+    
+        [Fact]
+        public void PowerUpRefusesTooLittleGoldAndAnExactLevelEmptiesTheBar()
+        {
+            GameServer.Player player = Player;
+            ulong ardin = player.Items[0].GUID;
+            ulong[] ores = player.Items.Where(i => i.ItemID == 101).Select(i => i.GUID).ToArray();
+            player.Gold = 100;
+            player.Items[0].Experience = 50;
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
+            Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
+            HeroPowerupPage page = Open<HeroPowerupPage>(Scene.Content, "HeroPowerupPage", ardin.ToString());
+
+            Tap(Cell(page.BagUI, ores[0]));
+            Tap(Cell(page.BagUI, ores[1]));
+            page.OnConfirmButtonClicked();
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
+            PageScene.Click(Scene.Box, "m_YesButton");
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null
+                && Scene.MessageBox.LastPage.name == "id_hero_power_up_page_confirm_error_title", 300));
+            Assert.Empty(Object.FindObjectsOfType<ServerConnection>());
+            PageScene.Click(Scene.Box, "m_OKButton");
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage == null, 300));
+
+            Tap(Cell(page.BagUI, ores[1]));
+            page.OnConfirmButtonClicked();
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
+            PageScene.Click(Scene.Box, "m_YesButton");
+            Assert.Equal("Success", Reply());
+            Assert.True(Host.RunUntil(() => Scene.Cover.IsIdle && Scene.Cover.LastPage != null, 300));
+            PowerUpAnimationPage animation = Scene.Cover.LastPage.GetComponent<PowerUpAnimationPage>();
+            Assert.True(Host.RunUntil(() => animation.IsAnimationFinish, 600));
+            Assert.Equal("2", animation.CurLevel.text);
+            Assert.Equal(0f, animation.Fill.fillAmount);
+            Assert.Equal(0u, player.Gold);
+            Assert.Equal(2, player.Items[0].Level);
         }
     }
 }
