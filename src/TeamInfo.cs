@@ -462,8 +462,8 @@ namespace GalriVo.Inverse
 
 			public int SelectAbilityIndex
 			{
-				get { return AvilableAbilityIndex; }
-				set { return; }
+				get;
+				set;
 			}
 
             public int AvilableAbilityIndex

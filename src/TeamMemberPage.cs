@@ -625,7 +625,6 @@ namespace GalriVo.Inverse
                 BagUI.UpdateUI();
             }
 
-            // Calling this again makes the cumulative Places rotation grow on every reactivation.
             UpdateTeamInfo();
 
             SetOuterButtons();

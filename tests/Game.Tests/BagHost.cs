@@ -19,6 +19,8 @@ namespace Game.Tests
     public abstract class BagHost : AccountHost
     {
         internal readonly PageScene Scene;
+        /// <summary>The main menu, whose buttons switch the content pages.</summary>
+        protected readonly MainMenuPage Menu;
 
         protected BagHost()
         {
@@ -36,9 +38,21 @@ namespace Game.Tests
             Prefab<BagPage>().SortOption.SetActive(false);
             Grid(Prefab<BagPage>().BagUI);
             Grid(Prefab<HeroPowerupPage>().BagUI);
+            Grid(Prefab<TeamMemberPage>().BagUI);
+            foreach (Image member in Prefab<TeamMemberPage>().Members)
+                if (member.GetComponent<ClickDetector>() == null) member.gameObject.AddComponent<ClickDetector>();
             Prefab<HeroDetailPage>();
-            MainMenuPage menu = PageScene.ScenePage<MainMenuPage>(Scene.Content.transform.parent);
-            menu.m_PageSystem = Scene.Content;
+            ScrollWindow teams = Prefab<EditTeamPage>().TeamUI.ScrollWindow;
+            if (teams.ItemTemplate == null)
+            {
+                ((RectTransform)teams.transform).sizeDelta = new Vector2(600f, 400f);
+                teams.ScrollRect.content = (RectTransform)PageScene.AssetChild("Content", teams.transform).transform;
+                teams.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/EditTeamItem");
+                teams.ItemTemplate.AddComponent<LayoutElement>();
+                FillArrays(teams.ItemTemplate.GetComponent<EditTeamItem>());
+            }
+            Menu = PageScene.ScenePage<MainMenuPage>(Scene.Content.transform.parent);
+            Menu.m_PageSystem = Scene.Content;
             ContentHost.Load(Server);
             ManagerList.Instance.Initialize();
             Host.Frame();
