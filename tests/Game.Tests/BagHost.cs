@@ -25,8 +25,10 @@ namespace Game.Tests
         protected BagHost()
         {
             Scene = new PageScene();
-            // As in the entry scene: a box opened from another box's button waits for it to close.
+            // As the scene holds them: a box opened from another box's button waits for it to close,
+            // and a content page whose end fails (a team that does not verify) stays.
             Scene.MessageBox.EnableQueuedTask = true;
+            Scene.Content.StuckPage = true;
             Transform header = Scene.BackButton.transform.parent;
             GameObject right = PageScene.UI("RightButton", header);
             right.AddComponent<PageEdgeRightButton>();
@@ -42,6 +44,7 @@ namespace Game.Tests
             foreach (Image member in Prefab<TeamMemberPage>().Members)
                 if (member.GetComponent<ClickDetector>() == null) member.gameObject.AddComponent<ClickDetector>();
             Prefab<HeroDetailPage>();
+            Prefab<ItemMenuPage>();
             ScrollWindow teams = Prefab<EditTeamPage>().TeamUI.ScrollWindow;
             if (teams.ItemTemplate == null)
             {
@@ -49,7 +52,7 @@ namespace Game.Tests
                 teams.ScrollRect.content = (RectTransform)PageScene.AssetChild("Content", teams.transform).transform;
                 teams.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/EditTeamItem");
                 teams.ItemTemplate.AddComponent<LayoutElement>();
-                FillArrays(teams.ItemTemplate.GetComponent<EditTeamItem>());
+                FillParts(teams.ItemTemplate.GetComponent<EditTeamItem>());
             }
             Menu = PageScene.ScenePage<MainMenuPage>(Scene.Content.transform.parent);
             Menu.m_PageSystem = Scene.Content;
@@ -60,19 +63,25 @@ namespace Game.Tests
             Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady && TeamSystem.Instance.IsTeamSystemReady));
         }
 
-        /// <summary>The prefab of that page, with the elements of its scripts' arrays of UI parts
-        /// (gems, slots, faces) filled, as the asset holds them.</summary>
+        /// <summary>The prefab of that page as the asset holds it: the elements of its scripts'
+        /// arrays of UI parts (gems, slots, faces) and their bag cards filled.</summary>
         protected static T Prefab<T>() where T : UIPage
         {
             T page = PageScene.Prefab<T>(PathConfig.UI_PAGES_PATH + typeof(T).Name);
-            foreach (MonoBehaviour script in page.GetComponentsInChildren<MonoBehaviour>(true)) FillArrays(script);
+            foreach (MonoBehaviour script in page.GetComponentsInChildren<MonoBehaviour>(true)) FillParts(script);
             return page;
         }
 
-        protected static void FillArrays(Component script)
+        protected static void FillParts(Component script)
         {
             foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
+                if (f.FieldType == typeof(BagItem) && f.GetValue(script) as Object == null)
+                {
+                    GameObject card = Resources.Load<GameObject>("Prefabs/UI/" + script.GetType().Name + "/" + f.Name + "/BagItem");
+                    card.transform.SetParent(script.transform, false);
+                    f.SetValue(script, card.GetComponent<BagItem>());
+                }
                 if (!(f.GetValue(script) is Object[] parts)) continue;
                 Type type = f.FieldType.GetElementType();
                 for (int i = 0; i < parts.Length; i++)

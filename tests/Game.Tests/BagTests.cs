@@ -69,6 +69,13 @@ namespace Game.Tests
             Assert.False(menu.ItemInfoUI.gameObject.activeSelf);
             menu.OnCancelButtonClicked();
             Assert.True(Host.RunUntil(() => Scene.Cover.IsIdle && Scene.Cover.LastPage == null, 300));
+            Tap(Cell(page.BagUI, player.Items.Single(i => i.ItemID == 201).GUID));
+            Assert.True(Host.RunUntil(() => Scene.Cover.IsIdle && Scene.Cover.LastPage != null, 300));
+            menu = Scene.Cover.LastPage.GetComponent<ItemMenuPage>();
+            Assert.True(menu.EquipmentInfoUI.gameObject.activeSelf);
+            Assert.False(menu.HeroInfoUI.gameObject.activeSelf || menu.Detail.gameObject.activeSelf);
+            menu.OnCancelButtonClicked();
+            Assert.True(Host.RunUntil(() => Scene.Cover.IsIdle && Scene.Cover.LastPage == null, 300));
 
             LongPress(Cell(page.BagUI, lyra));
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
@@ -85,6 +92,10 @@ namespace Game.Tests
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage != page.gameObject, 300));
             ItemDetailPage itemDetail = Scene.Content.LastPage.GetComponent<ItemDetailPage>();
             Assert.Equal(ore, itemDetail.ItemData.GUID);
+            itemDetail.ItemInfoUI.SwitchLockStatus();
+            Scene.BackButton.onClick.Invoke();
+            Assert.Equal("Success", Reply());
+            Assert.True(player.FindItem(ore).Locked);
         }
     
         [Fact]
@@ -120,6 +131,24 @@ namespace Game.Tests
             Assert.Null(player.FindItem(crystal));
             Assert.DoesNotContain(Cells(page.BagUI), c => c.Data.GUID == ores[0] || c.Data.GUID == crystal);
             Assert.Equal("0/8", page.BagItemCount.text);
+        }
+    
+        [Fact]
+        public void ASaleTheServerRefusesSendsThePlayerToLogInAgain()
+        {
+            ulong ore = Player.Items.First(i => i.ItemID == 101).GUID;
+            BagPage page = Open<BagPage>(Scene.Content, "BagPage");
+            page.OnSellButtonClick();
+            Assert.True(Host.RunUntil(() => page.Confirm.gameObject.activeSelf && page.BagItemCount.text == "0/8", 300));
+            Tap(Cell(page.BagUI, ore));
+            Player.FindItem(ore).Locked = true;
+            page.OnConfirmButtonClick();
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
+            PageScene.Click(Scene.Box, "m_YesButton");
+            Assert.Equal("Success", Reply());
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage.name == "ReloginPage", 300));
+            Assert.NotNull(Player.FindItem(ore));
+            Assert.NotNull(BagSystem.Instance.BagInfoObject.GetUnitInfoByGUID(ore));
         }
     }
 }

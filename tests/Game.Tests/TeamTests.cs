@@ -11,8 +11,10 @@ namespace Game.Tests
     /// equipment.</summary>
     public class TeamTests : BagHost
     {
+        /// <summary>A tap on a member slot; a blocked slot's detector is off and gets no events.</summary>
         private static void Tap(Image member)
         {
+            if (!member.GetComponent<ClickDetector>().isActiveAndEnabled) return;
             var tap = new PointerEventData(EventSystem.current) { clickCount = 1, pointerPress = member.gameObject };
             member.GetComponent<ClickDetector>().OnPointerDown(tap);
             member.GetComponent<ClickDetector>().OnPointerUp(tap);
@@ -60,6 +62,33 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void ATeamOverTheCostLimitIsRefusedOnLeavingAndNotSynced()
+        {
+            Player.Cost = 8;
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
+            Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady && TeamSystem.Instance.IsTeamSystemReady));
+            Menu.SwitchPage("EditTeamPage");
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage != null, 300));
+            EditTeamPage page = Scene.Content.LastPage.GetComponent<EditTeamPage>();
+            page.OnClickEditTeamButton();
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage != page.gameObject, 300));
+            TeamMemberPage members = Scene.Content.LastPage.GetComponent<TeamMemberPage>();
+            Tap(members.Members[1]);
+            Tap(members.Members[2]);
+            Assert.Equal(Player.Items[2].GUID, members.Team.GetMemberInfoBySlotIndex(1).GUID);
+            Scene.BackButton.onClick.Invoke();
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage == page.gameObject, 300));
+
+            Menu.SwitchPage("BagPage");
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
+            Assert.Equal("id_error", Scene.MessageBox.LastPage.name);
+            Assert.Empty(Object.FindObjectsOfType<ServerConnection>());
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            Assert.Same(page.gameObject, Scene.Content.LastPage);
+            Assert.Equal(Player.Items[1].GUID, Player.Teams[0].MemberList[1].GUID);
+        }
+
+        [Fact]
         public void TheChosenHelperSkillIsKeptAndCachedForTheFriend()
         {
             var friend = new FriendInfo(new DetailFriendDataSchema { PlayerID = "123456789", ItemID = 2, UnitLevel = 1, UnlockSkillNumber = 1 });
@@ -101,7 +130,9 @@ namespace Game.Tests
             player.Items[0].EquipmentGUID = blade;
             Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
             Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
-            Assert.Equal(450, BagSystem.Instance.BagInfoObject.GetHeroByGUID(ardin).HP);
+            HeroDetailPage detail = Open<HeroDetailPage>(Scene.Content, "HeroDetailPage", ardin.ToString());
+            Assert.Equal("450", detail.HeroInfoUI.HP.text);
+            Assert.Equal(blade, detail.HeroInfo.EquipmentInfoObject.GUID);
         }
     }
 }
