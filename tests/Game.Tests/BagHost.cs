@@ -37,11 +37,13 @@ namespace Game.Tests
             Scene.Content.SellButton = PageScene.UI("SellButton", header);
             Scene.Content.SellButton.AddComponent<Button>();
 
-            Prefab<BagPage>().SortOption.SetActive(false);
-            Grid(Prefab<BagPage>().BagUI);
+            BagPage bag = Prefab<BagPage>();
+            bag.SortOption.SetActive(false);
+            Grid(bag.BagUI);
             Grid(Prefab<HeroPowerupPage>().BagUI);
-            Grid(Prefab<TeamMemberPage>().BagUI);
-            foreach (Image member in Prefab<TeamMemberPage>().Members)
+            TeamMemberPage members = Prefab<TeamMemberPage>();
+            Grid(members.BagUI);
+            foreach (Image member in members.Members)
                 if (member.GetComponent<ClickDetector>() == null) member.gameObject.AddComponent<ClickDetector>();
             Prefab<HeroDetailPage>();
             Prefab<ItemMenuPage>();
@@ -109,6 +111,7 @@ namespace Game.Tests
             get { return Server.FindPlayer(PlayerSystem.Instance.PlayerInfo.PlayerID); }
         }
 
+        /// <summary>Pushes the page (its id: a GUID for a unit's page) and waits for it.</summary>
         protected static T Open<T>(UIPageSystem system, string name, string id = null) where T : UIPage
         {
             Assert.True(system.PushPage(name, id ?? name, false));
