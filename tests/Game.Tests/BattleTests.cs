@@ -1,0 +1,79 @@
+using System.Linq;
+using GalriVo.Inverse;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Job 26: the battle core.</summary>
+    public class BattleTests : BattleHost
+    {
+        [Fact]
+        public void TheLevelIsBuiltFoughtWaveByWaveAndWon()
+        {
+            Battle battle = StartBattle("1-1-1-1");
+            for (int i = 0; i < 3; i++)
+            {
+                HeroComponent hero = battle.Wheel.GetHeroSlotComponentBySlotIndex(i).GetComponentInChildren<HeroComponent>();
+                Assert.Equal(Player.Items[i].GUID, hero.GetHeroInfo().GUID);
+                Assert.Contains(hero.gameObject, battle.Heroes.HeroList);
+            }
+            Assert.Equal(350f + 350f + 400f, battle.Heroes.TotalHP);
+            Assert.Equal(6, battle.GemPool.GetComponentsInChildren<GemComponent>().Length);
+            MonsterComponent[] wave = battle.AliveMonsters;
+            Assert.Equal(new[] { 800f, 800f }, wave.Select(m => m.CurrentHP));
+
+            float atb = wave[0].CurrentATBValue;
+            Frames(30);
+            Assert.InRange(wave[0].CurrentATBValue - atb, 0.9f, 1.1f);
+            Assert.True(battle.Trigger.IsTriggerable());
+            // Slot 1 comes to the trigger: its ability takes its gems, its neighbours strike.
+            DragWheel(60f);
+            Assert.Equal(2, battle.GemPool.GetComponentsInChildren<GemComponent>().Count(g => g.IsUsed));
+            Assert.Equal(1u, LevelSystem.Instance.SkillMatchCount);
+            Assert.False(battle.Trigger.IsTriggerable());
+            Assert.Equal(1600f - 2 * (50f - 5f), wave.Sum(m => m.CurrentHP));
+
+            GameObject attacker = battle.Heroes.HeroList[0];
+            Transform dropped = GameObject.Find("MonsterCanvas/DropPanel").transform;
+            int waves = 1, killed = 0;
+            do
+            {
+                foreach (MonsterComponent monster in battle.AliveMonsters)
+                {
+                    Damage(attacker, monster.gameObject, monster.CurrentHP + monster.Defence);
+                    killed++;
+                }
+                KillDeadMonsters();
+                Assert.Equal(killed, dropped.childCount);
+                Assert.Empty(battle.AliveMonsters);
+            }
+            while (NextWaveOrFinish() && ++waves > 0);
+
+            Assert.Equal(2, waves);
+            Assert.Equal(5, killed);
+            Assert.Equal((int)Player.EnteredLevel.Gold, RewardsComponent.Gold);
+            Assert.Equal(101u, RewardsComponent.DropList.Single().ItemID);
+            Assert.True(LevelSystem.Instance.IsFinished);
+            Assert.Equal(3, GameRecoveryManager.Instance.GetUnfinishedLevelState());
+            Host.Frame();
+            Assert.Equal("MainMenu", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void TheTeamKilledLosesTheLevelAndNothingIsLeftToResume()
+        {
+            Battle battle = StartBattle("1-1-1-1");
+            MonsterComponent monster = battle.AliveMonsters[0];
+            Assert.True(Host.RunUntil(() => monster.GetComponent<ATBPropertyComponent>().CanPerformAction(), 300));
+            Damage(monster.gameObject, battle.Heroes.gameObject, battle.Heroes.TotalHP);
+            Assert.Equal(0f, battle.Heroes.CurrentHP);
+
+            LevelControlComponent.OnLeaveLevel();
+            Host.Frame();
+            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Assert.False(LevelSystem.Instance.IsFinished);
+            Assert.Equal(0, GameRecoveryManager.Instance.GetUnfinishedLevelState());
+        }
+    }
+}
