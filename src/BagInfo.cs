@@ -241,19 +241,19 @@ namespace GalriVo.Inverse{
                     case "Hero / Enemy":
                         {
                             HeroInfo hero = new HeroInfo(data);
-                            m_HeroMap.Add(hero.GUID, hero);
+                            m_HeroMap[hero.GUID] = hero;
                         }
                         break;
                     case "Item":
                         {
                             MaterialInfo material = new MaterialInfo(data);
-                            m_MaterialMap.Add(material.GUID, material);
+                            m_MaterialMap[material.GUID] = material;
                         }
                         break;
                     case "Equipment":
                         {
                             EquipmentInfo equipment = new EquipmentInfo(data);
-                            m_EquipmentMap.Add(equipment.GUID, equipment);
+                            m_EquipmentMap[equipment.GUID] = equipment;
                         }
                         break;
                 }

@@ -29,6 +29,7 @@ namespace GalriVo.Inverse
         private int m_PlayerLevel;
         private PlayerInfo m_LastPlayerInfo;
         private uint m_LastGold;
+        private uint m_LevelGold;
 
         ConfigContent.PlayerProperty GetPlayerProperty(int level)
         {
@@ -41,6 +42,7 @@ namespace GalriVo.Inverse
             // animations.
             m_LastPlayerInfo = new PlayerInfo(PlayerSystem.Instance.PlayerInfo);
             m_LastGold = BagSystem.Instance.Gold;
+            m_LevelGold = GameRecoveryManager.Instance.GameData != null ? (uint)GameRecoveryManager.Instance.GameData.DropGoldAmount : 0;
             // Gold is shown before the level principal was taken if it has not been deducted yet.
             if (null != GameRecoveryManager.Instance.GameData && !GameRecoveryManager.Instance.GameData.HasMinusedPrincipal)
             {
@@ -81,11 +83,12 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// friendReward is unused; the amount is the level's drop gold, or zero with no game data.
+        /// friendReward is unused; the amount is the level's drop gold, or zero with no game data,
+        /// kept from Start: the exit reply clears the saved level before the gold is shown.
         /// </summary>
         uint GetLevelGoldReward(int friendReward)
         {
-            return GameRecoveryManager.Instance.GameData != null ? (uint)GameRecoveryManager.Instance.GameData.DropGoldAmount : 0;
+            return m_LevelGold;
         }
 
         uint GetGoldWithoutFriendReward(int friendReward) 

@@ -216,9 +216,31 @@ namespace Game.Tests
             damage.OnEnter();
         }
 
+        /// <summary>Every wave's monsters hurt to death by the first hero, wave after wave, until
+        /// the level is won; the waves fought.</summary>
+        protected int WinLevel()
+        {
+            int waves = 1;
+            for (; ; waves++)
+            {
+                foreach (MonsterComponent monster in Battle.AliveMonsters)
+                    Damage(Battle.Heroes.HeroList[0], monster.gameObject, monster.CurrentHP + monster.Defence);
+                KillDeadMonsters();
+                if (!NextWaveOrFinish()) return waves;
+            }
+        }
+
+        /// <summary>The MainMenu scene (after a level): its page systems and MainMenu.</summary>
+        private protected PageScene Menu;
+
         private void OnLevelLoaded(string level)
         {
             if (level == "GamePlay") Battle = GamePlayScene();
+            if (level != "MainMenu") return;
+            string data = Application.persistentDataPath;
+            Menu = new PageScene();
+            Application.persistentDataPath = data;
+            new GameObject("MainMenu").AddComponent<MainMenu>();
         }
 
         /// <summary>The GamePlay scene's root objects; Main comes last, as its Awake finds the team.</summary>

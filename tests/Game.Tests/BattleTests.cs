@@ -34,24 +34,19 @@ namespace Game.Tests
             Assert.False(battle.Trigger.IsTriggerable());
             Assert.Equal(1600f - 2 * (50f - 5f), wave.Sum(m => m.CurrentHP));
 
+            // Each monster killed drops its gold (and the item the server put on one of them).
             GameObject attacker = battle.Heroes.HeroList[0];
             Transform dropped = GameObject.Find("MonsterCanvas/DropPanel").transform;
-            int waves = 1, killed = 0;
-            do
-            {
-                foreach (MonsterComponent monster in battle.AliveMonsters)
-                {
-                    Damage(attacker, monster.gameObject, monster.CurrentHP + monster.Defence);
-                    killed++;
-                }
-                KillDeadMonsters();
-                Assert.Equal(killed, dropped.childCount);
-                Assert.Empty(battle.AliveMonsters);
-            }
-            while (NextWaveOrFinish() && ++waves > 0);
-
-            Assert.Equal(2, waves);
-            Assert.Equal(5, killed);
+            foreach (MonsterComponent monster in wave) Damage(attacker, monster.gameObject, monster.CurrentHP + monster.Defence);
+            KillDeadMonsters();
+            Assert.Equal(2, dropped.childCount);
+            Assert.Empty(battle.AliveMonsters);
+            Assert.True(NextWaveOrFinish());
+            Assert.Equal(3, battle.AliveMonsters.Length);
+            Assert.Equal(2, battle.Level.CurrentWaveIndex);
+            int waves = WinLevel();
+            Assert.Equal(5, dropped.childCount);
+            Assert.Equal(1, waves);
             Assert.Equal((int)Player.EnteredLevel.Gold, RewardsComponent.Gold);
             Assert.Equal(101u, RewardsComponent.DropList.Single().ItemID);
             Assert.True(LevelSystem.Instance.IsFinished);

@@ -100,5 +100,122 @@ namespace Game.Tests
             Assert.Equal(15, Player.Stamina);
             Assert.Equal("1-1-1-2", Player.EnteredLevel.ID);
         }
+
+        /// <summary>The entry scene after a restart, patched and logged in; its login manager.</summary>
+        private LoginManager StartAgain()
+        {
+            Restart();
+            ContentManager.SERVER_HOST = Server.Address;
+            ContentManager.PATCH_VERSION = "1";
+            new GameObject("MainEntry").AddComponent<MainEntry>();
+            LoginManager login = EntryScene();
+            PageSystem<ContentPageSystem>("Content");
+            login.InitContentManager();
+            Assert.True(ContentHost.RunUntil(() => login.FlowControlFSM.Fsm.ReceivedEvents.Count(e => e == "Done") == 2));
+            login.Login();
+            Assert.Equal("Success", Answer());
+            Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
+            return login;
+        }
+
+        [Fact]
+        public void APausedLevelIsResumedAfterARestartWithItsWavesHPBuffsAndGems()
+        {
+            Battle battle = StartBattle("1-1-1-1");
+            DragWheel(60f);
+            foreach (MonsterComponent monster in battle.AliveMonsters) Damage(battle.Heroes.HeroList[0], monster.gameObject, 1000f);
+            KillDeadMonsters();
+            Assert.True(NextWaveOrFinish());
+            MonsterComponent hurt = battle.AliveMonsters[1];
+            Damage(battle.Heroes.HeroList[0], hurt.gameObject, 205f);
+            Damage(hurt.gameObject, battle.Heroes.gameObject, 300f);
+            var buff = (DefenceBuffComponent)BuffDebuffComponent.ApplyBuff(battle.Heroes.gameObject, "DefenceBuffComponent", 10f, 3, new BasicSkillInfo { IsBuff = true });
+            buff.DefenceTimes = 0.5f;
+            Frames(3);
+            float[] hp = battle.AliveMonsters.Select(m => m.CurrentHP).ToArray();
+            float teamHP = battle.Heroes.CurrentHP;
+            var gems = battle.GemPool.GetComponentsInChildren<GemComponent>().Select(g => (g.IsUsed, g.AssignedGemType)).ToArray();
+            ManagerList.Instance.OnApplicationPause(true);
+
+            LoginManager login = StartAgain();
+            Assert.Equal(2, login.UnfinishedLevelState);
+            login.ShowContinueMessageBox();
+            Box().OnYesEvent();
+            login.LevelRetry();
+            Assert.Equal("Success", Answer());
+            Assert.Equal("Yes", login.FlowControlFSM.Fsm.ReceivedEvents.Last());
+            login.LoadUnfinishedLevel();
+            Host.Frame();
+            battle = PlayLevelFlow();
+
+            Assert.Equal(2, battle.Level.CurrentWaveIndex);
+            Assert.Equal(hp, battle.AliveMonsters.Select(m => m.CurrentHP));
+            Assert.Equal(teamHP, battle.Heroes.CurrentHP);
+            Assert.Equal(0.5f, battle.Heroes.GetComponent<DefenceBuffComponent>().DefenceTimes);
+            Assert.Equal(gems, battle.GemPool.GetComponentsInChildren<GemComponent>().Select(g => (g.IsUsed, g.AssignedGemType)));
+            Assert.Equal(40, RewardsComponent.Gold);
+        }
+
+        [Fact]
+        public void NoToTheUnfinishedLevelForgetsIt()
+        {
+            StartBattle("1-1-1-1");
+            ManagerList.Instance.OnApplicationPause(true);
+
+            LoginManager login = StartAgain();
+            Assert.Equal(2, login.UnfinishedLevelState);
+            login.ShowContinueMessageBox();
+            Box().OnNoEvent();
+            Assert.Equal("No", login.FlowControlFSM.Fsm.ReceivedEvents.Last());
+            Assert.Equal(0, login.UnfinishedLevelState);
+            Restart();
+            Assert.False(GameRecoveryManager.Instance.DeserializeSavedGameData());
+        }
+
+        [Fact]
+        public void TheResultPageLeavesTheLevelAndShowsItsRewardsAndTheLevelUp()
+        {
+            SignIn();
+            Player.Experience = 60;
+            Relogin();
+            EnterLevel("1-1-1-1");
+            LevelSystem.Instance.Play();
+            Host.Frame();
+            PlayLevelFlow();
+            var result = PageScene.Prefab<ResultPage>(PathConfig.UI_PAGES_PATH + "ResultPage");
+            result.DropItemsView.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/Items/MonsterDrop");
+            uint gold = BagSystem.Instance.Gold;
+            WinLevel();
+            Host.Frame();
+            Assert.True(Host.RunUntil(() => Menu != null && Menu.Cover.IsIdle && Menu.Cover.LastPage != null, 60));
+            ResultPage page = Menu.Cover.LastPage.GetComponent<ResultPage>();
+            Assert.Equal("Success", RunConnection(Pending<RequestExitLevel>()));
+            Assert.Contains("Done", page.AnimationFlowControl.Fsm.ReceivedEvents);
+
+            // The animation flow's steps.
+            page.ShowReceiveExp();
+            page.ShowReceiveGold();
+            Assert.Equal("+50", page.PlayerRewards.ReceiveExp.text);
+            Assert.Equal("+100", page.PlayerRewards.ReceiveGold.text);
+            Assert.Equal(gold.ToString(), page.PlayerRewards.GoldAmount.text);
+            page.PlayExpAnimation(0.1f);
+            Host.Frames(10);
+            Assert.Equal("2", page.PlayerRewards.PlayerLevel.text);
+            Assert.True(Host.RunUntil(() => page.DropItemsView.Items.Length == 1, 30));
+            Assert.Equal(101, page.DropItemsView.Items[0].GetComponent<MonsterDropComponent>().DropID);
+
+            Assert.Equal(2, PlayerSystem.Instance.PlayerInfo.Level);
+            Assert.Equal(110u, PlayerSystem.Instance.PlayerInfo.Experience);
+            Assert.Equal(22, PlayerSystem.Instance.MaxStamina);
+            Assert.Equal(gold + 100, BagSystem.Instance.Gold);
+            Assert.Equal(Player.Gold, BagSystem.Instance.Gold);
+            BagItemSchema item = Player.Items.Last();
+            Assert.Equal(101u, item.ItemID);
+            Assert.NotNull(BagSystem.Instance.BagInfoObject.GetUnitInfoByGUID(item.GUID));
+            Assert.Equal(0, GameRecoveryManager.Instance.GetUnfinishedLevelState());
+            Assert.Null(Player.EnteredLevel);
+            Assert.Equal(1, Player.LevelProgress);
+            Assert.Equal(1, PlayerSystem.Instance.PlayerInfo.LevelProgress);
+        }
     }
 }
