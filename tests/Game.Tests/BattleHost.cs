@@ -50,12 +50,14 @@ namespace Game.Tests
             base.Dispose();
         }
 
-        /// <summary>The content loaded, a new account logged in with its bag and level status, and
-        /// a team of the starter heroes (the team reply, as a login brings it).</summary>
+        /// <summary>The content loaded, the entry scene's MainEntry (it starts the systems), a new
+        /// account logged in with its bag and level status, and a team of the starter heroes (the
+        /// team reply, as a login brings it).</summary>
         protected void SignIn()
         {
             ContentHost.Load(Server);
-            foreach (var system in new object[] { PlayerSystem.Instance, BagSystem.Instance, TeamSystem.Instance, LevelSystem.Instance }) { }
+            new GameObject("MainEntry").AddComponent<MainEntry>();
+            Host.Frame();
             Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestCreateNewAccount("Tester"))));
             Player = Server.FindPlayer(PlayerSystem.Instance.PlayerInfo.PlayerID);
             Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
@@ -87,6 +89,19 @@ namespace Game.Tests
             ServerConnection found = null;
             Assert.True(Host.RunUntil(() => (found = Object.FindObjectsOfType<ServerConnection>().FirstOrDefault(c => Field<ClientRequester>(c, "m_Requester") is T)) != null, 30));
             return found;
+        }
+
+        /// <summary>The connection FSM for a request the server refuses: the retry check (no
+        /// retry), the error box (hidden or shown), then the failure handler; the error id.</summary>
+        protected static int Refuse(ServerConnection connection)
+        {
+            connection.MakeRequest();
+            Assert.True(Host.RunUntil(() => connection.FSM.Fsm.ReceivedEvents.Contains("Failure"), 300));
+            Assert.False(connection.CanFailedRetry());
+            connection.OnShowErrorMessageBox();
+            connection.HandleConnectionFailed();
+            Object.Destroy(connection.gameObject);
+            return Field<int>(connection, "m_ErrorID");
         }
 
         /// <summary>Signs in, enters the level and plays it: the GamePlay scene loads and its flow
@@ -335,9 +350,7 @@ namespace Game.Tests
         /// <summary>Sets a component's serialized fields, as a scene or prefab asset holds them.</summary>
         private static void AssetFields(Component component, params (string Name, Object Value)[] fields)
         {
-            foreach (var field in fields)
-                component.GetType().GetField(field.Name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                    .SetValue(component, field.Value);
+            foreach (var field in fields) SetField(component, field.Name, field.Value);
         }
     }
 }

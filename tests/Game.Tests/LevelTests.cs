@@ -9,14 +9,14 @@ namespace Game.Tests
     /// <summary>Jobs 25 (level choice), 30 (save and restore) and 31 (level result).</summary>
     public class LevelTests : BattleHost
     {
-        /// <summary>A page prefab's scroll list, whose item template carries T and a button.</summary>
-        private static T ListItem<T>(ScrollWindow[] window, Component page) where T : Component
+        /// <summary>A page prefab's scroll list, whose items are the item prefab carrying T, with a button.</summary>
+        private static ScrollWindow List<T>(Component page, out T template) where T : Component
         {
-            if (window[0] == null) window[0] = PageScene.TextScroll(page.transform);
-            if (window[0].ItemTemplate == null) window[0].ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/Items/" + typeof(T).Name);
-            GameObject item = window[0].ItemTemplate;
-            if (item.GetComponent<Button>() == null) item.AddComponent<Button>();
-            return item.GetComponent<T>() ?? item.AddComponent<T>();
+            ScrollWindow window = PageScene.TextScroll(page.transform);
+            window.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/Items/" + typeof(T).Name);
+            if (window.ItemTemplate.GetComponent<Button>() == null) window.ItemTemplate.AddComponent<Button>();
+            template = window.ItemTemplate.GetComponent<T>();
+            return window;
         }
 
         /// <summary>The player's state changed on the server, then a login that brings it to the client.</summary>
@@ -29,7 +29,6 @@ namespace Game.Tests
         public void TheMapLeadsToALevelWhoseEntryBuildsItsWaves()
         {
             SignIn();
-            Player.LevelProgress = 1;
             Player.LevelStatus["1-1-1-1"] = true;
             Player.Stamina = 2;
             Relogin();
@@ -40,14 +39,10 @@ namespace Game.Tests
             PageScene.AssetChild("Icon", map.FactionIconTemplate.transform).AddComponent<Image>().gameObject.AddComponent<Button>();
             var chapter = PageScene.Prefab<ChapterPage>(PathConfig.UI_PAGES_PATH + "NormalChapter");
             chapter.ReferPagePrefabName = "LevelPage";
-            var chapterWindow = new[] { chapter.ScrollWindow };
-            ListItem<ChapterItem>(chapterWindow, chapter);
-            chapter.ScrollWindow = chapterWindow[0];
+            chapter.ScrollWindow = List(chapter, out ChapterItem _);
             var levels = PageScene.Prefab<LevelPage>(PathConfig.UI_PAGES_PATH + "LevelPage");
             levels.ScrollWindowReferPage = "LevelFriendPage";
-            var levelWindow = new[] { levels.ScrollWindow };
-            LevelItem template = ListItem<LevelItem>(levelWindow, levels);
-            levels.ScrollWindow = levelWindow[0];
+            levels.ScrollWindow = List(levels, out LevelItem template);
             template.CostObjectList = Enumerable.Range(0, 3).Select(i => PageScene.AssetChild("Cost" + i, template.transform)).ToList();
             template.CostAmountList = template.CostObjectList.Select(c => c.AddComponent<Text>()).ToList();
             if (template.ProgressStateImage.GetComponent<ImageSpriteLoader>() == null) template.ProgressStateImage.gameObject.AddComponent<ImageSpriteLoader>();
@@ -216,6 +211,63 @@ namespace Game.Tests
             Assert.Null(Player.EnteredLevel);
             Assert.Equal(1, Player.LevelProgress);
             Assert.Equal(1, PlayerSystem.Instance.PlayerInfo.LevelProgress);
+        }
+
+        [Fact]
+        public void AWonLevelCutOffBeforeItsExitShowsItsSavedDropsWhenTheServerHasClosedIt()
+        {
+            StartBattle("1-1-1-1");
+            WinLevel();
+            Assert.Equal(3, GameRecoveryManager.Instance.GetUnfinishedLevelState());
+            Player.EnteredLevel = null;
+
+            LoginManager login = StartAgain();
+            Assert.Equal(3, login.UnfinishedLevelState);
+            PageScene.Prefab<ResultPage>(PathConfig.UI_PAGES_PATH + "ResultPage").DropItemsView.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/Items/MonsterDrop");
+            login.ShowResult();
+            Assert.True(ContentHost.RunUntil(() => Menu != null && Menu.Cover.IsIdle && Menu.Cover.LastPage != null));
+            ResultPage page = Menu.Cover.LastPage.GetComponent<ResultPage>();
+            Assert.Equal("1-1-1-1", LevelSystem.Instance.LevelID);
+            Assert.Equal(GameServer.StandInServer.ERROR_LEVEL_ALREADY_PLAYED, Refuse(Pending<RequestExitLevel>()));
+            Assert.Contains("Done", page.AnimationFlowControl.Fsm.ReceivedEvents);
+            Assert.True(Host.RunUntil(() => page.DropItemsView.Items.Length == 1, 30));
+            Assert.Equal(101, page.DropItemsView.Items[0].GetComponent<MonsterDropComponent>().DropID);
+            Assert.Equal(0, GameRecoveryManager.Instance.GetUnfinishedLevelState());
+        }
+
+        [Fact]
+        public void AResumeTheServerNoLongerHasIsDropped()
+        {
+            StartBattle("1-1-1-1");
+            ManagerList.Instance.OnApplicationPause(true);
+            Player.EnteredLevel = null;
+
+            LoginManager login = StartAgain();
+            login.ShowContinueMessageBox();
+            Box().OnYesEvent();
+            login.LevelRetry();
+            Assert.Equal("Success", Answer());
+            Assert.Equal("No", login.FlowControlFSM.Fsm.ReceivedEvents.Last());
+            Assert.Equal(0, login.UnfinishedLevelState);
+        }
+
+        [Fact]
+        public void EnteringNeedsStaminaWhichComesBackWithTimeAndOnlyTheLevelInPlayCanBeLeft()
+        {
+            new PageScene();
+            SignIn();
+            Player.Stamina = 4;
+            Assert.Equal(GameServer.StandInServer.ERROR_NOT_ENOUGH_STAMINA, Refuse(ServerConnection.CreateServerConnectionUI(new RequestEnterLevel("1-1-1-1", null))));
+            Assert.Equal(4, Player.Stamina);
+            Assert.Null(Player.EnteredLevel);
+            Assert.Equal(GameServer.StandInServer.ERROR_NO_SUCH_LEVEL, Refuse(ServerConnection.CreateServerConnectionUI(new RequestEnterLevel("1-1-1-9", null))));
+
+            Player.StaminaRecoverStart = System.DateTime.UtcNow.AddSeconds(-GameServer.StandInServer.STAMINA_RECOVER_CYCLE - 10);
+            EnterLevel("1-1-1-1");
+            Assert.Equal(0, Player.Stamina);
+            Assert.Equal(0, PlayerSystem.Instance.Stamina);
+            Assert.Equal(GameServer.StandInServer.ERROR_LEVEL_ALREADY_PLAYED, Refuse(ServerConnection.CreateServerConnectionUI(new RequestExitLevel("1-1-1-2"))));
+            Assert.Equal("1-1-1-1", Player.EnteredLevel.ID);
         }
     }
 }
