@@ -326,7 +326,8 @@ namespace GalriVo.Inverse
 
         /// <summary>
         /// Variant whose Interval, TriggerCounts and IsInstantTriggered come from the new
-        /// component's ParseParameters. That call must run before Duration is computed.
+        /// component's ParseParameters, which reads the skill info's parameters. That call must
+        /// run before Duration is computed.
         /// </summary>
         public static Component ApplyBuff(
             GameObject receiver,
@@ -363,10 +364,10 @@ namespace GalriVo.Inverse
                         string.Format("GalriVo.Inverse.{0}", buffName))) as BuffDebuffComponent;
                 if (null != buffOrDebuff)
                 {
+                    buffOrDebuff.m_Data.SkillInfo = basicSkillInfo;
                     buffOrDebuff.ParseParameters();
 
                     buffOrDebuff.BuffName = buffName;
-                    buffOrDebuff.m_Data.SkillInfo = basicSkillInfo;
                     buffOrDebuff.IsBuff = basicSkillInfo.IsBuff;
                     buffOrDebuff.HasTriggeredCount = 0;
                     int instantCount = 0;

@@ -33,6 +33,10 @@ namespace Game.Tests
             Assert.Equal(1u, LevelSystem.Instance.SkillMatchCount);
             Assert.False(battle.Trigger.IsTriggerable());
             Assert.Equal(1600f - 2 * (50f - 5f), wave.Sum(m => m.CurrentHP));
+            // Turned again before the trigger has filled: the wheel snaps to a slot and nothing fires.
+            DragWheel(-100f);
+            Assert.Equal(300f, battle.Wheel.transform.eulerAngles.z, 3);
+            Assert.Equal(1u, LevelSystem.Instance.SkillMatchCount);
 
             // Each monster killed drops its gold (and the item the server put on one of them).
             GameObject attacker = battle.Heroes.HeroList[0];
@@ -69,6 +73,16 @@ namespace Game.Tests
             Assert.Equal("MainMenu", Application.loadedLevelName);
             Assert.False(LevelSystem.Instance.IsFinished);
             Assert.Equal(0, GameRecoveryManager.Instance.GetUnfinishedLevelState());
+        }
+
+        [Fact]
+        public void ABuffAppliedFromASkillTakesItsValuesFromTheSkillsParameters()
+        {
+            var skill = new BasicSkillInfo { IsBuff = true, Parameters = new System.Collections.Generic.List<string> { "HSPowerUp", "0", "1.5", "4" } };
+            var buff = (PowerBuffComponent)BuffDebuffComponent.ApplyBuff(new GameObject("Hero"), "PowerBuffComponent", skill);
+            Assert.Equal(1.5f, buff.PowerTimes);
+            Assert.Equal(4f, buff.Interval);
+            Assert.Equal(4f, buff.Duration);
         }
     }
 }
