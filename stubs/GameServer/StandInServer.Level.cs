@@ -79,10 +79,9 @@ namespace GameServer
             p.EnteredLevel = null;
 
             int difficulty = Math.Max(0, (int)entered.Difficulty - 1);
-            var drops = entered.WaveList.SelectMany(w => w.MonsterDropMap)
-                .Select(m => m.DifficultyDropMap.ElementAtOrDefault(difficulty)).Where(d => d != null && d.ItemID != 0).ToList();
-            List<BagItemSchema> items = AddItems(request, drops.Select(d => d.ItemID).ToArray());
-            for (int i = 0; i < items.Count; i++) items[i].Level = (int)Math.Max(1, drops[i].Level);
+            // The drops go into the bag as new units (of level 1, as AddItems makes them).
+            AddItems(request, entered.WaveList.SelectMany(w => w.MonsterDropMap)
+                .Select(m => m.DifficultyDropMap.ElementAtOrDefault(difficulty)).Where(d => d != null && d.ItemID != 0).Select(d => d.ItemID).ToArray());
 
             p.Gold += entered.Gold;
             p.Experience += entered.Experience;
