@@ -194,7 +194,8 @@ namespace Game.Tests
 
         private readonly System.Collections.Generic.Dictionary<PlayMakerFSM, int> m_Seen = new System.Collections.Generic.Dictionary<PlayMakerFSM, int>();
 
-        private void OnFsmEvent(PlayMakerFSM fsm, string name)
+        /// <summary>An FSM's part for one event sent to it; a test class adds the FSMs it plays.</summary>
+        protected virtual void OnFsmEvent(PlayMakerFSM fsm, string name)
         {
             if (fsm.gameObject == Battle.Wheel.gameObject && fsm.FsmName == "Wheel")
             {
