@@ -344,7 +344,7 @@ namespace GalriVo.Inverse
 
 			foreach(ReplyFriendList packet in packets)
 			{
-				switch((RequestFriendList.TagType)packet.Data.Tag)
+				switch(packet.Data.Tag)
 				{
 				case RequestFriendList.TagType.REQUEST_FRIEND_GET_NONFRIEND:
 				{
@@ -1191,7 +1191,7 @@ namespace GalriVo.Inverse
 				if (FriendOperation != null)
 				{
 					AnalyticsManager.SendInvitationEvent (FriendOperation.Type);
-					switch ((ReplyFriendOperationByPlayerID.TagType)group.ReplyPacket<ReplyFriendOperationByPlayerID>().Data.Tag)
+					switch (group.ReplyPacket<ReplyFriendOperationByPlayerID>().Data.Tag)
 					{
 					case ReplyFriendOperationByPlayerID.TagType.REQUEST_FRIEND_INVITE:
 						break;

@@ -1,0 +1,66 @@
+using GalriVo.Inverse;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The host's part for the mail, friend and world challenge jobs: a client process with the
+    /// page scene, the content loaded and the systems started as the entry scene starts them, whose
+    /// player is an account made or logged in through the client's requests.
+    /// </summary>
+    public abstract class SocialHost : AccountHost
+    {
+        private protected PageScene Scene;
+
+        protected SocialHost() { StartClient(); }
+
+        private void StartClient()
+        {
+            Scene = new PageScene();
+            ContentHost.Load(Server);
+            ManagerList.Instance.Initialize();
+            Host.Frame();
+        }
+
+        /// <summary>A new account, logged in; returns its saved data, as the device keeps it.</summary>
+        protected static string NewAccount(string name)
+        {
+            Assert.Equal("Success", Request(new RequestCreateNewAccount(name)));
+            Assert.True(PlayerSystem.Instance.SerializePlayerData(out string saved));
+            return saved;
+        }
+
+        /// <summary>Another client process, on the device that keeps this account, logged in.</summary>
+        protected void LogInAs(string saved)
+        {
+            Restart();
+            StartClient();
+            PlayerSystem.Instance.DeserializePlayerData(saved);
+            Assert.Equal("Success", Request(new RequestLogin()));
+        }
+
+        protected static string PlayerID(string saved)
+        {
+            return Newtonsoft.Json.Linq.JObject.Parse(saved).Value<string>("PlayerID");
+        }
+
+        /// <summary>The row template of a list window, carrying the row script T with the texts
+        /// its prefab holds under the given field names.</summary>
+        protected static T Row<T>(GameObject template, params string[] textFields) where T : Component
+        {
+            T row = template.GetComponent<T>() ?? template.AddComponent<T>();
+            foreach (string field in textFields)
+                if (Field<Text>(row, field) == null) SetField(row, field, PageScene.AssetChild(field, template.transform).AddComponent<Text>());
+            return row;
+        }
+
+        protected T Push<T>(string pageName, string pageID = null, System.Collections.ArrayList content = null) where T : UIPage
+        {
+            Assert.True(Scene.Content.PushPage(pageName, pageID ?? pageName, false, content));
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            return Scene.Content.LastPage.GetComponent<T>();
+        }
+    }
+}
