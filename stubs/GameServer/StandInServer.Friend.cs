@@ -178,6 +178,7 @@ namespace GameServer
                 PlayerLevel = p.Level,
                 ItemID = leader != null ? leader.ItemID : 0,
                 UnitLevel = leader != null ? leader.Level : 0,
+                UnlockSkillNumber = leader != null ? leader.UnlockSkillNumber : 0,
                 LastLoginTime = (uint)(DateTime.UtcNow - p.LastLogin).TotalSeconds,
             };
         }

@@ -19,6 +19,9 @@ namespace Game.Tests
         private void StartClient()
         {
             Scene = new PageScene();
+            Scene.Content.RightButton = PageScene.UI("RightButton", Scene.Content.transform.parent);
+            Scene.Content.RightButton.AddComponent<PageEdgeRightButton>();
+            Scene.Content.SellButton = PageScene.UI("SellButton", Scene.Content.transform.parent);
             ContentHost.Load(Server);
             ManagerList.Instance.Initialize();
             Host.Frame();
