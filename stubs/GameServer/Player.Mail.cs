@@ -14,8 +14,8 @@ namespace GameServer
         public bool HasStarterMails;
         private uint m_NextMailIndex = 1;
 
-        /// <summary>A new unread mail. Its items are listed by content id, each with a GUID of its
-        /// own in the mail; the bag gives it its real one when the mail is claimed.</summary>
+        /// <summary>A new unread mail. Its items are listed by content id, each with a GUID no unit of
+        /// the bag has; the bag gives a unit its own when the mail is claimed.</summary>
         public MailContentSchema NewMail(string title, string text, uint gold = 0, uint soul = 0, uint crystal = 0, params uint[] itemIDs)
         {
             var mail = new MailContentSchema
@@ -25,8 +25,12 @@ namespace GameServer
                 Gold = gold, Soul = soul, Crystal = crystal,
                 AddTime = DateTime.UtcNow.ToString(StandInServer.TIME_FORMAT, CultureInfo.InvariantCulture),
             };
-            for (int i = 0; i < itemIDs.Length; i++)
-                mail.ItemList.Add(new BagItemSchema { GUID = (ulong)i + 1, ItemID = itemIDs[i], ItemType = (int)ItemType.Item, Level = 1 });
+            foreach (uint itemID in itemIDs)
+            {
+                BagItemSchema item = NewItem(itemID);
+                Items.Remove(item);
+                mail.ItemList.Add(item);
+            }
             Mails.Add(mail);
             return mail;
         }

@@ -1,5 +1,8 @@
 // The game server stand-in's mail: the list (with every login, and on request), claiming one mail's
 // attachments into the bag, deleting one read mail, and deleting every read mail.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using GalriVo.Inverse;
 
 namespace GameServer
@@ -43,22 +46,21 @@ namespace GameServer
             var specify = request.Read<RequestMailSpecifySchema>();
             Player p = request.Player;
             MailContentSchema mail = p.Mails.Find(m => m.Index == specify.Index);
-            if (mail == null || (specify.Tag == MAIL_READ) == mail.IsRead || (specify.Tag != MAIL_READ && specify.Tag != MAIL_DELETE))
+            bool read = specify.Tag == MAIL_READ;
+            if (mail == null || mail.IsRead == read || (!read && specify.Tag != MAIL_DELETE))
             {
-                request.Error(ERROR_NO_SUCH_MAIL, "No such mail to " + (specify.Tag == MAIL_READ ? "read" : "delete"));
+                request.Error(ERROR_NO_SUCH_MAIL, "No such mail to " + (read ? "read" : "delete"));
                 return;
             }
-            if (specify.Tag == MAIL_READ)
+            if (read)
             {
                 mail.IsRead = true;
-                if (mail.Gold + mail.Soul + mail.Crystal > 0)
-                {
-                    p.Gold += mail.Gold;
-                    p.Soul += mail.Soul;
-                    p.Crystal += mail.Crystal;
-                    AddCurrencies(request);
-                }
-                if (mail.ItemList.Count > 0) AddItems(request, mail.ItemList.ConvertAll(i => i.ItemID).ToArray());
+                p.Gold += mail.Gold;
+                p.Soul += mail.Soul + DuplicateSoul(p, mail.ItemList);
+                p.Crystal += mail.Crystal;
+                var added = mail.ItemList.Where(i => !IsDuplicateHero(p, i)).Select(i => i.ItemID).ToArray();
+                if (added.Length > 0) AddItems(request, added);
+                AddCurrencies(request);
                 mail.Gold = mail.Soul = mail.Crystal = 0;
                 mail.ItemList.Clear();
             }
@@ -69,8 +71,22 @@ namespace GameServer
             request.Add(PacketIDType.REPLY_MAIL_SPECIFY, new RequestMailSpecifySchema
             {
                 Index = mail.Index,
-                Tag = specify.Tag == MAIL_READ ? MAIL_READ_DONE : MAIL_DELETE_DONE,
+                Tag = read ? MAIL_READ_DONE : MAIL_DELETE_DONE,
             });
+        }
+
+        /// <summary>A hero whose character the bag holds is not added: it is sold for its soul.</summary>
+        private static bool IsDuplicateHero(Player p, BagItemSchema item)
+        {
+            return Content.Get<UnitContent>((int)item.ItemID, ContentType.CONTENT_UNIT).unitTypeID == 1 && p.Items.Any(i => i.ItemID == item.ItemID);
+        }
+
+        /// <summary>What the duplicate heroes sell for: their level's sell soul times the duplicate rate.</summary>
+        private static uint DuplicateSoul(Player p, IEnumerable<BagItemSchema> items)
+        {
+            double rate = Content.Get<ConfigContent>(1, ContentType.CONTENT_CONFIG).duplicateRate;
+            return (uint)items.Where(i => IsDuplicateHero(p, i))
+                .Sum(i => Math.Floor(Content.Get<UnitContent>((int)i.ItemID, ContentType.CONTENT_UNIT).unitPropertyData[i.Level - 1].sellSoul * rate));
         }
 
         /// <summary>The read mails go; the list that is left comes with the reply.</summary>

@@ -46,13 +46,6 @@ namespace Game.Tests
             return Enumerable.Range(0, team.MemberCount).Select(team.GetMemberInfoBySlotIndex).FirstOrDefault(m => m != null && m.IsHelper);
         }
 
-        private void Dialog(string button)
-        {
-            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
-            PageScene.Click(Scene.Box, button);
-            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle, 300));
-        }
-
         [Fact]
         public void APlayerFoundByIDIsInvitedAndTheInvitedPlayerAcceptsOneAndRejectsTheRest()
         {
@@ -75,7 +68,7 @@ namespace Game.Tests
             Assert.True(Host.RunUntil(() => page.FriendUI.Info != null, 300));
             Assert.Equal("Bea", page.FriendUI.PlayerName.text);
             PageScene.Click(page.gameObject, "AddButton");
-            Dialog("m_YesButton");
+            Dialog(null, "m_YesButton");
             Assert.Equal("Success", Answer());
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
             Assert.Equal("id_friend_system_friend_invite_ok_title", Scene.MessageBox.LastPage.name);
@@ -91,16 +84,16 @@ namespace Game.Tests
             Assert.Equal(new[] { "Cai", "Dov", "Ann" }, Names(invited.FriendUI));
 
             Tap(invited.FriendUI, "Ann");
-            Dialog("m_YesButton");
+            Dialog(null, "m_YesButton");
             Assert.Equal("Success", Answer());
-            Dialog("m_OKButton");
+            Dialog(null, "m_OKButton");
             Tap(invited.FriendUI, "Cai");
-            Dialog("m_NoButton");
+            Dialog(null, "m_NoButton");
             Assert.Equal("Success", Answer());
-            Dialog("m_OKButton");
+            Dialog(null, "m_OKButton");
             Assert.Equal(new[] { "Dov" }, Names(invited.FriendUI));
             PageScene.Click(invited.gameObject, "RejectAll");
-            Dialog("m_YesButton");
+            Dialog(null, "m_YesButton");
             Assert.Equal("Success", Answer());
             Host.Frames(2);
             Assert.Empty(Names(invited.FriendUI));

@@ -9,6 +9,20 @@ namespace Game.Tests
     /// <summary>Job 22: the mailbox, reading and claiming a mail, deleting one or every read mail.</summary>
     public class MailTests : SocialHost
     {
+        public MailTests()
+        {
+            var boxPrefab = PageScene.Prefab<MailBoxPage>(PathConfig.UI_PAGES_PATH + "MailBoxPage");
+            MailItem row = Row<MailItem>(boxPrefab.ScrollWindow.ItemTemplate, "Title", "AddTime");
+            Button click = row.GetComponent<Button>() ?? row.gameObject.AddComponent<Button>();
+            if (click.onClick.GetPersistentEventCount() == 0) click.onClick.AddPersistentListener(row.OnItemClick);
+            PageScene.Wire(boxPrefab, "DeleteButton", boxPrefab.OnDeleteReadMailsButtonClick);
+            var mailPrefab = PageScene.Prefab<MailPage>(PathConfig.UI_PAGES_PATH + "MailPage");
+            PageScene.Wire(mailPrefab, "BtnReceive", mailPrefab.OnOKClick);
+            PageScene.Wire(mailPrefab, "BtnDelete", mailPrefab.OnDeleteClick);
+            var heroPrefab = PageScene.Prefab<ShowNewHeroPage>(PathConfig.UI_PAGES_PATH + "ShowNewHeroPage");
+            PageScene.Wire(heroPrefab, "CloseButton", heroPrefab.OnButtonClicked);
+        }
+
         private static string[] Titles(MailBoxPage page)
         {
             return page.ScrollWindow.ContentRect.Cast<Transform>().Select(t => t.GetComponent<MailItem>().Title.text).ToArray();
@@ -25,16 +39,6 @@ namespace Game.Tests
         [Fact]
         public void MailBoxListsTheServersMailsAndAMailClaimsIntoTheBag()
         {
-            var boxPrefab = PageScene.Prefab<MailBoxPage>(PathConfig.UI_PAGES_PATH + "MailBoxPage");
-            MailItem row = Row<MailItem>(boxPrefab.ScrollWindow.ItemTemplate, "Title", "AddTime");
-            (row.GetComponent<Button>() ?? row.gameObject.AddComponent<Button>()).onClick.AddPersistentListener(row.OnItemClick);
-            PageScene.Wire(boxPrefab, "DeleteButton", boxPrefab.OnDeleteReadMailsButtonClick);
-            var mailPrefab = PageScene.Prefab<MailPage>(PathConfig.UI_PAGES_PATH + "MailPage");
-            PageScene.Wire(mailPrefab, "BtnReceive", mailPrefab.OnOKClick);
-            PageScene.Wire(mailPrefab, "BtnDelete", mailPrefab.OnDeleteClick);
-            var heroPrefab = PageScene.Prefab<ShowNewHeroPage>(PathConfig.UI_PAGES_PATH + "ShowNewHeroPage");
-            PageScene.Wire(heroPrefab, "CloseButton", heroPrefab.OnButtonClicked);
-
             string player = PlayerID(NewAccount("Mailer"));
             Assert.True(Host.RunUntil(() => MailSystem.Instance.IsReady, 300));
             MailBoxPage box = Push<MailBoxPage>("MailBoxPage");
@@ -49,10 +53,7 @@ namespace Game.Tests
             Assert.True(Host.RunUntil(() => Scene.Cover.IsIdle && Scene.Cover.LastPage != null, 300));
             Assert.Equal("0", Scene.Cover.LastPage.name);
             PageScene.Click(Scene.Cover.LastPage.gameObject, "CloseButton");
-            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
-            Assert.Equal("id_mail_page_read_ok_item_claim_title", Scene.MessageBox.LastPage.name);
-            PageScene.Click(Scene.Box, "m_OKButton");
-            Host.Frames(2);
+            Dialog("id_mail_page_read_ok_item_claim_title", "m_OKButton");
             Assert.Equal(0, mail.ItemList.transform.childCount);
             Assert.True(mail.BtnDelete.gameObject.activeSelf);
             Assert.Contains(BagSystem.Instance.BagInfoObject.HeroList, h => h.ItemID == 8);
@@ -71,12 +72,34 @@ namespace Game.Tests
             Host.Frames(2);
             Assert.True(box.DeleteButton.activeSelf);
             PageScene.Click(box.gameObject, "DeleteButton");
-            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
-            PageScene.Click(Scene.Box, "m_YesButton");
+            Dialog("id_mail_box_page_delete_read_yes_no_title", "m_YesButton");
             Assert.Equal("Success", Answer());
             Host.Frames(2);
             Assert.Equal(new[] { "A gift" }, Titles(box));
             Assert.Single(Server.FindPlayer(player).Mails);
+        }
+    
+        [Fact]
+        public void AFullBagRefusesTheClaimAndADuplicateHeroIsShownBeforeItIsClaimed()
+        {
+            string saved = NewAccount("Twin");
+            GameServer.Player player = Server.FindPlayer(PlayerID(saved));
+            player.NewMail("Twins", "Another Ardin.", itemIDs: new uint[] { 1 });
+            player.BagSize = 3;
+            LogInAs(saved);
+            MailBoxPage box = Push<MailBoxPage>("MailBoxPage");
+            Open(box, "Twins").BtnReceive.onClick.Invoke();
+            Dialog("id_mail_box_page_inventory_full_ok_title", "m_OKButton");
+            Assert.Null(Object.FindObjectOfType<ServerConnection>());
+
+            player.BagSize = 50;
+            LogInAs(saved);
+            box = Push<MailBoxPage>("MailBoxPage");
+            Open(box, "Twins").BtnReceive.onClick.Invoke();
+            Dialog("id_mail_page_sell_duplicate_hero_title", "m_OKButton");
+            Assert.Equal("Success", Answer());
+            Assert.Equal(102u, BagSystem.Instance.BagInfoObject.Soul);
+            Assert.Single(BagSystem.Instance.BagInfoObject.HeroList, h => h.ItemID == 1);
         }
     }
 }

@@ -31,6 +31,7 @@ namespace Game.Tests
         protected static string NewAccount(string name)
         {
             Assert.Equal("Success", Request(new RequestCreateNewAccount(name)));
+            Assert.True(Host.RunUntil(() => BagSystem.Instance.IsReady && MailSystem.Instance.IsReady && FriendSystem.Instance.IsReady, 300));
             Assert.True(PlayerSystem.Instance.SerializePlayerData(out string saved));
             return saved;
         }
@@ -42,6 +43,7 @@ namespace Game.Tests
             StartClient();
             PlayerSystem.Instance.DeserializePlayerData(saved);
             Assert.Equal("Success", Request(new RequestLogin()));
+            Assert.True(Host.RunUntil(() => BagSystem.Instance.IsReady && MailSystem.Instance.IsReady && FriendSystem.Instance.IsReady, 300));
         }
 
         protected static string PlayerID(string saved)
@@ -57,6 +59,15 @@ namespace Game.Tests
             foreach (string field in textFields)
                 if (Field<Text>(row, field) == null) SetField(row, field, PageScene.AssetChild(field, template.transform).AddComponent<Text>());
             return row;
+        }
+
+        /// <summary>Answers the message box of that title (any, when null) with that button.</summary>
+        protected void Dialog(string title, string button)
+        {
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
+            if (title != null) Assert.Equal(title, Scene.MessageBox.LastPage.name);
+            PageScene.Click(Scene.Box, button);
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle, 300));
         }
 
         protected T Push<T>(string pageName, string pageID = null, System.Collections.ArrayList content = null) where T : UIPage

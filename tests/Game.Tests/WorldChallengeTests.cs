@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Linq;
+using GalriVo.Inverse;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Job 24: the world challenge act page, the rank list and the reward tables.</summary>
+    public class WorldChallengeTests : SocialHost
+    {
+        private const string Act = "1-1-2";
+
+        /// <summary>The list window's rows as its prefab holds them: a 600-high window of 100-high rows
+        /// carrying T with these texts.</summary>
+        private static T Rows<T>(VerticalInfiniteScrollWindow window, params string[] texts) where T : Component
+        {
+            ((RectTransform)window.transform).sizeDelta = new Vector2(600f, 600f);
+            window.ItemTemplate = PageScene.AssetChild("Row", window.transform);
+            ((RectTransform)window.ItemTemplate.transform).sizeDelta = new Vector2(600f, 100f);
+            window.ItemTemplate.AddComponent<LayoutElement>().minHeight = 100f;
+            return Row<T>(window.ItemTemplate, texts);
+        }
+
+        private static string[] Texts<T>(InfiniteScrollWindow window, System.Func<T, Text> text) where T : Component
+        {
+            return window.ContentRect.Cast<Transform>().Select(t => text(t.GetComponent<T>()).text).ToArray();
+        }
+
+        private static bool[] Cleared(InfiniteScrollWindow window)
+        {
+            return window.ContentRect.Cast<Transform>().Select(t => t.GetComponent<RewardItem>().ClearMark.activeSelf).ToArray();
+        }
+
+        [Fact]
+        public void ChallengePageShowsTheLevelsAndPointsAndTheRankAndRewardPagesFollow()
+        {
+            string max = PlayerID(NewAccount("Max")), lee = NewAccount("Lee");
+            Server.FindPlayer(max).ChallengePoints[Act] = 400;
+            Server.FindPlayer(PlayerID(lee)).ChallengePoints[Act] = 250;
+            LevelSystem.Instance.LevelID = "1-1";
+
+            var prefab = PageScene.Prefab<WorldChallengePage>(PathConfig.UI_PAGES_PATH + "WorldChallengePage");
+            foreach (LevelItem level in new[] { prefab.LevelA, prefab.LevelB })
+                for (int i = (level.CostAmountList ??= new List<Text>()).Count, _ = (level.CostObjectList ??= new List<GameObject>()).Count; i < 3; i++)
+                {
+                    level.CostObjectList.Add(PageScene.AssetChild("Cost", level.transform));
+                    level.CostAmountList.Add(level.CostObjectList[i].AddComponent<Text>());
+                }
+            var page = Push<WorldChallengePage>("WorldChallengePage", "0-1-2");
+            Assert.Equal("Success", Answer());
+            Assert.Equal("2", page.PlayerRank.text);
+            Assert.Equal("250", page.PlayerPoint.text);
+            Assert.Equal("50", page.NextReward.text);
+            Assert.Equal("50%", page.NextRewardPrecent.text);
+            Assert.Equal("Goblin Rush", page.LevelA.LevelName.text);
+            Assert.Equal("Ogre Hunt", page.LevelB.LevelName.text);
+
+            var rankPrefab = PageScene.Prefab<WorldRankPage>(PathConfig.UI_PAGES_PATH + "WorldRankPage");
+            Rows<RankItem>(rankPrefab.RankList, "RankText", "PlayerName", "PlayerPoints");
+            Rows<RewardItem>(rankPrefab.RewardList, "RankPoints").DragTranslator = rankPrefab.RewardList.ItemTemplate.AddComponent<DragTranslator>();
+            PageScene.Wire(page, "RankingButton", page.OnWorldRankingClick).onClick.Invoke();
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            var rank = Scene.Content.LastPage.GetComponent<WorldRankPage>();
+            Assert.Equal("Success", Answer());
+            Host.Frame();
+            Assert.Equal(new[] { "1", "2" }, Texts<RankItem>(rank.RankList, r => r.RankText));
+            Assert.Equal(new[] { "Max", "Lee" }, Texts<RankItem>(rank.RankList, r => r.PlayerName));
+            Assert.Equal(new[] { "400", "250" }, Texts<RankItem>(rank.RankList, r => r.PlayerPoints));
+            Assert.Equal("2", rank.RankPoint.text);
+            Assert.Equal(new[] { "1", "2 ~ 10", "11 ~ 100" }, Texts<RewardItem>(rank.RewardList, r => r.RankPoints));
+
+            Scene.BackButton.onClick.Invoke();
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            var rewardPrefab = PageScene.Prefab<WorldChallengeRewardPage>(PathConfig.UI_PAGES_PATH + "WorldChallengeRewardPage");
+            foreach (VerticalInfiniteScrollWindow list in new[] { rewardPrefab.PersonalRewardList, rewardPrefab.WorldRewardList })
+            {
+                RewardItem row = Rows<RewardItem>(list, "RewardPoints");
+                row.DragTranslator = row.gameObject.AddComponent<DragTranslator>();
+                row.ClearMark = PageScene.AssetChild("ClearMark", row.transform);
+            }
+            PageScene.Wire(page, "RewardButton", page.OnPointRewardClick).onClick.Invoke();
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            var reward = Scene.Content.LastPage.GetComponent<WorldChallengeRewardPage>();
+            Host.Frame();
+            Assert.Equal("250", reward.RankPoints.text);
+            Assert.Equal(new[] { "300", "200", "100" }, Texts<RewardItem>(reward.PersonalRewardList, r => r.RewardPoints));
+            Assert.Equal(new[] { false, true, true }, Cleared(reward.PersonalRewardList));
+            reward.OnWorldRewardButtonClick();
+            Assert.Equal("650", reward.RankPoints.text);
+            Assert.Equal(new[] { "1000", "10000" }, Texts<RewardItem>(reward.WorldRewardList, r => r.RewardPoints));
+            Assert.Equal(new[] { false, false }, Cleared(reward.WorldRewardList));
+        }
+    }
+}
