@@ -10,6 +10,18 @@ namespace Game.Tests
     /// helpers for a level with the helper's skill, the gold earned by helping.</summary>
     public class FriendTests : SocialHost
     {
+        public FriendTests()
+        {
+            var search = PageScene.Prefab<FriendSearchPage>(PathConfig.UI_PAGES_PATH + "FriendSearchPage");
+            PageScene.Wire(search, "SearchButton", search.OnSearchButtonClick);
+            PageScene.Wire(search, "AddButton", search.AddFriend);
+            var invited = ListPage<InvitedFriendListPage>("InvitedListPage");
+            invited.RejectAll = PageScene.Wire(invited, "RejectAll", invited.RejectAllInvitation);
+            ListPage<FriendListPage>("FriendListPage");
+            var level = PageScene.Prefab<LevelFriendPage>(PathConfig.UI_PAGES_PATH + "LevelFriendPage");
+            if (level.ScrollWindow == null) level.ScrollWindow = Rows(level.transform);
+        }
+
         /// <summary>The page prefab of that name carrying T, its friend list made as the prefab holds it.</summary>
         private static T ListPage<T>(string name) where T : UIPage
         {
@@ -30,20 +42,22 @@ namespace Game.Tests
             return window;
         }
 
-        private static string[] Names(Component list)
+        private static string[] Names(ScrollWindow list)
         {
-            return list.GetComponentsInChildren<FriendItem>().Where(f => f.Info != null).Select(f => f.PlayerName.text).ToArray();
+            return list.ContentRect.GetComponentsInChildren<FriendItem>().Select(f => f.PlayerName.text).ToArray();
         }
 
-        private static void Tap(FriendListUI list, string name)
+        private static void Tap(ScrollWindow list, string name)
         {
-            list.ScrollWindow.Items.Single(i => i.GetComponent<FriendItem>().PlayerName.text == name).GetComponent<Button>().onClick.Invoke();
+            list.Items.Single(i => i.GetComponent<FriendItem>().PlayerName.text == name).GetComponent<Button>().onClick.Invoke();
         }
 
-        private static TeamInfo.MemberInfo HelperMember()
+        private FriendSearchPage Search(string playerID)
         {
-            TeamInfo team = TeamSystem.Instance.GetActiveTeam();
-            return Enumerable.Range(0, team.MemberCount).Select(team.GetMemberInfoBySlotIndex).FirstOrDefault(m => m != null && m.IsHelper);
+            FriendSearchPage page = Scene.Content.LastPage?.GetComponent<FriendSearchPage>() ?? Push<FriendSearchPage>("FriendSearchPage");
+            page.TargetID.text = playerID;
+            PageScene.Click(page.gameObject, "SearchButton");
+            return page;
         }
 
         [Fact]
@@ -56,47 +70,35 @@ namespace Game.Tests
                 Assert.Equal("Success", Request(new RequestOperateInvitedList(beaID, RequestOperateInvitedList.TagType.REQUEST_FRIEND_INVITE)));
             }
             string ann = PlayerID(NewAccount("Ann"));
-
-            var search = PageScene.Prefab<FriendSearchPage>(PathConfig.UI_PAGES_PATH + "FriendSearchPage");
-            PageScene.Wire(search, "SearchButton", search.OnSearchButtonClick);
-            PageScene.Wire(search, "AddButton", search.AddFriend);
-            FriendSearchPage page = Push<FriendSearchPage>("FriendSearchPage");
-            Assert.Equal(ann, page.PlayerID.text);
-            page.TargetID.text = beaID;
-            PageScene.Click(page.gameObject, "SearchButton");
+            FriendSearchPage search = Search(beaID);
+            Assert.Equal(ann, search.PlayerID.text);
             Assert.Equal("Success", Answer());
-            Assert.True(Host.RunUntil(() => page.FriendUI.Info != null, 300));
-            Assert.Equal("Bea", page.FriendUI.PlayerName.text);
-            PageScene.Click(page.gameObject, "AddButton");
-            Dialog(null, "m_YesButton");
+            Assert.True(Host.RunUntil(() => search.FriendUI.Info != null, 300));
+            Assert.Equal("Bea", search.FriendUI.PlayerName.text);
+            PageScene.Click(search.gameObject, "AddButton");
+            Dialog("id_friend_system_friend_invite_yes_no_title", "m_YesButton");
             Assert.Equal("Success", Answer());
-            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
-            Assert.Equal("id_friend_system_friend_invite_ok_title", Scene.MessageBox.LastPage.name);
+            Dialog("id_friend_system_friend_invite_ok_title", "m_OKButton");
 
             LogInAs(bea);
-            Assert.True(Host.RunUntil(() => FriendSystem.Instance.IsReady, 300));
-            Assert.Equal(new[] { "Cai", "Dov", "Ann" }, FriendSystem.Instance.InvitedList.Select(f => f.PlayerName));
-            var invitedPrefab = ListPage<InvitedFriendListPage>("InvitedListPage");
-            invitedPrefab.RejectAll = PageScene.Wire(invitedPrefab, "RejectAll", invitedPrefab.RejectAllInvitation);
             var invited = Push<InvitedFriendListPage>("InvitedListPage");
             Assert.Equal("Success", Answer());
-            Host.Frames(2);
-            Assert.Equal(new[] { "Cai", "Dov", "Ann" }, Names(invited.FriendUI));
-
-            Tap(invited.FriendUI, "Ann");
-            Dialog(null, "m_YesButton");
+            Host.Frame();
+            Assert.Equal(new[] { "Cai", "Dov", "Ann" }, Names(invited.FriendUI.ScrollWindow));
+            Tap(invited.FriendUI.ScrollWindow, "Ann");
+            Dialog("id_friend_system_friend_accept_yes_no_title", "m_YesButton");
             Assert.Equal("Success", Answer());
-            Dialog(null, "m_OKButton");
-            Tap(invited.FriendUI, "Cai");
-            Dialog(null, "m_NoButton");
+            Dialog("id_friend_system_friend_accept_ok_title", "m_OKButton");
+            Tap(invited.FriendUI.ScrollWindow, "Cai");
+            Dialog("id_friend_system_friend_accept_yes_no_title", "m_NoButton");
             Assert.Equal("Success", Answer());
-            Dialog(null, "m_OKButton");
-            Assert.Equal(new[] { "Dov" }, Names(invited.FriendUI));
+            Dialog("id_friend_system_friend_reject_ok_title", "m_OKButton");
+            Assert.Equal(new[] { "Dov" }, Names(invited.FriendUI.ScrollWindow));
             PageScene.Click(invited.gameObject, "RejectAll");
-            Dialog(null, "m_YesButton");
+            Dialog("id_friend_system_friend_reject_all_yes_no_title", "m_YesButton");
             Assert.Equal("Success", Answer());
-            Host.Frames(2);
-            Assert.Empty(Names(invited.FriendUI));
+            Host.Frame();
+            Assert.Empty(Names(invited.FriendUI.ScrollWindow));
             Assert.False(invited.RejectAll.gameObject.activeSelf);
             Assert.Empty(Server.FindPlayer(beaID).Invitations);
             Assert.Equal(new[] { ann }, Server.FindPlayer(beaID).Friends);
@@ -104,13 +106,42 @@ namespace Game.Tests
 
             Scene.BackButton.onClick.Invoke();
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
-            ListPage<FriendListPage>("FriendListPage");
-            var fl = Push<FriendListPage>("FriendListPage");
-            Assert.Equal(new[] { "Ann" }, Names(fl.FriendUI));
+            Assert.Equal(new[] { "Ann" }, Names(Push<FriendListPage>("FriendListPage").FriendUI.ScrollWindow));
         }
-    
+
         [Fact]
-        public void LevelFriendPageListsHelpersAndThePickedHelpersSkillIsKept()
+        public void SearchRefusesABadUnknownOrOwnIDOrAFriendAndADeletedFriendGoesOnBothSides()
+        {
+            string nia = PlayerID(NewAccount("Nia")), oz = NewAccount("Oz");
+            Server.FindPlayer(nia).Friends.Add(PlayerID(oz));
+            Server.FindPlayer(PlayerID(oz)).Friends.Add(nia);
+            LogInAs(oz);
+            Search("12345678");
+            Dialog("id_error", "m_OKButton");
+            Search(PlayerID(oz));
+            Dialog("id_error", "m_OKButton");
+            Assert.Null(Object.FindObjectOfType<ServerConnection>());
+            Search("000000001");
+            Assert.Equal("Failure", Answer());
+            Search(nia);
+            Assert.Equal("Success", Answer());
+            Dialog("id_friend_system_friend_search_is_friend_already_title", "m_OKButton");
+
+            Scene.BackButton.onClick.Invoke();
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            var friends = Push<FriendListPage>("FriendListPage");
+            Tap(friends.FriendUI.ScrollWindow, "Nia");
+            Dialog("id_friend_system_friend_delete_yes_no_title", "m_YesButton");
+            Assert.Equal("Success", Answer());
+            Host.Frame();
+            Assert.Empty(Names(friends.FriendUI.ScrollWindow));
+            Assert.Empty(Server.FindPlayer(nia).Friends);
+            Assert.Empty(Server.FindPlayer(PlayerID(oz)).Friends);
+        }
+
+        /// <summary>Joy logged in, her starter heroes her team (as the team reply gives it); Hal,
+        /// her friend, and Ivy lead hero 8 with one skill unlocked. Returns Hal's and Joy's ids.</summary>
+        private (string hal, string joy) Helpers(bool halUsed = false)
         {
             string joy = NewAccount("Joy"), joyID = PlayerID(joy);
             string hal = PlayerID(NewAccount("Hal")), ivy = PlayerID(NewAccount("Ivy"));
@@ -122,21 +153,38 @@ namespace Game.Tests
             }
             Server.FindPlayer(joyID).Friends.Add(hal);
             Server.FindPlayer(hal).Friends.Add(joyID);
+            if (halUsed) Server.FindPlayer(joyID).UsedHelpers.Add(hal);
             LogInAs(joy);
-            Assert.True(Host.RunUntil(() => BagSystem.Instance.IsReady && FriendSystem.Instance.IsReady, 300));
             var team = new ReplyTeamSchema();
             team.TeamList.Add(new TeamSchema());
             foreach (HeroInfo hero in BagSystem.Instance.BagInfoObject.HeroList) team.TeamList[0].MemberList.Add(new TeamMemberSchema { GUID = hero.GUID });
             while (team.TeamList[0].MemberList.Count < 6) team.TeamList[0].MemberList.Add(new TeamMemberSchema());
             PageScene.Deliver(PacketIDType.REPLY_TEAM_INFO, team);
             Assert.True(Host.RunUntil(() => TeamSystem.Instance.IsTeamSystemReady, 300));
+            return (hal, joyID);
+        }
 
+        /// <summary>LevelFriendPage for level 2 of the first act, its helper list answered.</summary>
+        private LevelFriendPage HelperPage()
+        {
             LevelSystem.Instance.LevelID = "1-1-1";
-            var prefab = PageScene.Prefab<LevelFriendPage>(PathConfig.UI_PAGES_PATH + "LevelFriendPage");
-            if (prefab.ScrollWindow == null) prefab.ScrollWindow = Rows(prefab.transform);
             var page = Push<LevelFriendPage>("LevelFriendPage", "0-1-1-2");
             Assert.Equal("Success", Answer());
             Assert.True(Host.RunUntil(() => page.IsInitialized, 300));
+            return page;
+        }
+
+        private static TeamInfo.MemberInfo HelperMember()
+        {
+            TeamInfo team = TeamSystem.Instance.GetActiveTeam();
+            return Enumerable.Range(0, team.MemberCount).Select(team.GetMemberInfoBySlotIndex).FirstOrDefault(m => m != null && m.IsHelper);
+        }
+
+        [Fact]
+        public void LevelFriendPageListsHelpersAndThePickedHelpersSkillIsKept()
+        {
+            string hal = Helpers().hal;
+            LevelFriendPage page = HelperPage();
             Assert.Equal(2, LevelSystem.Instance.Level.id);
             var rows = page.ScrollWindow.Items.Select(i => i.GetComponent<FriendItem>()).ToDictionary(f => f.PlayerName.text);
             Assert.Equal(new[] { "Hal", "Ivy" }, rows.Keys.OrderBy(n => n));
@@ -144,15 +192,16 @@ namespace Game.Tests
             Assert.Equal("50", rows["Ivy"].RewardText.text);
 
             var battle = PageScene.Prefab<GoBattlePage>(PathConfig.UI_PAGES_PATH + "GoBattlePage");
-            battle.TeamUI.ScrollWindow.ItemTemplate = PageScene.AssetChild("Team", battle.transform);
-            rows["Hal"].ItemButton.onClick.Invoke();
+            battle.TeamUI.ScrollWindow.ItemTemplate ??= PageScene.AssetChild("Team", battle.transform);
+            Tap(page.ScrollWindow, "Hal");
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             Assert.Equal(hal, Scene.Content.LastPage.name);
             Assert.NotNull(Scene.Content.LastPage.GetComponent<GoBattlePage>());
 
+            // No page of the code opens the skill page: the host does, with the helper's id.
             var skill = PageScene.Prefab<SelectHelperSkillPage>(PathConfig.UI_PAGES_PATH + "SelectHelperSkillPage");
             for (int i = 0; i < skill.AbilityInfoUI.Gems.Length; i++)
-                skill.AbilityInfoUI.Gems[i] = skill.AbilityInfoUI.Gems[i] ?? PageScene.AssetChild("Gem", skill.AbilityInfoUI.transform).AddComponent<Image>();
+                skill.AbilityInfoUI.Gems[i] ??= PageScene.AssetChild("Gem", skill.AbilityInfoUI.transform).AddComponent<Image>();
             PageScene.Wire(skill, "RightArrow", skill.SelectRightAbility);
             PageScene.Wire(skill, "BtnSetSkill", skill.SetAbility);
             var select = Push<SelectHelperSkillPage>("SelectHelperSkillPage", "SelectHelperSkillPage", new System.Collections.ArrayList { hal });
@@ -167,7 +216,22 @@ namespace Game.Tests
             TeamSystem.Instance.AssignHelperToTeams(FriendSystem.Instance.GetHelper(hal));
             Assert.Equal(1, HelperMember().SelectAbilityIndex);
         }
-    
+
+        [Fact]
+        public void AUsedHelperIsLeftOutUntilTheWakeUpAdResetsTheUsedHelpers()
+        {
+            string joy = Helpers(halUsed: true).joy;
+            LevelFriendPage page = HelperPage();
+            Assert.Equal(new[] { "Ivy" }, Names(page.ScrollWindow));
+            Assert.True(Scene.Content.RightButton.activeSelf);
+            Scene.Content.RightButton.GetComponent<Button>().onClick.Invoke();
+            Dialog("id_wake_up_friend_title", "m_YesButton");
+            Assert.Equal("Success", Answer());
+            Host.Frame();
+            Assert.Equal(new[] { "Hal", "Ivy" }, Names(page.ScrollWindow).OrderBy(n => n));
+            Assert.Empty(Server.FindPlayer(joy).UsedHelpers);
+        }
+
         [Fact]
         public void GoldEarnedByHelpingIsPaidAtTheNextLogin()
         {
@@ -179,10 +243,8 @@ namespace Game.Tests
             Assert.Equal(new[] { 150, 1, 1 }, new[] { PlayerSystem.Instance.RewardGold, PlayerSystem.Instance.HelpFriendCount, PlayerSystem.Instance.HelpAdvanturerCount });
             Assert.Equal(1150u, BagSystem.Instance.BagInfoObject.Gold);
             Assert.Equal(1150u, player.Gold);
-
             PlayerSystem.Instance.ShowRewards();
-            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
-            Assert.Equal("id_friend_system_friend_reward_ok_title", Scene.MessageBox.LastPage.name);
+            Dialog("id_friend_system_friend_reward_ok_title", "m_OKButton");
             LogInAs(kim);
             Assert.Equal(0, PlayerSystem.Instance.RewardGold);
         }

@@ -21,6 +21,9 @@ namespace Game.Tests
             Scene = new PageScene();
             Scene.Content.RightButton = PageScene.UI("RightButton", Scene.Content.transform.parent);
             Scene.Content.RightButton.AddComponent<PageEdgeRightButton>();
+            var edge = Scene.Content.RightButton.AddComponent<PageEdgeButtonGroup>();
+            edge.ContentPageSystem = Scene.Content;
+            Scene.Content.RightButton.AddComponent<Button>().onClick.AddListener(edge.OnRightButtonClick);
             Scene.Content.SellButton = PageScene.UI("SellButton", Scene.Content.transform.parent);
             ContentHost.Load(Server);
             ManagerList.Instance.Initialize();
@@ -61,11 +64,15 @@ namespace Game.Tests
             return row;
         }
 
-        /// <summary>Answers the message box of that title (any, when null) with that button.</summary>
+        /// <summary>Answers the message box of that title (its page's, or the one its callback sets)
+        /// with that button.</summary>
         protected void Dialog(string title, string button)
         {
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
-            if (title != null) Assert.Equal(title, Scene.MessageBox.LastPage.name);
+            string shown = Scene.MessageBox.LastPage.name;
+            if (shown == "") shown = Title(Scene.Box.GetComponent<MessageBoxComponent>());
+            if (SSLocalization.Instance.TryGetString(title, out string text) && shown == text) shown = title;
+            Assert.Equal(title, shown);
             PageScene.Click(Scene.Box, button);
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle, 300));
         }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using GalriVo.Inverse;
 using UnityEngine;
@@ -20,7 +19,9 @@ namespace Game.Tests
             window.ItemTemplate = PageScene.AssetChild("Row", window.transform);
             ((RectTransform)window.ItemTemplate.transform).sizeDelta = new Vector2(600f, 100f);
             window.ItemTemplate.AddComponent<LayoutElement>().minHeight = 100f;
-            return Row<T>(window.ItemTemplate, texts);
+            T row = Row<T>(window.ItemTemplate, texts);
+            if (row is RewardItem reward) reward.DragTranslator = window.ItemTemplate.AddComponent<DragTranslator>();
+            return row;
         }
 
         private static string[] Texts<T>(InfiniteScrollWindow window, System.Func<T, Text> text) where T : Component
@@ -43,11 +44,12 @@ namespace Game.Tests
 
             var prefab = PageScene.Prefab<WorldChallengePage>(PathConfig.UI_PAGES_PATH + "WorldChallengePage");
             foreach (LevelItem level in new[] { prefab.LevelA, prefab.LevelB })
-                for (int i = (level.CostAmountList ??= new List<Text>()).Count, _ = (level.CostObjectList ??= new List<GameObject>()).Count; i < 3; i++)
-                {
-                    level.CostObjectList.Add(PageScene.AssetChild("Cost", level.transform));
-                    level.CostAmountList.Add(level.CostObjectList[i].AddComponent<Text>());
-                }
+            {
+                level.CostObjectList ??= Enumerable.Range(0, 3).Select(_ => PageScene.AssetChild("Cost", level.transform)).ToList();
+                level.CostAmountList ??= level.CostObjectList.Select(o => o.AddComponent<Text>()).ToList();
+            }
+            PageScene.Wire(prefab, "RankingButton", prefab.OnWorldRankingClick);
+            PageScene.Wire(prefab, "RewardButton", prefab.OnPointRewardClick);
             var page = Push<WorldChallengePage>("WorldChallengePage", "0-1-2");
             Assert.Equal("Success", Answer());
             Assert.Equal("2", page.PlayerRank.text);
@@ -59,8 +61,8 @@ namespace Game.Tests
 
             var rankPrefab = PageScene.Prefab<WorldRankPage>(PathConfig.UI_PAGES_PATH + "WorldRankPage");
             Rows<RankItem>(rankPrefab.RankList, "RankText", "PlayerName", "PlayerPoints");
-            Rows<RewardItem>(rankPrefab.RewardList, "RankPoints").DragTranslator = rankPrefab.RewardList.ItemTemplate.AddComponent<DragTranslator>();
-            PageScene.Wire(page, "RankingButton", page.OnWorldRankingClick).onClick.Invoke();
+            Rows<RewardItem>(rankPrefab.RewardList, "RankPoints");
+            PageScene.Click(page.gameObject, "RankingButton");
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             var rank = Scene.Content.LastPage.GetComponent<WorldRankPage>();
             Assert.Equal("Success", Answer());
@@ -76,18 +78,17 @@ namespace Game.Tests
             var rewardPrefab = PageScene.Prefab<WorldChallengeRewardPage>(PathConfig.UI_PAGES_PATH + "WorldChallengeRewardPage");
             foreach (VerticalInfiniteScrollWindow list in new[] { rewardPrefab.PersonalRewardList, rewardPrefab.WorldRewardList })
             {
-                RewardItem row = Rows<RewardItem>(list, "RewardPoints");
-                row.DragTranslator = row.gameObject.AddComponent<DragTranslator>();
-                row.ClearMark = PageScene.AssetChild("ClearMark", row.transform);
+                Rows<RewardItem>(list, "RewardPoints").ClearMark = PageScene.AssetChild("ClearMark", list.ItemTemplate.transform);
             }
-            PageScene.Wire(page, "RewardButton", page.OnPointRewardClick).onClick.Invoke();
+            PageScene.Wire(rewardPrefab, "WorldRewardButton", rewardPrefab.OnWorldRewardButtonClick);
+            PageScene.Click(page.gameObject, "RewardButton");
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             var reward = Scene.Content.LastPage.GetComponent<WorldChallengeRewardPage>();
             Host.Frame();
             Assert.Equal("250", reward.RankPoints.text);
             Assert.Equal(new[] { "300", "200", "100" }, Texts<RewardItem>(reward.PersonalRewardList, r => r.RewardPoints));
             Assert.Equal(new[] { false, true, true }, Cleared(reward.PersonalRewardList));
-            reward.OnWorldRewardButtonClick();
+            reward.WorldRewardButton.onClick.Invoke();
             Assert.Equal("650", reward.RankPoints.text);
             Assert.Equal(new[] { "1000", "10000" }, Texts<RewardItem>(reward.WorldRewardList, r => r.RewardPoints));
             Assert.Equal(new[] { false, false }, Cleared(reward.WorldRewardList));
