@@ -11,10 +11,46 @@ namespace Game.Tests
     {
         private const string Act = "1-1-2";
 
+        public WorldChallengeTests()
+        {
+            var prefab = PageScene.Prefab<WorldChallengePage>(PathConfig.UI_PAGES_PATH + "WorldChallengePage");
+            foreach (LevelItem level in new[] { prefab.LevelA, prefab.LevelB })
+            {
+                level.CostObjectList ??= Enumerable.Range(0, 3).Select(_ => PageScene.AssetChild("Cost", level.transform)).ToList();
+                level.CostAmountList ??= level.CostObjectList.Select(o => o.AddComponent<Text>()).ToList();
+            }
+            PageScene.Wire(prefab, "RankingButton", prefab.OnWorldRankingClick);
+            PageScene.Wire(prefab, "RewardButton", prefab.OnPointRewardClick);
+            var rankPrefab = PageScene.Prefab<WorldRankPage>(PathConfig.UI_PAGES_PATH + "WorldRankPage");
+            Rows<RankItem>(rankPrefab.RankList, "RankText", "PlayerName", "PlayerPoints");
+            Rows<RewardItem>(rankPrefab.RewardList, "RankPoints");
+            var rewardPrefab = PageScene.Prefab<WorldChallengeRewardPage>(PathConfig.UI_PAGES_PATH + "WorldChallengeRewardPage");
+            foreach (VerticalInfiniteScrollWindow list in new[] { rewardPrefab.PersonalRewardList, rewardPrefab.WorldRewardList })
+                Rows<RewardItem>(list, "RewardPoints").ClearMark ??= PageScene.AssetChild("ClearMark", list.ItemTemplate.transform);
+            PageScene.Wire(rewardPrefab, "WorldRewardButton", rewardPrefab.OnWorldRewardButtonClick);
+        }
+
+        /// <summary>The challenge act's page, opened from the first faction's chapter list, answered.</summary>
+        private WorldChallengePage ChallengePage()
+        {
+            LevelSystem.Instance.LevelID = "1-1";
+            var page = Push<WorldChallengePage>("WorldChallengePage", "0-1-2");
+            Assert.Equal("Success", Answer());
+            return page;
+        }
+
+        private WorldRankPage RankPage(WorldChallengePage page)
+        {
+            PageScene.Click(page.gameObject, "RankingButton");
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            return Scene.Content.LastPage.GetComponent<WorldRankPage>();
+        }
+
         /// <summary>The list window's rows as its prefab holds them: a 600-high window of 100-high rows
         /// carrying T with these texts.</summary>
         private static T Rows<T>(VerticalInfiniteScrollWindow window, params string[] texts) where T : Component
         {
+            if (window.ItemTemplate != null && window.ItemTemplate.GetComponent<T>() != null) return window.ItemTemplate.GetComponent<T>();
             ((RectTransform)window.transform).sizeDelta = new Vector2(600f, 600f);
             window.ItemTemplate = PageScene.AssetChild("Row", window.transform);
             ((RectTransform)window.ItemTemplate.transform).sizeDelta = new Vector2(600f, 100f);
@@ -40,18 +76,7 @@ namespace Game.Tests
             string max = PlayerID(NewAccount("Max")), lee = NewAccount("Lee");
             Server.FindPlayer(max).ChallengePoints[Act] = 400;
             Server.FindPlayer(PlayerID(lee)).ChallengePoints[Act] = 250;
-            LevelSystem.Instance.LevelID = "1-1";
-
-            var prefab = PageScene.Prefab<WorldChallengePage>(PathConfig.UI_PAGES_PATH + "WorldChallengePage");
-            foreach (LevelItem level in new[] { prefab.LevelA, prefab.LevelB })
-            {
-                level.CostObjectList ??= Enumerable.Range(0, 3).Select(_ => PageScene.AssetChild("Cost", level.transform)).ToList();
-                level.CostAmountList ??= level.CostObjectList.Select(o => o.AddComponent<Text>()).ToList();
-            }
-            PageScene.Wire(prefab, "RankingButton", prefab.OnWorldRankingClick);
-            PageScene.Wire(prefab, "RewardButton", prefab.OnPointRewardClick);
-            var page = Push<WorldChallengePage>("WorldChallengePage", "0-1-2");
-            Assert.Equal("Success", Answer());
+            WorldChallengePage page = ChallengePage();
             Assert.Equal("2", page.PlayerRank.text);
             Assert.Equal("250", page.PlayerPoint.text);
             Assert.Equal("50", page.NextReward.text);
@@ -59,12 +84,7 @@ namespace Game.Tests
             Assert.Equal("Goblin Rush", page.LevelA.LevelName.text);
             Assert.Equal("Ogre Hunt", page.LevelB.LevelName.text);
 
-            var rankPrefab = PageScene.Prefab<WorldRankPage>(PathConfig.UI_PAGES_PATH + "WorldRankPage");
-            Rows<RankItem>(rankPrefab.RankList, "RankText", "PlayerName", "PlayerPoints");
-            Rows<RewardItem>(rankPrefab.RewardList, "RankPoints");
-            PageScene.Click(page.gameObject, "RankingButton");
-            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
-            var rank = Scene.Content.LastPage.GetComponent<WorldRankPage>();
+            WorldRankPage rank = RankPage(page);
             Assert.Equal("Success", Answer());
             Host.Frame();
             Assert.Equal(new[] { "1", "2" }, Texts<RankItem>(rank.RankList, r => r.RankText));
@@ -75,12 +95,6 @@ namespace Game.Tests
 
             Scene.BackButton.onClick.Invoke();
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
-            var rewardPrefab = PageScene.Prefab<WorldChallengeRewardPage>(PathConfig.UI_PAGES_PATH + "WorldChallengeRewardPage");
-            foreach (VerticalInfiniteScrollWindow list in new[] { rewardPrefab.PersonalRewardList, rewardPrefab.WorldRewardList })
-            {
-                Rows<RewardItem>(list, "RewardPoints").ClearMark = PageScene.AssetChild("ClearMark", list.ItemTemplate.transform);
-            }
-            PageScene.Wire(rewardPrefab, "WorldRewardButton", rewardPrefab.OnWorldRewardButtonClick);
             PageScene.Click(page.gameObject, "RewardButton");
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             var reward = Scene.Content.LastPage.GetComponent<WorldChallengeRewardPage>();
@@ -92,6 +106,39 @@ namespace Game.Tests
             Assert.Equal("650", reward.RankPoints.text);
             Assert.Equal(new[] { "1000", "10000" }, Texts<RewardItem>(reward.WorldRewardList, r => r.RewardPoints));
             Assert.Equal(new[] { false, false }, Cleared(reward.WorldRewardList));
+        }
+    
+        [Fact]
+        public void AnUnrankedPlayerSeesNoRankAndTheRankListIsAskedAgainOnlyAfterFiveMinutes()
+        {
+            string max = PlayerID(NewAccount("Max")), lee = PlayerID(NewAccount("Lee"));
+            Server.FindPlayer(max).ChallengePoints[Act] = 400;
+            WorldChallengePage page = ChallengePage();
+            string noRank = SSLocalization.Instance.GetString("id_worldchallenge_no_rank");
+            Assert.Equal(noRank, page.PlayerRank.text);
+            Assert.Equal("100", page.NextReward.text);
+            Assert.Equal("0%", page.NextRewardPrecent.text);
+            WorldRankPage rank = RankPage(page);
+            Assert.Equal("Success", Answer());
+            Host.Frame();
+            Assert.Equal(noRank, rank.RankPoint.text);
+            Assert.Equal(new[] { "Max" }, Texts<RankItem>(rank.RankList, r => r.PlayerName));
+
+            Server.FindPlayer(lee).ChallengePoints[Act] = 500;
+            Scene.BackButton.onClick.Invoke();
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            rank = RankPage(page);
+            Assert.Null(Object.FindObjectOfType<ServerConnection>());
+            Assert.Equal(new[] { "Max" }, Texts<RankItem>(rank.RankList, r => r.PlayerName));
+            Scene.BackButton.onClick.Invoke();
+            Host.FrameTime = WorldChallengeChapter.TimeToRefresh;
+            Host.Frame();
+            Host.FrameTime = 1f / 30f;
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            rank = RankPage(page);
+            Assert.Equal("Success", Answer());
+            Host.Frame();
+            Assert.Equal(new[] { "Lee", "Max" }, Texts<RankItem>(rank.RankList, r => r.PlayerName));
         }
     }
 }
