@@ -43,8 +43,9 @@ namespace GameServer
             }
         }
 
-        /// <summary>A level entered with this helper: it is used until the next reset, and its
-        /// player earns the friend or stranger bonus, paid at that player's next login.</summary>
+        /// <summary>A level entered with this helper (for the enter-level handler): it is used until
+        /// the next reset, and its player earns the friend or stranger bonus, paid at that player's
+        /// next login.</summary>
         public void UseHelper(Request request, string helperID)
         {
             Player helper = FindPlayer(helperID);
@@ -71,8 +72,7 @@ namespace GameServer
             {
                 case ListTag.FRIEND_GET_FRIEND: list = FriendData(p.Friends); break;
                 case ListTag.REQUEST_FRIEND_GET_INVITED: list = FriendData(p.Invitations); break;
-                case ListTag.REQUEST_FRIEND_GET_NONFRIEND:
-                case ListTag.REQUEST_FRIEND_GET_RECOMMAND: list = Strangers(p, null); break;
+                case ListTag.REQUEST_FRIEND_GET_NONFRIEND: list = Strangers(p, null); break;
                 default: request.Error(ERROR_UNKNOWN_REQUEST, "Unknown friend list " + tag); return;
             }
             var reply = new ReplyFriendDataListSchema { Tag = tag };
