@@ -54,7 +54,7 @@ namespace Game.Tests
 
         private FriendSearchPage Search(string playerID)
         {
-            FriendSearchPage page = Scene.Content.LastPage?.GetComponent<FriendSearchPage>() ?? Push<FriendSearchPage>("FriendSearchPage");
+            FriendSearchPage page = Scene.Content.LastPage?.GetComponent<FriendSearchPage>() ?? FromSocialPage<FriendSearchPage>("SearchFriendButton").page;
             page.TargetID.text = playerID;
             PageScene.Click(page.gameObject, "SearchButton");
             return page;
@@ -81,7 +81,8 @@ namespace Game.Tests
             Dialog("id_friend_system_friend_invite_ok_title", "m_OKButton");
 
             LogInAs(bea);
-            var invited = Push<InvitedFriendListPage>("InvitedListPage");
+            (SocialPage social, InvitedFriendListPage invited) = FromSocialPage<InvitedFriendListPage>("InvitationButton");
+            Assert.True(social.InvitedListNewMark.gameObject.activeSelf);
             Assert.Equal("Success", Answer());
             Host.Frame();
             Assert.Equal(new[] { "Cai", "Dov", "Ann" }, Names(invited.FriendUI.ScrollWindow));
@@ -104,9 +105,9 @@ namespace Game.Tests
             Assert.Equal(new[] { ann }, Server.FindPlayer(beaID).Friends);
             Assert.Equal(new[] { beaID }, Server.FindPlayer(ann).Friends);
 
-            Scene.BackButton.onClick.Invoke();
-            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
-            Assert.Equal(new[] { "Ann" }, Names(Push<FriendListPage>("FriendListPage").FriendUI.ScrollWindow));
+            Back();
+            Assert.False(social.InvitedListNewMark.gameObject.activeSelf);
+            Assert.Equal(new[] { "Ann" }, Names(FromSocialPage<FriendListPage>("FriendBoxButton").page.FriendUI.ScrollWindow));
         }
 
         [Fact]
@@ -127,9 +128,8 @@ namespace Game.Tests
             Assert.Equal("Success", Answer());
             Dialog("id_friend_system_friend_search_is_friend_already_title", "m_OKButton");
 
-            Scene.BackButton.onClick.Invoke();
-            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
-            var friends = Push<FriendListPage>("FriendListPage");
+            Back();
+            var friends = FromSocialPage<FriendListPage>("FriendBoxButton").page;
             Tap(friends.FriendUI.ScrollWindow, "Nia");
             Dialog("id_friend_system_friend_delete_yes_no_title", "m_YesButton");
             Assert.Equal("Success", Answer());

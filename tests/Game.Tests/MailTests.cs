@@ -40,8 +40,8 @@ namespace Game.Tests
         public void MailBoxListsTheServersMailsAndAMailClaimsIntoTheBag()
         {
             string player = PlayerID(NewAccount("Mailer"));
-            Assert.True(Host.RunUntil(() => MailSystem.Instance.IsReady, 300));
-            MailBoxPage box = Push<MailBoxPage>("MailBoxPage");
+            (SocialPage social, MailBoxPage box) = FromSocialPage<MailBoxPage>("MailBoxButton");
+            Assert.True(social.MailNewMark.gameObject.activeSelf);
             Assert.Equal(new[] { "Reinforcements", "A gift", "Welcome" }, Titles(box));
             Assert.False(box.DeleteButton.activeSelf);
 
@@ -67,8 +67,7 @@ namespace Game.Tests
 
             mail = Open(box, "Welcome");
             Assert.Equal("Success", Answer());
-            Scene.BackButton.onClick.Invoke();
-            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage == box.gameObject, 300));
+            Back();
             Host.Frames(2);
             Assert.True(box.DeleteButton.activeSelf);
             PageScene.Click(box.gameObject, "DeleteButton");
@@ -77,6 +76,8 @@ namespace Game.Tests
             Host.Frames(2);
             Assert.Equal(new[] { "A gift" }, Titles(box));
             Assert.Single(Server.FindPlayer(player).Mails);
+            Back();
+            Assert.True(social.MailNewMark.gameObject.activeSelf);
         }
     
         [Fact]
@@ -87,14 +88,14 @@ namespace Game.Tests
             player.NewMail("Twins", "Another Ardin.", itemIDs: new uint[] { 1 });
             player.BagSize = 3;
             LogInAs(saved);
-            MailBoxPage box = Push<MailBoxPage>("MailBoxPage");
+            MailBoxPage box = FromSocialPage<MailBoxPage>("MailBoxButton").page;
             Open(box, "Twins").BtnReceive.onClick.Invoke();
             Dialog("id_mail_box_page_inventory_full_ok_title", "m_OKButton");
             Assert.Null(Object.FindObjectOfType<ServerConnection>());
 
             player.BagSize = 50;
             LogInAs(saved);
-            box = Push<MailBoxPage>("MailBoxPage");
+            box = FromSocialPage<MailBoxPage>("MailBoxButton").page;
             Open(box, "Twins").BtnReceive.onClick.Invoke();
             Dialog("id_mail_page_sell_duplicate_hero_title", "m_OKButton");
             Assert.Equal("Success", Answer());

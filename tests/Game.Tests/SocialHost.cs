@@ -77,6 +77,28 @@ namespace Game.Tests
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle, 300));
         }
 
+        /// <summary>The social page (on the content system, as the main menu opens it) with the page
+        /// that one of its buttons pushes.</summary>
+        protected (SocialPage social, T page) FromSocialPage<T>(string button) where T : UIPage
+        {
+            var prefab = PageScene.Prefab<SocialPage>(PathConfig.UI_PAGES_PATH + "SocialPage");
+            PageScene.Wire(prefab, "MailBoxButton", prefab.OnMailBoxButtonClick);
+            PageScene.Wire(prefab, "FriendBoxButton", prefab.OnFriendBoxButtonClick);
+            PageScene.Wire(prefab, "SearchFriendButton", prefab.OnSearchFriendButtonClick);
+            PageScene.Wire(prefab, "InvitationButton", prefab.OnInvitationButtonClick);
+            SocialPage social = Scene.Content.LastPage?.GetComponent<SocialPage>() ?? Push<SocialPage>("SocialPage");
+            PageScene.Click(social.gameObject, button);
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            return (social, Scene.Content.LastPage.GetComponent<T>());
+        }
+
+        /// <summary>Back to the page below, once its pop is done.</summary>
+        protected void Back()
+        {
+            Scene.BackButton.onClick.Invoke();
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+        }
+
         protected T Push<T>(string pageName, string pageID = null, System.Collections.ArrayList content = null) where T : UIPage
         {
             Assert.True(Scene.Content.PushPage(pageName, pageID ?? pageName, false, content));

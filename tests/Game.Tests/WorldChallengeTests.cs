@@ -93,8 +93,7 @@ namespace Game.Tests
             Assert.Equal("2", rank.RankPoint.text);
             Assert.Equal(new[] { "1", "2 ~ 10", "11 ~ 100" }, Texts<RewardItem>(rank.RewardList, r => r.RankPoints));
 
-            Scene.BackButton.onClick.Invoke();
-            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            Back();
             PageScene.Click(page.gameObject, "RewardButton");
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             var reward = Scene.Content.LastPage.GetComponent<WorldChallengeRewardPage>();
@@ -125,16 +124,14 @@ namespace Game.Tests
             Assert.Equal(new[] { "Max" }, Texts<RankItem>(rank.RankList, r => r.PlayerName));
 
             Server.FindPlayer(lee).ChallengePoints[Act] = 500;
-            Scene.BackButton.onClick.Invoke();
-            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
+            Back();
             rank = RankPage(page);
             Assert.Null(Object.FindObjectOfType<ServerConnection>());
             Assert.Equal(new[] { "Max" }, Texts<RankItem>(rank.RankList, r => r.PlayerName));
-            Scene.BackButton.onClick.Invoke();
+            Back();
             Host.FrameTime = WorldChallengeChapter.TimeToRefresh;
             Host.Frame();
             Host.FrameTime = 1f / 30f;
-            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             rank = RankPage(page);
             Assert.Equal("Success", Answer());
             Host.Frame();
