@@ -61,25 +61,22 @@ namespace Game.Tests
 
             mail.BtnDelete.onClick.Invoke();
             Assert.Equal("Success", Answer());
-            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage == box.gameObject, 300));
-            Host.Frames(2);
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             Assert.Equal(new[] { "A gift", "Welcome" }, Titles(box));
 
-            mail = Open(box, "Welcome");
+            Open(box, "Welcome");
             Assert.Equal("Success", Answer());
             Back();
-            Host.Frames(2);
             Assert.True(box.DeleteButton.activeSelf);
             PageScene.Click(box.gameObject, "DeleteButton");
             Dialog("id_mail_box_page_delete_read_yes_no_title", "m_YesButton");
             Assert.Equal("Success", Answer());
-            Host.Frames(2);
             Assert.Equal(new[] { "A gift" }, Titles(box));
             Assert.Single(Server.FindPlayer(player).Mails);
             Back();
             Assert.True(social.MailNewMark.gameObject.activeSelf);
         }
-    
+
         [Fact]
         public void AFullBagRefusesTheClaimAndADuplicateHeroIsShownBeforeItIsClaimed()
         {

@@ -106,7 +106,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "1000", "10000" }, Texts<RewardItem>(reward.WorldRewardList, r => r.RewardPoints));
             Assert.Equal(new[] { false, false }, Cleared(reward.WorldRewardList));
         }
-    
+
         [Fact]
         public void AnUnrankedPlayerSeesNoRankAndTheRankListIsAskedAgainOnlyAfterFiveMinutes()
         {
