@@ -21,7 +21,8 @@ namespace GameServer
         private void EnterLevel(Request request)
         {
             Player p = request.Player;
-            string id = request.Read<RequestEnterLevelSchema>().ID;
+            RequestEnterLevelSchema data = request.Read<RequestEnterLevelSchema>();
+            string id = data.ID;
             LevelFlowContent.LevelDetail detail = FindLevel(id, out _);
             LevelContent level = detail != null ? Content.Get<LevelContent>(detail.id, ContentType.CONTENT_LEVEL) : null;
             if (level == null)
@@ -62,6 +63,7 @@ namespace GameServer
             p.EnteredLevel = entered;
             request.Add(PacketIDType.REPLY_LEVEL_INFO, entered);
             AddStamina(request);
+            if (data.FriendData != null) UseHelper(request, data.FriendData.FriendPlayerID);
         }
 
         /// <summary>The level in play is won: its gold, experience and drops, and the progress it makes.</summary>
@@ -86,7 +88,16 @@ namespace GameServer
             p.Gold += entered.Gold;
             p.Experience += entered.Experience;
             AddCurrencies(request);
-            request.Add(PacketIDType.REPLY_LEVEL_REWARD, new ReplyLevelRewardSchema { ID = id, Experience = entered.Experience });
+            // A level of a world-challenge act adds its points to the player's points of that act.
+            LevelFlowContent.LevelDetail detail = FindLevel(id, out _);
+            string actID = id.Substring(0, id.LastIndexOf('-'));
+            uint points = 0;
+            if (detail != null && FindAct(actID)?.type == (int)LevelFlowAct.ActType.CHALLENGE)
+            {
+                points = (uint)detail.point;
+                p.ChallengePoints[actID] = (p.ChallengePoints.TryGetValue(actID, out uint had) ? had : 0) + points;
+            }
+            request.Add(PacketIDType.REPLY_LEVEL_REWARD, new ReplyLevelRewardSchema { ID = id, Experience = entered.Experience, WorldChallengePoint = points });
 
             List<ConfigContent.PlayerProperty> levels = Content.Get<ConfigContent>(1, ContentType.CONTENT_CONFIG).playerPropertyData;
             int before = p.Level;

@@ -71,15 +71,21 @@ namespace GameServer
         /// <summary>The challenge act of that id ("land-faction-act"), or null with the error sent.</summary>
         private static LevelFlowContent.LevelAct ChallengeAct(Request request, string actID)
         {
-            int[] ids = (actID ?? "").Split('-').Select(s => int.TryParse(s, out int id) ? id : -1).ToArray();
-            LevelFlowContent.LevelAct act = ids.Length != 3 ? null : Content.Get<LevelFlowContent>(1, ContentType.CONTENT_LEVEL_FLOW)
-                .lands.Find(l => l.id == ids[0])?.factions.Find(f => f.id == ids[1])?.acts.Find(a => a.id == ids[2]);
+            LevelFlowContent.LevelAct act = FindAct(actID);
             if (act == null || act.type != (int)LevelFlowAct.ActType.CHALLENGE || act.levels.Count < 2)
             {
                 request.Error(ERROR_NO_CHALLENGE_ACT, "No world challenge act " + actID);
                 return null;
             }
             return act;
+        }
+
+        /// <summary>The act of an id "land-faction-act", or null.</summary>
+        private static LevelFlowContent.LevelAct FindAct(string actID)
+        {
+            int[] ids = (actID ?? "").Split('-').Select(s => int.TryParse(s, out int id) ? id : -1).ToArray();
+            return ids.Length != 3 ? null : Content.Get<LevelFlowContent>(1, ContentType.CONTENT_LEVEL_FLOW)
+                .lands.Find(l => l.id == ids[0])?.factions.Find(f => f.id == ids[1])?.acts.Find(a => a.id == ids[2]);
         }
     }
 }

@@ -237,12 +237,14 @@ namespace Game.Tests
         {
             string kim = NewAccount("Kim");
             GameServer.Player player = Server.FindPlayer(PlayerID(kim));
-            player.HelpGold = 150;
-            player.HelpedFriends = player.HelpedOthers = 1;
+            NewAccount("Lee");
+            // Lee, a stranger to Kim, enters a level with Kim's leader as the helper.
+            var helper = new FriendInfo(new DetailFriendDataSchema { PlayerID = player.PlayerID });
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestEnterLevel("1-1-1-1", helper))));
             LogInAs(kim);
-            Assert.Equal(new[] { 150, 1, 1 }, new[] { PlayerSystem.Instance.RewardGold, PlayerSystem.Instance.HelpFriendCount, PlayerSystem.Instance.HelpAdvanturerCount });
-            Assert.Equal(1150u, BagSystem.Instance.BagInfoObject.Gold);
-            Assert.Equal(1150u, player.Gold);
+            Assert.Equal(new[] { 50, 0, 1 }, new[] { PlayerSystem.Instance.RewardGold, PlayerSystem.Instance.HelpFriendCount, PlayerSystem.Instance.HelpAdvanturerCount });
+            Assert.Equal(1050u, BagSystem.Instance.BagInfoObject.Gold);
+            Assert.Equal(1050u, player.Gold);
             PlayerSystem.Instance.ShowRewards();
             Dialog("id_friend_system_friend_reward_ok_title", "m_OKButton");
             LogInAs(kim);
