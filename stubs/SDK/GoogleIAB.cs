@@ -3,6 +3,7 @@
 // products a test adds, and a purchase stays pending: nothing is ever paid or completed on its own.
 // Only a test (through the internal hooks below, which the game code cannot reach) completes or
 // cancels a pending purchase. Results arrive as the plug-in's do, at the start of the next frame.
+// GooglePlayPurchases stands in for Google's record of purchases that a game's server reads.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -96,14 +97,16 @@ public static class GoogleIAB
     {
         if (PendingPurchase == null) throw new InvalidOperationException("No purchase is pending.");
         string orderId = "GPA.STANDIN-" + s_NextOrder++;
+        string token = Guid.NewGuid().ToString("N");
         var purchase = new GooglePurchase
         {
             orderId = orderId,
             productId = PendingPurchase,
-            originalJson = "{\"orderId\":\"" + orderId + "\",\"productId\":\"" + PendingPurchase + "\",\"purchaseState\":0,\"purchaseToken\":\"" + orderId + "\"}",
+            originalJson = "{\"orderId\":\"" + orderId + "\",\"productId\":\"" + PendingPurchase + "\",\"purchaseState\":0,\"purchaseToken\":\"" + token + "\"}",
         };
         PendingPurchase = null;
         s_Owned.Add(purchase);
+        GooglePlayPurchases.Record(token, purchase);
         GoogleIABManager.PurchaseSucceeded(purchase);
         return purchase;
     }
@@ -113,5 +116,28 @@ public static class GoogleIAB
     {
         PendingPurchase = null;
         GoogleIABManager.PurchaseFailed("User canceled.", 1);
+    }
+}
+
+/// <summary>
+/// Stand-in for Google Play's record of purchases as a game's server reads it (the Play Developer
+/// API's purchases.products.get: product and purchase token in, the order out): only the purchases
+/// a test completed are on record. It lives in the process where the tests complete purchases; a
+/// server in a process of its own finds none on record.
+/// </summary>
+public static class GooglePlayPurchases
+{
+    private static readonly Dictionary<string, GooglePurchase> s_ByToken = new Dictionary<string, GooglePurchase>();
+
+    internal static void Record(string purchaseToken, GooglePurchase purchase)
+    {
+        lock (s_ByToken) s_ByToken[purchaseToken] = purchase;
+    }
+
+    /// <summary>The order id of the completed purchase of this product with this token, or null.</summary>
+    public static string OrderOf(string productId, string purchaseToken)
+    {
+        lock (s_ByToken)
+            return purchaseToken != null && s_ByToken.TryGetValue(purchaseToken, out GooglePurchase p) && p.productId == productId ? p.orderId : null;
     }
 }
