@@ -1,0 +1,110 @@
+using System.Linq;
+using GalriVo.Inverse;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs 17 to 21 and 36: shop, summon, exchanges, in-app purchase, rewarded ads, analytics.</summary>
+    public class StoreTests : ServerTest
+    {
+        private readonly PageScene m_Scene;
+        private readonly GameServer.Player m_Player;
+
+        public StoreTests()
+        {
+            m_Scene = new PageScene();
+            SpriteManager.Instance.LoadTextures(new System.Collections.Generic.List<string> { "Core", "Store" });
+            SpriteManager.Instance.Initialize();
+            ContentHost.Load(Server);
+            SSLocalization.Instance.CurrentLangage = "en-us";
+            SSLocalization.Instance.Load();
+            BagSystem.Instance.Initialize();
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestCreateNewAccount("Tester"))));
+            Assert.True(Host.RunUntil(() => BagSystem.Instance.IsReady, 300));
+            m_Player = Server.FindPlayer(PlayerSystem.Instance.PlayerInfo.PlayerID);
+        }
+
+        public override void Dispose()
+        {
+            SSLocalization.Instance.CurrentLangage = "zh-tw";
+            SSLocalization.Instance.Load();
+            base.Dispose();
+        }
+
+        private T Push<T>(string name) where T : UIPage
+        {
+            Assert.True(m_Scene.Content.PushPage(name, false));
+            Assert.True(Host.RunUntil(() => m_Scene.Content.IsIdle, 300));
+            return m_Scene.Content.LastPage.GetComponent<T>();
+        }
+
+        /// <summary>The box on top once the message box system is idle.</summary>
+        private MessageBoxComponent Box()
+        {
+            Assert.True(Host.RunUntil(() => m_Scene.MessageBox.IsIdle, 300));
+            return m_Scene.Box.GetComponent<MessageBoxComponent>();
+        }
+
+        /// <summary>Clicks OK on the box on top and waits for it to close.</summary>
+        private void OK()
+        {
+            PageScene.Click(Box().gameObject, "m_OKButton");
+            Assert.True(Host.RunUntil(() => m_Scene.MessageBox.IsIdle, 300));
+        }
+
+        /// <summary>Clicks Yes on the question on top and plays the request it makes.</summary>
+        private string Yes()
+        {
+            PageScene.Click(Box().gameObject, "m_YesButton");
+            return RunConnection(m_Scene.Box.GetComponent<ServerConnection>());
+        }
+
+        private static string Text(MessageBoxComponent box, string name)
+        {
+            return ((Text)typeof(MessageBoxComponent).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(box)).text;
+        }
+
+        [Fact]
+        public void ShopExpandsTheBagAndRestoresStaminaForCrystalAndRefusesWhenShort()
+        {
+            var prefab = PageScene.Prefab<ShopPage>(PathConfig.UI_PAGES_PATH + "ShopPage");
+            PageScene.Wire(prefab, "ExtendBagButton", prefab.OnExtendBagClick);
+            PageScene.Wire(prefab, "RestoreStaminaButton", prefab.OnRestoreStaminaClick);
+            ShopPage shop = Push<ShopPage>("ShopPage");
+            // Three banners, one linked to a soul offer that is off: a dot for each of the two shown.
+            Assert.Equal(2, shop.Dots.childCount);
+            Assert.True(shop.NextButton.activeSelf);
+            Assert.Equal(SpriteManager.Instance.SHOP_BANNER_DOT_ON, shop.Dots.GetChild(0).GetComponent<ImageSpriteLoader>().SpriteName);
+
+            PageScene.Click(shop.gameObject, "ExtendBagButton");
+            Assert.Equal("Success", Yes());
+            Host.Frame();
+            Assert.Equal(55, BagSystem.Instance.BagInfoObject.MaxItemCount);
+            Assert.Equal(9u, BagSystem.Instance.Crystal);
+            Assert.Equal("The bag was expanded.", Text(Box(), "m_ContentText"));
+            OK();
+
+            m_Player.Stamina = 5;
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
+            PageScene.Click(shop.gameObject, "RestoreStaminaButton");
+            Assert.Equal("Success", Yes());
+            Assert.Equal(20, PlayerSystem.Instance.Stamina);
+            Assert.Equal("Stamina +15", Text(Box(), "m_ContentText"));
+            Assert.Equal(8u, BagSystem.Instance.Crystal);
+            OK();
+
+            m_Player.Crystal = 0;
+            PageScene.Click(shop.gameObject, "ExtendBagButton");
+            PageScene.Click(Box().gameObject, "m_YesButton");
+            ServerConnection refused = m_Scene.Box.GetComponent<ServerConnection>();
+            Assert.Equal("Failure", RunConnection(refused));
+            Assert.False(refused.CanFailedRetry());
+            refused.OnShowErrorMessageBox();
+            Assert.Contains("Not enough crystal", Text(Box(), "m_ContentText"));
+            Assert.Equal(55, BagSystem.Instance.BagInfoObject.MaxItemCount);
+            Assert.Equal(55, m_Player.BagSize);
+        }
+    }
+}
