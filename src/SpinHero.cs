@@ -440,7 +440,9 @@ namespace GalriVo.Inverse
 
                     pageSystem.PlayPageAnimation = true;
 
-                    pageSystem.SwitchPage("SpinHero", "SpinHero", pageContent, UIUtility.UI_ROOT_ANIMATOR_STATE_SCENE_FADE_IN, UIUtility.UI_ROOT_ANIMATOR_STATE_SCENE_FADE_OUT);
+                    // The new result replaces this page, under another page ID than this page's
+                    // own, which the page system would refuse as the same page.
+                    pageSystem.SwitchPage("SpinHero", PageID == "SpinHero" ? "SpinHero_" : "SpinHero", pageContent, UIUtility.UI_ROOT_ANIMATOR_STATE_SCENE_FADE_IN, UIUtility.UI_ROOT_ANIMATOR_STATE_SCENE_FADE_OUT);
                 }
             }
         }

@@ -61,9 +61,11 @@ namespace Game.Tests
             return RunConnection(m_Scene.Box.GetComponent<ServerConnection>());
         }
 
-        private static string Text(MessageBoxComponent box, string name)
+        /// <summary>The text of a Text field the script keeps to itself (the box's m_ContentText...).</summary>
+        private static string Text(Component script, string field)
         {
-            return ((Text)typeof(MessageBoxComponent).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(box)).text;
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            return ((Text)script.GetType().GetField(field, flags).GetValue(script)).text;
         }
 
         [Fact]
@@ -105,6 +107,60 @@ namespace Game.Tests
             Assert.Contains("Not enough crystal", Text(Box(), "m_ContentText"));
             Assert.Equal(55, BagSystem.Instance.BagInfoObject.MaxItemCount);
             Assert.Equal(55, m_Player.BagSize);
+        }
+
+        /// <summary>The server gives the player these heroes alone, and the client gets the bag again at a login.</summary>
+        private void OwnHeroes(params uint[] heroes)
+        {
+            m_Player.Items.Clear();
+            foreach (uint hero in heroes) m_Player.NewItem(hero);
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
+            Assert.True(Host.RunUntil(() => BagSystem.Instance.IsReady, 300));
+        }
+
+        private SpinHero SpinHeroPage()
+        {
+            Assert.True(Host.RunUntil(() => m_Scene.Cover.IsIdle && m_Scene.Cover.LastPage != null, 300));
+            return m_Scene.Cover.LastPage.GetComponent<SpinHero>();
+        }
+
+        [Fact]
+        public void ASummonPaysItsCurrencyAndShowsTheHeroOrItsSoulWhenOwned()
+        {
+            PageScene.Prefab<Animator>(PathConfig.UI_PAGES_PATH + "SpinHero");
+            var page = PageScene.Prefab<SpinTypePage>(PathConfig.UI_PAGES_PATH + "SpinTypePage");
+            var template = PageScene.Prefab<GachaItem>("Prefabs/UI/GachaItem");
+            PageScene.Wire(template, "Click", template.OnButtonClick);
+            page.ScrollWindow.ItemTemplate = template.gameObject;
+            OwnHeroes(1, 2, 3, 8);
+            SpinTypePage spin = Push<SpinTypePage>("SpinTypePage");
+            GachaItem gacha = spin.ScrollWindow.Items.Single().GetComponent<GachaItem>();
+            Assert.Equal("UI_Icon_Crystal01", gacha.CostTypeSprite.SpriteName);
+            Assert.Equal("5", gacha.Cost.text);
+
+            // Every hero of the gacha is owned: the roll is paid out as soul.
+            PageScene.Click(gacha.gameObject, "Click");
+            Assert.Equal("Success", Yes());
+            SpinHero shown = SpinHeroPage();
+            Assert.Equal(5u, BagSystem.Instance.Crystal);
+            Assert.Equal(105u, BagSystem.Instance.Soul);
+            Assert.Equal(4, BagSystem.Instance.BagInfoObject.HeroList.Count);
+            Assert.Equal("Duplicate: +5 soul (0 left)", Text(shown, "m_SoulExchangeText"));
+            shown.OnAnimationFinished();
+            Assert.True(shown.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.SpinHero_Repeat"));
+
+            // Again from the result page, owning none: the new hero joins the bag and is shown as new.
+            m_Player.Items.Clear();
+            shown.OnTryAgainClick();
+            Assert.Equal("Success", Yes());
+            Assert.True(Host.RunUntil(() => m_Scene.Cover.LastPage != shown.gameObject, 300));
+            shown = SpinHeroPage();
+            Assert.Equal(0u, BagSystem.Instance.Crystal);
+            HeroInfo hero = BagSystem.Instance.BagInfoObject.GetHeroByGUID(m_Player.Items.Single().GUID);
+            Assert.Same(hero, shown.Info);
+            Assert.Equal(hero.Name, shown.HeroName.text);
+            shown.OnAnimationFinished();
+            Assert.True(shown.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.SpinHero_Confirm"));
         }
     }
 }
