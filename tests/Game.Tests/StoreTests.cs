@@ -162,5 +162,46 @@ namespace Game.Tests
             shown.OnAnimationFinished();
             Assert.True(shown.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.SpinHero_Confirm"));
         }
+
+        /// <summary>The page with its list rows made from a row prefab whose button of that name clicks it.</summary>
+        private TPage ListPage<TPage, TRow>(string button, System.Func<TRow, UnityEngine.Events.UnityAction> click) where TPage : UIPage where TRow : Component
+        {
+            var row = PageScene.Prefab<TRow>("Prefabs/UI/" + typeof(TRow).Name);
+            PageScene.Wire(row, button, click(row));
+            var page = PageScene.Prefab<TPage>(PathConfig.UI_PAGES_PATH + typeof(TPage).Name);
+            page.GetType().GetField("ItemTemplate").SetValue(page, row.gameObject);
+            // The rows go under the scroll window's first child: its content, as the prefab holds it.
+            page.GetType().GetField("ScrollWindow").SetValue(page, PageScene.TextScroll(page.transform));
+            return Push<TPage>(typeof(TPage).Name);
+        }
+
+        [Fact]
+        public void SoulBuysTheChosenHeroAndCrystalTurnsIntoGold()
+        {
+            SoulExchangePage souls = ListPage<SoulExchangePage, SoulExchangeItem>("ExchangeButton", r => r.OnExchangeClicked);
+            Assert.True(Host.RunUntil(() => souls.GetComponentsInChildren<SoulExchangeItem>().Length > 0, 300));
+            SoulExchangeItem offer = souls.GetComponentsInChildren<SoulExchangeItem>().Single();
+            Assert.Equal("Bram", offer.ItemName);
+            Assert.Equal("100", offer.Cost.text);
+            PageScene.Click(offer.gameObject, "ExchangeButton");
+            Assert.Equal("Success", Yes());
+            Assert.True(Host.RunUntil(() => m_Scene.Cover.IsIdle && m_Scene.Cover.LastPage != null, 300));
+            var shown = m_Scene.Cover.LastPage.GetComponent<ShowNewHeroPage>();
+            Assert.Equal("Bram", shown.Name.text);
+            Assert.Single(BagSystem.Instance.BagInfoObject.HeroList, h => h.ItemID == 8);
+            Assert.Equal(0u, BagSystem.Instance.Soul);
+            Host.Frames(5);
+            Assert.Empty(souls.GetComponentsInChildren<SoulExchangeItem>());
+
+            CrystalExchangePage crystals = ListPage<CrystalExchangePage, CrystalExchangeItem>("ExchangeButton", r => r.OnExchangeClicked);
+            CrystalExchangeItem gold = crystals.GetComponentsInChildren<CrystalExchangeItem>().First();
+            Assert.Equal("1000", gold.Amount.text);
+            Assert.True(gold.Gold.activeSelf);
+            PageScene.Click(gold.gameObject, "ExchangeButton");
+            Assert.Equal("Success", Yes());
+            Assert.Equal("Crystal exchange", Text(Box(), "m_TitleText"));
+            Assert.Equal(2000u, BagSystem.Instance.Gold);
+            Assert.Equal(5u, BagSystem.Instance.Crystal);
+        }
     }
 }
