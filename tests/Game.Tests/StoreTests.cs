@@ -30,6 +30,7 @@ namespace Game.Tests
         {
             SSLocalization.Instance.CurrentLangage = "zh-tw";
             SSLocalization.Instance.Load();
+            GoogleIAB.Products.Clear();
             base.Dispose();
         }
 
@@ -202,6 +203,43 @@ namespace Game.Tests
             Assert.Equal("Crystal exchange", Text(Box(), "m_TitleText"));
             Assert.Equal(2000u, BagSystem.Instance.Gold);
             Assert.Equal(5u, BagSystem.Instance.Crystal);
+        }
+
+        [Fact]
+        public void APurchaseStaysUnpaidUntilCompletedThenTheServerCreditsItsCrystalOnce()
+        {
+            GoogleIAB.Products.Add(new GoogleSkuInfo { productId = "crystal_pack_10", title = "Crystal Pouch", price = "$0.99", priceAmountMicros = 990000 });
+            StoreSystem.Instance.Initialize();
+            var page = PageScene.Prefab<IAPShopPage>(PathConfig.UI_PAGES_PATH + "IAPShopPage");
+            var row = PageScene.Prefab<IAPItem>("Prefabs/UI/IAPItem");
+            PageScene.Wire(row, "BuyButton", row.OnClick);
+            page.ScrollWindow.ItemTemplate = row.gameObject;
+            Assert.True(Host.RunUntil(() => StoreSystem.Instance.IAPProducts.All(p => p.IsValidProduct), 300));
+            IAPItem item = Push<IAPShopPage>("IAPShopPage").ScrollWindow.Items.Single().GetComponent<IAPItem>();
+            Assert.Equal("$0.99", item.Prices.text);
+
+            PageScene.Click(item.gameObject, "BuyButton");
+            Assert.Equal("crystal_pack_10", GoogleIAB.PendingPurchase);
+            Host.Frames(10);
+            Assert.Empty(Object.FindObjectsOfType<ServerConnection>());
+            Assert.Equal(10u, BagSystem.Instance.Crystal);
+            Assert.Equal(10u, m_Player.Crystal);
+
+            GooglePurchase purchase = GoogleIAB.CompletePendingPurchase();
+            Host.Frame();
+            Assert.Equal("Success", RunConnection(Object.FindObjectsOfType<ServerConnection>().Single()));
+            Assert.Equal("You got 10 crystals.", Text(Box(), "m_ContentText"));
+            Assert.Equal(20u, BagSystem.Instance.Crystal);
+            Host.Frames(2);
+            Assert.True(PageScene.Find<Button>(item.gameObject, "BuyButton").enabled);
+
+            // The same receipt again, and one made up in its form: both refused, nothing added.
+            string receipt = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(purchase.originalJson));
+            string madeUp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(
+                "{\"orderId\":\"GPA.STANDIN-99\",\"productId\":\"crystal_pack_10\",\"purchaseState\":0,\"purchaseToken\":\"a1b2\"}"));
+            foreach (string r in new[] { receipt, madeUp })
+                Assert.Equal("Failure", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestReceiptVerify(2, r))));
+            Assert.Equal(20u, m_Player.Crystal);
         }
     }
 }
