@@ -241,5 +241,35 @@ namespace Game.Tests
                 Assert.Equal("Failure", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestReceiptVerify(2, r))));
             Assert.Equal(20u, m_Player.Crystal);
         }
+
+        [Fact]
+        public void AWatchedAdPaysGoldOrSoulAndItsButtonCoolsDown()
+        {
+            var prefab = PageScene.Prefab<ShopPage>(PathConfig.UI_PAGES_PATH + "ShopPage");
+            PageScene.Wire(prefab, "AdsForGoldButton", prefab.OnAdsForGoldClick);
+            PageScene.Wire(prefab, "AdsForSoulButton", prefab.OnAdsForSoulClick);
+            ShopPage shop = Push<ShopPage>("ShopPage");
+            Host.Frame();
+            Assert.Equal("100", shop.AdsForGoldAmount.text);
+            Assert.Equal("10", shop.AdsForSoulAmount.text);
+            Assert.True(shop.AdsForGoldButton.activeSelf);
+            Assert.False(shop.AdsForGoldCDButton.activeSelf);
+
+            PageScene.Click(shop.gameObject, "AdsForGoldButton");
+            Host.Frame();
+            Assert.Equal("Success", RunConnection(m_Scene.Box.GetComponent<ServerConnection>()));
+            Assert.Equal("You got 100 gold for watching.", Text(Box(), "m_ContentText"));
+            Assert.Equal(1100u, BagSystem.Instance.Gold);
+            Assert.False(shop.AdsForGoldButton.activeSelf);
+            Assert.True(shop.AdsForGoldCDButton.activeSelf);
+            Assert.StartsWith("00 : 29 : 5", shop.AdsForGoldCD.text);
+            OK();
+
+            PageScene.Click(shop.gameObject, "AdsForSoulButton");
+            Host.Frame();
+            Assert.Equal("Success", RunConnection(m_Scene.Box.GetComponent<ServerConnection>()));
+            Assert.Equal(110u, BagSystem.Instance.Soul);
+            Assert.StartsWith("00 : 59 : 5", shop.AdsForSoulCD.text);
+        }
     }
 }
