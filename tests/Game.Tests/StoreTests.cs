@@ -1,4 +1,5 @@
 using System.Linq;
+using Amazon.MobileAnalytics.MobileAnalyticsManager;
 using GalriVo.Inverse;
 using UnityEngine;
 using UnityEngine.UI;
@@ -270,6 +271,55 @@ namespace Game.Tests
             Assert.Equal("Success", RunConnection(m_Scene.Box.GetComponent<ServerConnection>()));
             Assert.Equal(110u, BagSystem.Instance.Soul);
             Assert.StartsWith("00 : 59 : 5", shop.AdsForSoulCD.text);
+        }
+    }
+
+    /// <summary>Job 36: the login, purchase, level and settings events reach the analytics stand-ins
+    /// with their fields (the SeedMetrics events as the log lines they are sent as).</summary>
+    public class AnalyticsTests : AccountHost
+    {
+        private readonly System.Collections.Generic.List<string> m_Seeds = new System.Collections.Generic.List<string>();
+
+        public AnalyticsTests() { Application.logMessageReceived += Keep; }
+
+        public override void Dispose()
+        {
+            Application.logMessageReceived -= Keep;
+            base.Dispose();
+        }
+
+        private void Keep(string text, string stack, LogType type)
+        {
+            if (text.StartsWith("SeedMetrics ")) m_Seeds.Add(text);
+        }
+
+        [Fact]
+        public void LoginPurchaseLevelAndSettingsEventsReachTheAnalyticsWithTheirFields()
+        {
+            LoginManager login = EntryScene();
+            login.CreateNewAccount("Tester");
+            Answer();
+            string id = PlayerSystem.Instance.PlayerInfo.PlayerID;
+            login.Login();
+            Assert.Equal("Success", Answer());
+            var loggedIn = Assert.IsType<CustomEvent>(MobileAnalyticsManager.RecordedEvents.Last());
+            Assert.Equal("Login", loggedIn.EventType);
+            Assert.Equal(id, loggedIn.Attributes["PlayerID"]);
+            Assert.Equal(1, loggedIn.Metrics["PlayerRank"]);
+
+            // No game code sends these two; the purchase event's values are fixed in the code.
+            AnalyticsManager.SendMonetizationEvent();
+            var purchase = Assert.IsType<MonetizationEvent>(MobileAnalyticsManager.RecordedEvents.Last());
+            Assert.Equal("ProductId123", purchase.ProductId);
+            Assert.Equal(3, purchase.Quantity);
+            AnalyticsManager.SendLevelUpEvent(1, 3);
+            Assert.Matches("^SeedMetrics LevelUp \\S+ attributes { FromLevel: 1 } metrics { PlayerID: " + id + ", PlayerRank: 1, ToLevel: 3, Diff: 2 }$", m_Seeds.Last());
+
+            var page = Push<UserDataPage>(PageSystem<ContentPageSystem>("ContentPageSystem"), "UserDataPage");
+            page.OnDeviceChangeButtonClick();
+            Box().OnYesEvent();
+            Assert.Equal("Success", Answer());
+            Assert.Matches("^SeedMetrics ChangeSettings \\S+ attributes { Type: Device } metrics { PlayerID: " + id + ", PlayerRank: 1 }$", m_Seeds.Last());
         }
     }
 }
