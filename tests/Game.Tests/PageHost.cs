@@ -30,6 +30,8 @@ namespace Game.Tests
             root.AddComponent<Animator>();
             Cover = UI("Cover", root.transform).AddComponent<UIPageSystem>();
             MessageBox = UI("MessageBox", root.transform).AddComponent<UIPageSystem>();
+            // A box opened from another box's button waits for that box to be popped.
+            MessageBox.EnableQueuedTask = true;
 
             GameObject header = UI("Header", root.transform);
             BackButton = UI("BackButton", header.transform).AddComponent<Button>();

@@ -126,25 +126,32 @@ namespace Game.Tests
             return m_Scene.Cover.LastPage.GetComponent<SpinHero>();
         }
 
-        [Fact]
-        public void ASummonPaysItsCurrencyAndShowsTheHeroOrItsSoulWhenOwned()
+        /// <summary>The summon page's gacha rows, whose button rolls.</summary>
+        private GachaItem[] Gachas()
         {
             PageScene.Prefab<Animator>(PathConfig.UI_PAGES_PATH + "SpinHero");
             var page = PageScene.Prefab<SpinTypePage>(PathConfig.UI_PAGES_PATH + "SpinTypePage");
             var template = PageScene.Prefab<GachaItem>("Prefabs/UI/GachaItem");
             PageScene.Wire(template, "Click", template.OnButtonClick);
             page.ScrollWindow.ItemTemplate = template.gameObject;
+            return Push<SpinTypePage>("SpinTypePage").ScrollWindow.Items.Select(i => i.GetComponent<GachaItem>()).ToArray();
+        }
+
+        [Fact]
+        public void ASummonPaysItsCurrencyAndShowsTheHeroOrItsSoulWhenOwned()
+        {
             OwnHeroes(1, 2, 3, 8);
-            SpinTypePage spin = Push<SpinTypePage>("SpinTypePage");
-            GachaItem gacha = spin.ScrollWindow.Items.Single().GetComponent<GachaItem>();
-            Assert.Equal("UI_Icon_Crystal01", gacha.CostTypeSprite.SpriteName);
-            Assert.Equal("5", gacha.Cost.text);
+            GachaItem[] gachas = Gachas();
+            Assert.Equal(new[] { "UI_Icon_Crystal01", "UI_Icon_Gold" }, gachas.Select(g => g.CostTypeSprite.SpriteName));
+            Assert.Equal(new[] { "5", "500" }, gachas.Select(g => g.Cost.text));
+            GachaItem gacha = gachas[0];
 
             // Every hero of the gacha is owned: the roll is paid out as soul.
             PageScene.Click(gacha.gameObject, "Click");
             Assert.Equal("Success", Yes());
             SpinHero shown = SpinHeroPage();
             Assert.Equal(5u, BagSystem.Instance.Crystal);
+            Assert.Equal(1000u, BagSystem.Instance.Gold);
             Assert.Equal(105u, BagSystem.Instance.Soul);
             Assert.Equal(4, BagSystem.Instance.BagInfoObject.HeroList.Count);
             Assert.Equal("Duplicate: +5 soul (0 left)", Text(shown, "m_SoulExchangeText"));
@@ -163,6 +170,29 @@ namespace Game.Tests
             Assert.Equal(hero.Name, shown.HeroName.text);
             shown.OnAnimationFinished();
             Assert.True(shown.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.SpinHero_Confirm"));
+        }
+
+        [Fact]
+        public void ASummonThePurseOrBagCannotTakeIsRefusedWithItsMessageBeforeAnyRequest()
+        {
+            m_Player.Crystal = m_Player.Gold = 0;
+            OwnHeroes(1, 2, 3);
+            GachaItem[] gachas = Gachas();
+            foreach (var (gacha, message) in new[] { (gachas[0], "Not enough crystal."), (gachas[1], "Not enough gold.") })
+            {
+                PageScene.Click(gacha.gameObject, "Click");
+                PageScene.Click(Box().gameObject, "m_YesButton");
+                Assert.Equal(message, Text(Box(), "m_ContentText"));
+                OK();
+            }
+            m_Player.Crystal = 10;
+            m_Player.BagSize = 3;
+            OwnHeroes(1, 2, 3);
+            PageScene.Click(gachas[0].gameObject, "Click");
+            PageScene.Click(Box().gameObject, "m_YesButton");
+            Assert.Equal("Your bag is full.", Text(Box(), "m_ContentText"));
+            Assert.Empty(Object.FindObjectsOfType<ServerConnection>());
+            Assert.Equal(10u, m_Player.Crystal);
         }
 
         /// <summary>The page with its list rows made from a row prefab whose button of that name clicks it.</summary>
@@ -206,16 +236,43 @@ namespace Game.Tests
             Assert.Equal(5u, BagSystem.Instance.Crystal);
         }
 
+        /// <summary>The store lists the crystal pack; the store system starts (the login flow's VarifyIAP).</summary>
+        private static void StartBilling()
+        {
+            if (GoogleIAB.Products.Count == 0)
+                GoogleIAB.Products.Add(new GoogleSkuInfo { productId = "crystal_pack_10", title = "Crystal Pouch", price = "$0.99", priceAmountMicros = 990000 });
+            StoreSystem.Instance.Initialize();
+            Assert.True(Host.RunUntil(() => StoreSystem.Instance.IAPProducts.All(p => p.IsValidProduct), 300));
+        }
+
+        [Fact]
+        public void APurchaseLeftUnverifiedIsCreditedAndConsumedAtTheNextStart()
+        {
+            StartBilling();
+            StoreSystem.Instance.BuyProduct("crystal_pack_10");
+            GoogleIAB.CompletePendingPurchase();
+            Object.DestroyImmediate(StoreSystem.Instance.gameObject);
+            Host.Frames(2);
+            Assert.Empty(Object.FindObjectsOfType<ServerConnection>());
+
+            StartBilling();
+            Assert.Equal("Success", RunConnection(Object.FindObjectsOfType<ServerConnection>().Single()));
+            Assert.Equal("You got 10 crystals.", Text(Box(), "m_ContentText"));
+            Assert.Equal(20u, BagSystem.Instance.Crystal);
+            Object.DestroyImmediate(StoreSystem.Instance.gameObject);
+            StartBilling();
+            Host.Frames(2);
+            Assert.Empty(Object.FindObjectsOfType<ServerConnection>());
+        }
+
         [Fact]
         public void APurchaseStaysUnpaidUntilCompletedThenTheServerCreditsItsCrystalOnce()
         {
-            GoogleIAB.Products.Add(new GoogleSkuInfo { productId = "crystal_pack_10", title = "Crystal Pouch", price = "$0.99", priceAmountMicros = 990000 });
-            StoreSystem.Instance.Initialize();
+            StartBilling();
             var page = PageScene.Prefab<IAPShopPage>(PathConfig.UI_PAGES_PATH + "IAPShopPage");
             var row = PageScene.Prefab<IAPItem>("Prefabs/UI/IAPItem");
             PageScene.Wire(row, "BuyButton", row.OnClick);
             page.ScrollWindow.ItemTemplate = row.gameObject;
-            Assert.True(Host.RunUntil(() => StoreSystem.Instance.IAPProducts.All(p => p.IsValidProduct), 300));
             IAPItem item = Push<IAPShopPage>("IAPShopPage").ScrollWindow.Items.Single().GetComponent<IAPItem>();
             Assert.Equal("$0.99", item.Prices.text);
 
