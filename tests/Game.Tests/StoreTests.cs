@@ -142,7 +142,7 @@ namespace Game.Tests
         {
             OwnHeroes(1, 2, 3, 8);
             GachaItem[] gachas = Gachas();
-            Assert.Equal(new[] { "UI_Icon_Crystal01", "UI_Icon_Gold" }, gachas.Select(g => g.CostTypeSprite.SpriteName));
+            Assert.Equal(new[] { "UI_Icon_Crystal01", "UI_Icon_Gold" }, gachas.Select(g => g.CostTypeSprite.LoadedSprite.name));
             Assert.Equal(new[] { "5", "500" }, gachas.Select(g => g.Cost.text));
             GachaItem gacha = gachas[0];
 
