@@ -30,7 +30,7 @@ namespace GameServer
 
         /// <summary>The heroes a gacha draws from: the content's units that a player puts in a team (a
         /// hero with a team cost; the monsters have none).</summary>
-        private static List<UnitContent> GachaHeroes
+        public static List<UnitContent> GachaHeroes
         {
             get { return Content.All<UnitContent>(ContentType.CONTENT_UNIT).Where(u => u.unitTypeID == 1 && u.cost > 0).ToList(); }
         }

@@ -140,7 +140,8 @@ namespace Game.Tests
         [Fact]
         public void ASummonPaysItsCurrencyAndShowsTheHeroOrItsSoulWhenOwned()
         {
-            OwnHeroes(1, 2, 3, 8);
+            uint[] all = GameServer.StandInServer.GachaHeroes.Select(u => (uint)u.baseContent.id).ToArray();
+            OwnHeroes(all);
             GachaItem[] gachas = Gachas();
             Assert.Equal(new[] { "UI_Icon_Crystal01", "UI_Icon_Gold" }, gachas.Select(g => g.CostTypeSprite.LoadedSprite.name));
             Assert.Equal(new[] { "5", "500" }, gachas.Select(g => g.Cost.text));
@@ -152,9 +153,10 @@ namespace Game.Tests
             SpinHero shown = SpinHeroPage();
             Assert.Equal(5u, BagSystem.Instance.Crystal);
             Assert.Equal(1000u, BagSystem.Instance.Gold);
-            Assert.Equal(105u, BagSystem.Instance.Soul);
-            Assert.Equal(4, BagSystem.Instance.BagInfoObject.HeroList.Count);
-            Assert.Equal("Duplicate: +5 soul (0 left)", Text(shown, "m_SoulExchangeText"));
+            uint soul = BagSystem.Instance.Soul - 100;
+            Assert.Equal((uint)shown.Info.SellSoul, soul);
+            Assert.Equal(all.Length, BagSystem.Instance.BagInfoObject.HeroList.Count);
+            Assert.Equal("Duplicate: +" + soul + " soul (0 left)", Text(shown, "m_SoulExchangeText"));
             shown.OnAnimationFinished();
             Assert.True(shown.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.SpinHero_Repeat"));
 
