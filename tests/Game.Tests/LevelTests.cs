@@ -48,7 +48,7 @@ namespace Game.Tests
             if (template.ProgressStateImage.GetComponent<ImageSpriteLoader>() == null) template.ProgressStateImage.gameObject.AddComponent<ImageSpriteLoader>();
             var goBattle = PageScene.Prefab<GoBattlePage>(PathConfig.UI_PAGES_PATH + "GoBattlePage");
             PageScene.Wire(goBattle, "FightButton", goBattle.OnClickFightButton);
-            goBattle.TeamUI = null; // the team row is the team pages' (the page runs without one)
+            goBattle.TeamUI.ScrollWindow.ItemTemplate ??= PageScene.AssetChild("Team", goBattle.transform);
 
             Assert.True(scene.Content.PushPage("MapPage", "MapPage", false));
             Assert.True(Host.RunUntil(() => scene.Content.IsIdle && scene.Content.LastPage != null, 300));
