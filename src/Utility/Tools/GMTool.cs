@@ -46,7 +46,7 @@ namespace GalriVo.Inverse.Utility.Tools
 
         public static bool HandleSingleCommandAndReturnResult(string Command, params string[] parameters)
         {
-            if (m_Instance.m_HandleCommands.ContainsKey(Command.ToLower()))
+            if (m_Instance != null && m_Instance.m_HandleCommands.ContainsKey(Command.ToLower()))
             {
                 return m_Instance.m_HandleCommands[Command.ToLower()](parameters);
             }

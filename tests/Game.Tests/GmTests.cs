@@ -1,0 +1,45 @@
+using GalriVo.Inverse;
+using GalriVo.Inverse.Utility.Tools;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Job 34: GM commands by name, from the FSM's command action, to the [GmMethod] methods.</summary>
+    public class GmTests : AccountHost
+    {
+        private static void Command(string command, params string[] parameters)
+        {
+            var action = new GMCommandAction();
+            action.Reset();
+            action.Command = command;
+            action.Parameters = System.Array.ConvertAll(parameters, p => new FsmString { Value = p });
+            action.Fsm = new GameObject("GMFsm").AddComponent<PlayMakerFSM>().Fsm;
+            action.OnEnter();
+            Assert.True(action.Finished);
+        }
+
+        [Fact]
+        public void TheEntrySceneCommandsChangeTheServerAddressAndGoToAScene()
+        {
+            Assert.False(GMTool.HandleSingleCommandAndReturnResult("Reload"));
+            ClientRequester.SERVICE_SERVER_IP = "http://127.0.0.1:" + FreePort() + "/";
+            var gm = new GameObject("GM").AddComponent<GMEntrySceneCommand>();
+            Host.Frame();
+
+            Command("changerequestip", Server.Address.Substring("http://".Length).TrimEnd('/'));
+            Assert.Equal(Server.Address, ClientRequester.SERVICE_SERVER_IP);
+            Assert.Equal("Success", Request(new RequestCreateNewAccount("Gm")));
+
+            Assert.False(GMTool.HandleSingleCommandAndReturnResult("NoSuchCommand"));
+            Assert.False(GMTool.HandleSingleCommandAndReturnResult("Goto", "9"));
+            Command("Goto", "2");
+            Host.Frame();
+            Assert.Equal("GamePlay", Application.loadedLevelName);
+            // The component went with the scene: its commands are unknown again.
+            Assert.True(gm == null);
+            Assert.False(GMTool.HandleSingleCommandAndReturnResult("ChangeRequestIP", "localhost"));
+        }
+    }
+}
