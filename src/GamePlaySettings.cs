@@ -29,6 +29,12 @@ namespace GalriVo.Inverse
         /// </summary>
         public bool IsGamePaused = false;
 
+        /// <summary>
+        /// Stops both sides' ATB (PauseATB, ResumeATB), apart from each side's own pause below:
+        /// the wheel holds the ATB until the player turns it, whatever pause a tutorial has set.
+        /// </summary>
+        public bool IsATBPaused { get; private set; }
+
         public bool IsMonsterATBPaused = false;
 
         public bool IsHeroATBPaused = false;
@@ -69,6 +75,7 @@ namespace GalriVo.Inverse
         /// </summary>
         private int m_PauseCount = 0;
         private bool m_SavedIsGamePaused;
+        private bool m_SavedIsATBPaused;
         private bool m_SavedIsMonsterATBPaused;
         private bool m_SavedIsHeroATBPaused;
         private bool m_SavedIsGemCDPaused;
@@ -79,7 +86,7 @@ namespace GalriVo.Inverse
 
         public float GetMonsterATBDeltaTime()
         {
-            if (IsGamePaused || IsMonsterATBPaused || IsManuallyUpdateMonsterATB)
+            if (IsGamePaused || IsATBPaused || IsMonsterATBPaused || IsManuallyUpdateMonsterATB)
             {
                 return 0f;
             }
@@ -88,7 +95,7 @@ namespace GalriVo.Inverse
 
         public float GetHeroATBDeltaTime()
         {
-            if (IsGamePaused || IsHeroATBPaused || IsManuallyUpdateHeroATB)
+            if (IsGamePaused || IsATBPaused || IsHeroATBPaused || IsManuallyUpdateHeroATB)
             {
                 return 0f;
             }
@@ -115,14 +122,12 @@ namespace GalriVo.Inverse
 
         public void PauseATB()
         {
-            IsMonsterATBPaused = true;
-            IsHeroATBPaused = true;
+            IsATBPaused = true;
         }
 
         public void ResumeATB()
         {
-            IsMonsterATBPaused = false;
-            IsHeroATBPaused = false;
+            IsATBPaused = false;
         }
 
         /// <summary>
@@ -133,6 +138,7 @@ namespace GalriVo.Inverse
             if (0 == m_PauseCount)
             {
                 m_SavedIsGamePaused = IsGamePaused;
+                m_SavedIsATBPaused = IsATBPaused;
                 m_SavedIsMonsterATBPaused = IsMonsterATBPaused;
                 m_SavedIsHeroATBPaused = IsHeroATBPaused;
                 m_SavedIsGemCDPaused = IsGemCDPaused;
@@ -157,6 +163,7 @@ namespace GalriVo.Inverse
             if (0 == m_PauseCount)
             {
                 IsGamePaused = m_SavedIsGamePaused;
+                IsATBPaused = m_SavedIsATBPaused;
                 IsMonsterATBPaused = m_SavedIsMonsterATBPaused;
                 IsHeroATBPaused = m_SavedIsHeroATBPaused;
                 IsGemCDPaused = m_SavedIsGemCDPaused;
@@ -170,6 +177,7 @@ namespace GalriVo.Inverse
         {
             m_PauseCount = 0;
             IsGamePaused = false;
+            IsATBPaused = false;
             IsMonsterATBPaused = false;
             IsHeroATBPaused = false;
             IsGemCDPaused = false;

@@ -99,10 +99,10 @@ namespace GalriVo.Inverse
                     GamePlaySettings.Instance.CanHeroUseAbilityInMostCondition = IsEnabled.Value;
                     break;
 
-                // The action never calls Finish, so the state only leaves it through another
-                // action or a transition.
                 default: break;
             }
+
+            Finish();
         }
     }
 }

@@ -35,10 +35,8 @@ namespace GalriVo.Inverse
 
         public override void OnEnter()
         {
-            // The ATB pause follows IsGamePaused, and IsATBPaused is never read, so ATB cannot be
-            // paused while the game runs.
             GamePlaySettings.Instance.IsGamePaused = IsGamePaused.Value;
-            if (IsGamePaused.Value)
+            if (IsATBPaused.Value)
             {
                 GamePlaySettings.Instance.PauseATB();
             }
@@ -70,6 +68,8 @@ namespace GalriVo.Inverse
             GamePlaySettings.Instance.IsGemCDPaused = IsGemCDPaused.Value;
 
             GamePlaySettings.Instance.CanHeroUseAbilityInMostCondition = CanHeroUseAbilityInMostCondition.Value;
+
+            Finish();
         }
     }
 }
