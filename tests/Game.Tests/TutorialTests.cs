@@ -1,0 +1,111 @@
+using System.Linq;
+using GalriVo.Inverse;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>A page prefab whose tutorial start point is set by the test.</summary>
+    public class TutorialStartPage : UIPage { }
+
+    /// <summary>A page prefab holding the button a tutorial step names.</summary>
+    public class TutorialTargetPage : UIPage { }
+
+    /// <summary>Job 33: first-run tutorials registered by pages, their steps, and the tutorial level.</summary>
+    public class TutorialTests : AccountHost
+    {
+        private const string TUTORIAL = "UI_TUTORIAL_ENTER_LEVEL";
+
+        /// <summary>The scene's UI with the page manager and its tutorial mask, the page prefabs as
+        /// their assets hold them, and a player of level 1.</summary>
+        private PageScene Scene()
+        {
+            var manager = new GameObject("UIPageManager").AddComponent<UIPageManager>();
+            PageScene.UI("Mask", manager.transform).AddComponent<CustomMask>().gameObject.SetActive(false);
+            var scene = new PageScene();
+            var tutorial = new GameObject(TUTORIAL, true);
+            tutorial.AddComponent<PlayMakerFSM>();
+            PageScene.Prefab<TutorialStartPage>(PathConfig.UI_PAGES_PATH + "TutorialStartPage").TutorialStartPoints = new[] { tutorial };
+            var target = PageScene.Prefab<TutorialTargetPage>(PathConfig.UI_PAGES_PATH + "TutorialTargetPage");
+            if (target.transform.Find("GoButton") == null)
+                PageScene.AssetChild("GoButton", target.transform).AddComponent<Button>().gameObject.AddComponent<UIButtonID>().ButtonID = "GoButton";
+            Assert.Equal("Success", Request(new RequestCreateNewAccount("Pupil")));
+            return scene;
+        }
+
+        private static void Push(UIPageSystem system, string page, string id)
+        {
+            Assert.True(system.PushPage(page, id, false));
+            Assert.True(Host.RunUntil(() => system.IsIdle, 300));
+            Host.Frame();
+        }
+
+        /// <summary>The graph's part: the tutorial's FSM enters a state of this one action.</summary>
+        private static T Enter<T>(GameObject tutorial, T action) where T : FsmStateAction
+        {
+            Fsm fsm = tutorial.GetComponent<PlayMakerFSM>().Fsm;
+            fsm.ActiveState = new FsmState { Name = typeof(T).Name, Actions = new FsmStateAction[] { action } };
+            action.Fsm = fsm;
+            action.OnEnter();
+            return action;
+        }
+
+        private static void Frames(FsmStateAction action, int count)
+        {
+            for (int i = 0; i < count && !action.Finished; i++)
+            {
+                Host.Frame();
+                action.OnUpdate();
+            }
+        }
+
+        private static GameObject[] Running()
+        {
+            return Object.FindObjectsOfType<PlayMakerFSM>().Where(f => f.name == TUTORIAL).Select(f => f.gameObject).ToArray();
+        }
+
+        [Fact]
+        public void APagesTutorialRunsOnceItsClickWaitsForTheNamedButtonAndADoneTutorialStaysDone()
+        {
+            PageScene scene = Scene();
+            Push(scene.Content, "TutorialStartPage", "Start1");
+            Push(scene.Cover, "TutorialStartPage", "Start2");
+            GameObject tutorial = Assert.Single(Running());
+            Assert.True(UIPageManager.Instance.IsRunningTutorial);
+
+            var click = Enter(tutorial, new UITutorialClick
+            {
+                ShowMessageBox = true, MessageText = "id_tutorial_go", MessageBoxYOffset = 0f, EffectObject = new GameObject("Hand", true),
+                m_TargetType = UITutorialTargetType.UI_BUTTON, TargetID = "GoButton", DisableButtons = true, EffectOffset = Vector3.zero,
+            });
+            Frames(click, 10);
+            CustomMask mask = UIPageManager.Instance.Mask;
+            Assert.False(mask.gameObject.activeSelf);
+            Assert.NotNull(UIPageManager.Instance.GetPage<TutorialOKPage>());
+
+            Push(scene.Content, "TutorialTargetPage", "Target");
+            Frames(click, 3);
+            Button go = UIPageManager.Instance.GetButtonID("GoButton").Button;
+            Assert.True(mask.gameObject.activeSelf);
+            Assert.Same(go.gameObject, mask.Target);
+            Assert.True(go.enabled);
+            Assert.DoesNotContain(scene.Content.LastPage.GetComponentsInChildren<Button>(true), b => b != go && b.enabled);
+            Assert.NotNull(UIPageManager.Instance.transform.Find("Hand(Clone)"));
+            Assert.False(click.Finished);
+            go.onClick.Invoke();
+            Assert.True(click.Finished);
+
+            Assert.True(Enter(tutorial, new UITutorialScriptControl { Control = UITutorialScriptControl.ControlType.SetTutorialIsDone }).Finished);
+            Host.Frames(3);
+            Assert.False(mask.gameObject.activeSelf);
+            Assert.False(UIPageManager.Instance.IsRunningTutorial);
+            Assert.Equal(TUTORIAL, PlayerPrefs.GetString(UIPageManager.Instance.TUTORIAL_DATA_KEY));
+            Object.Destroy(tutorial); // the graph's last state
+
+            Push(scene.Content, "TutorialStartPage", "Start3");
+            Assert.Empty(Running());
+        }
+    }
+}
