@@ -31,6 +31,7 @@ namespace Game.Tests
             var target = PageScene.Prefab<TutorialTargetPage>(PathConfig.UI_PAGES_PATH + "TutorialTargetPage");
             if (target.transform.Find("GoButton") == null)
                 PageScene.AssetChild("GoButton", target.transform).AddComponent<Button>().gameObject.AddComponent<UIButtonID>().ButtonID = "GoButton";
+            ManagerList.Instance.Initialize();
             Assert.Equal("Success", Request(new RequestCreateNewAccount("Pupil")));
             return scene;
         }
@@ -106,6 +107,45 @@ namespace Game.Tests
 
             Push(scene.Content, "TutorialStartPage", "Start3");
             Assert.Empty(Running());
+        }
+        [Fact]
+        public void TutorialStepsSwitchButtonsCheckThePlayerShowTheBubbleAndReport()
+        {
+            ContentHost.Load(Server);
+            PageScene scene = Scene();
+            Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
+            Push(scene.Content, "TutorialTargetPage", "Target");
+            Button go = UIPageManager.Instance.GetButtonID("GoButton").Button;
+            var tutorial = new GameObject(TUTORIAL, typeof(PlayMakerFSM));
+
+            Assert.True(Enter(tutorial, new UITutorialButtonsEnable { ButtonEnable = false }).Finished);
+            Assert.False(go.enabled);
+
+            BagInfo bag = BagSystem.Instance.BagInfoObject;
+            var check = new UITutorialCheckPlayerState { RequiredGold = (int)bag.Gold, RequiredSoul = 0, RequiredCrystal = 0, RequiredBagItemID = 1 };
+            Assert.True(Enter(tutorial, check).Finished);
+            Assert.Equal(bag.HeroList.Single(h => h.ItemID == 1).GUID, Assert.Single(bag.FirstItemGUIDs));
+            check = new UITutorialCheckPlayerState { RequiredGold = 0, RequiredSoul = 0, RequiredCrystal = (int)bag.Crystal + 1, RequiredBagItemID = 1 };
+            Assert.False(Enter(tutorial, check).Finished);
+            Assert.Equal("No", tutorial.GetComponent<PlayMakerFSM>().Fsm.ReceivedEvents.Last());
+
+            var message = Enter(tutorial, new UITutorialMessageBox { MessageText = "id_ok", MessageBoxYOffset = 120f });
+            Frames(message, 30);
+            TutorialOKPage bubble = UIPageManager.Instance.GetPage<TutorialOKPage>();
+            Assert.Equal("確定", bubble.Description.text);
+            Assert.False(message.Finished);
+            bubble.OnOK();
+            Assert.True(message.Finished);
+            Assert.True(go.enabled);
+
+            string logged = null;
+            Application.LogCallback log = (text, trace, type) => logged = text;
+            Application.logMessageReceived += log;
+            Enter(tutorial, new UITutorialAnalytics { TutorialTypeObject = UITutorialAnalytics.TutorialType.UnlockSkill, StatusType = UITutorialAnalytics.Status.Complete });
+            Application.logMessageReceived -= log;
+            Assert.StartsWith("SeedMetrics TutorialSelection", logged);
+            Assert.Contains("Type: UpgradeSkill", logged);
+            Assert.Contains("Status: Complete", logged);
         }
     }
 }
