@@ -99,11 +99,9 @@ namespace Example
             {
                 case "Preload Done": State = "Title"; break;                              // localization preloaded, or
                 case "Title Done": State = "Patch"; Login.InitContentManager(); break;    // the title page is up
-                case "Patch Done":
-                    State = Login.HasPlayerInfo ? "Login" : "NewAccount";
-                    if (Login.HasPlayerInfo) Login.Login();
-                    else PushPage("CreateNewAccount");
-                    WaitsFor = Login.HasPlayerInfo ? null : "a new account's name";
+                case "Patch Done":                                                        // the content is loaded
+                    if (Login.HasPlayerInfo) { State = "Login"; Login.Login(); }
+                    else { State = "NewAccount"; PushPage("CreateNewAccount"); WaitsFor = "a new account's name"; }
                     break;
                 case "NewAccount Create": State = "Login"; WaitsFor = null; break;       // the page asked the server
                 case "Login Yes": State = "Ready"; Title.CanStartTheGame = true; WaitsFor = "a tap on the title page"; break;

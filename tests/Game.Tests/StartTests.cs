@@ -10,7 +10,7 @@ namespace Game.Tests
     public class StartTests : AccountHost
     {
         [Fact]
-        public void TheEntrySceneStartsOnceThenWaitsForANewNameAndATapOnTheTitle()
+        public void TheEntrySceneStartsOnceWaitsForANewNameThenATapAndTheNextStartLogsIn()
         {
             Entry scene = Entry.Start(Server.Address, Application.persistentDataPath);
             Assert.Equal("a new account's name", scene.RunUntilPlayer());
@@ -37,6 +37,12 @@ namespace Game.Tests
             scene.Title.OnStartButtonClicked();
             scene.RunUntilPlayer(5);
             Assert.Equal("MainMenu", Application.loadedLevelName);
+
+            // The next start logs the saved account in and waits for the tap at once.
+            Restart();
+            scene = Entry.Start(Server.Address, Application.persistentDataPath);
+            Assert.Equal("a tap on the title page", scene.RunUntilPlayer());
+            Assert.Equal("Starter", PlayerSystem.Instance.PlayerInfo.Name);
         }
     }
 }
