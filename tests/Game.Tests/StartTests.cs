@@ -33,7 +33,7 @@ namespace Game.Tests
             Assert.Equal("a tap on the title page", scene.RunUntilPlayer());
             Assert.Equal("Starter", PlayerSystem.Instance.PlayerInfo.Name);
             Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
-            Assert.Equal(3, BagSystem.Instance.BagInfoObject.ItemCount);
+            Assert.Equal(Server.FindPlayer(PlayerSystem.Instance.PlayerInfo.PlayerID).Items.Count, BagSystem.Instance.BagInfoObject.ItemCount);
             scene.Title.OnStartButtonClicked();
             scene.RunUntilPlayer(5);
             Assert.Equal("MainMenu", Application.loadedLevelName);
