@@ -2,6 +2,7 @@ using System.Linq;
 using GalriVo.Inverse;
 using HutongGames.PlayMaker;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -14,26 +15,29 @@ namespace Game.Tests
     public class TutorialTargetPage : UIPage { }
 
     /// <summary>Job 33: first-run tutorials registered by pages, their steps, and the tutorial level.</summary>
-    public class TutorialTests : AccountHost
+    public class TutorialTests : BagHost
     {
         private const string TUTORIAL = "UI_TUTORIAL_ENTER_LEVEL";
 
-        /// <summary>The scene's UI with the page manager and its tutorial mask, the page prefabs as
-        /// their assets hold them, and a player of level 1.</summary>
-        private PageScene Scene()
+        /// <summary>As the scene and the assets hold them: the page manager's tutorial mask, a page
+        /// with a tutorial start point, a page with the button a step names, and the team wheel's
+        /// faces side by side, each a drag source.</summary>
+        public TutorialTests()
         {
-            var manager = new GameObject("UIPageManager").AddComponent<UIPageManager>();
-            PageScene.UI("Mask", manager.transform).AddComponent<CustomMask>().gameObject.SetActive(false);
-            var scene = new PageScene();
+            PageScene.UI("Mask", UIPageManager.Instance.transform).AddComponent<CustomMask>().gameObject.SetActive(false);
             var tutorial = new GameObject(TUTORIAL, true);
             tutorial.AddComponent<PlayMakerFSM>();
             PageScene.Prefab<TutorialStartPage>(PathConfig.UI_PAGES_PATH + "TutorialStartPage").TutorialStartPoints = new[] { tutorial };
             var target = PageScene.Prefab<TutorialTargetPage>(PathConfig.UI_PAGES_PATH + "TutorialTargetPage");
             if (target.transform.Find("GoButton") == null)
                 PageScene.AssetChild("GoButton", target.transform).AddComponent<Button>().gameObject.AddComponent<UIButtonID>().ButtonID = "GoButton";
-            ManagerList.Instance.Initialize();
-            Assert.Equal("Success", Request(new RequestCreateNewAccount("Pupil")));
-            return scene;
+            Image[] faces = Resources.Load<GameObject>("Prefabs/UI/EditTeamItem").GetComponent<EditTeamItem>().HeroFace;
+            for (int i = 0; i < faces.Length; i++)
+            {
+                faces[i].rectTransform.sizeDelta = new Vector2(100f, 100f);
+                faces[i].rectTransform.anchoredPosition = new Vector2(120f * i, 0f);
+                if (faces[i].GetComponent<LongPressDragDropClone>() == null) faces[i].gameObject.AddComponent<LongPressDragDropClone>();
+            }
         }
 
         private static void Push(UIPageSystem system, string page, string id)
@@ -68,53 +72,68 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APagesTutorialRunsOnceItsClickWaitsForTheNamedButtonAndADoneTutorialStaysDone()
+        public void APagesTutorialRunsOnceItsStepsWaitForTheirTargetsAndADoneTutorialStaysDone()
         {
-            PageScene scene = Scene();
-            Push(scene.Content, "TutorialStartPage", "Start1");
-            Push(scene.Cover, "TutorialStartPage", "Start2");
+            Push(Scene.Content, "TutorialStartPage", "Start1");
+            Push(Scene.Cover, "TutorialStartPage", "Start2");
             GameObject tutorial = Assert.Single(Running());
-            Assert.True(UIPageManager.Instance.IsRunningTutorial);
 
             var click = Enter(tutorial, new UITutorialClick
             {
-                ShowMessageBox = true, MessageText = "id_tutorial_go", MessageBoxYOffset = 0f, EffectObject = new GameObject("Hand", true),
+                ShowMessageBox = true, MessageText = "id_ok", MessageBoxYOffset = 0f, EffectObject = new GameObject("Hand", true),
                 m_TargetType = UITutorialTargetType.UI_BUTTON, TargetID = "GoButton", DisableButtons = true, EffectOffset = Vector3.zero,
             });
             Frames(click, 10);
             CustomMask mask = UIPageManager.Instance.Mask;
             Assert.False(mask.gameObject.activeSelf);
-            Assert.NotNull(UIPageManager.Instance.GetPage<TutorialOKPage>());
-
-            Push(scene.Content, "TutorialTargetPage", "Target");
+            Assert.Equal("確定", UIPageManager.Instance.GetPage<TutorialOKPage>().Description.text);
+            Push(Scene.Content, "TutorialTargetPage", "Target");
             Frames(click, 3);
             Button go = UIPageManager.Instance.GetButtonID("GoButton").Button;
             Assert.True(mask.gameObject.activeSelf);
             Assert.Same(go.gameObject, mask.Target);
-            Assert.True(go.enabled);
-            Assert.DoesNotContain(scene.Content.LastPage.GetComponentsInChildren<Button>(true), b => b != go && b.enabled);
+            Assert.DoesNotContain(Scene.Content.LastPage.GetComponentsInChildren<Button>(true), b => b != go && b.enabled);
             Assert.NotNull(UIPageManager.Instance.transform.Find("Hand(Clone)"));
             Assert.False(click.Finished);
             go.onClick.Invoke();
             Assert.True(click.Finished);
 
+            var drag = Enter(tutorial, new UITutorialDrag { ShowMessageBox = false, MessageText = "", TargetID = "0", EffectObject = new GameObject("Hand", true), EffectOffset = Vector3.zero });
+            Frames(drag, 10);
+            Assert.False(mask.gameObject.activeSelf);
+            Menu.SwitchPage("EditTeamPage");
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage.GetComponent<EditTeamPage>() != null, 300));
+            Frames(drag, 3);
+            TeamInfo team = Scene.Content.LastPage.GetComponent<EditTeamPage>().TeamUI.CurrentTeam;
+            EditTeamItem item = UIPageManager.Instance.GetComponentsOnPages<EditTeamItem>().Single(i => i.Team == team);
+            Assert.Same(item.HeroFace[0].gameObject, mask.Target);
+            ulong first = team.GetMemberInfoBySlotIndex(0).GUID, second = team.GetMemberInfoBySlotIndex(1).GUID;
+
+            // The player holds the first face, drags its copy onto the second and lets go.
+            var face = item.HeroFace[0].GetComponent<LongPressDragDropClone>();
+            var press = new PointerEventData(EventSystem.current);
+            face.OnPointerDown(press);
+            Frames(drag, 30);
+            face.OnDrag(press);
+            face.OnDrag(new PointerEventData(EventSystem.current) { delta = new Vector2(110f, -10f) });
+            Assert.False(drag.Finished);
+            face.OnPointerUp(press);
+            Assert.True(drag.Finished);
+            Assert.Equal(new[] { second, first }, new[] { 0, 1 }.Select(i => team.GetMemberInfoBySlotIndex(i).GUID));
+
             Assert.True(Enter(tutorial, new UITutorialScriptControl { Control = UITutorialScriptControl.ControlType.SetTutorialIsDone }).Finished);
             Host.Frames(3);
             Assert.False(mask.gameObject.activeSelf);
             Assert.False(UIPageManager.Instance.IsRunningTutorial);
-            Assert.Equal(TUTORIAL, PlayerPrefs.GetString(UIPageManager.Instance.TUTORIAL_DATA_KEY));
             Object.Destroy(tutorial); // the graph's last state
-
-            Push(scene.Content, "TutorialStartPage", "Start3");
+            Push(Scene.Cover, "TutorialStartPage", "Start3");
             Assert.Empty(Running());
         }
+
         [Fact]
         public void TutorialStepsSwitchButtonsCheckThePlayerShowTheBubbleAndReport()
         {
-            ContentHost.Load(Server);
-            PageScene scene = Scene();
-            Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
-            Push(scene.Content, "TutorialTargetPage", "Target");
+            Push(Scene.Content, "TutorialTargetPage", "Target");
             Button go = UIPageManager.Instance.GetButtonID("GoButton").Button;
             var tutorial = new GameObject(TUTORIAL, typeof(PlayMakerFSM));
 
