@@ -121,6 +121,15 @@ namespace Game.Tests
             Assert.True(drag.Finished);
             Assert.Equal(new[] { second, first }, new[] { 0, 1 }.Select(i => team.GetMemberInfoBySlotIndex(i).GUID));
 
+            // A tap on a slot of the wheel: the face's drag source reports it.
+            var tap = Enter(tutorial, new UITutorialClick { ShowMessageBox = false, MessageText = "", EffectObject = new FsmGameObject(), m_TargetType = UITutorialTargetType.TEAM_WHEEL_SLOT_NUMBER, TargetID = "1", EffectOffset = Vector3.zero });
+            Frames(tap, 3);
+            face = item.HeroFace[1].GetComponent<LongPressDragDropClone>();
+            Assert.False(face.EnableDrag);
+            face.OnPointerDown(press);
+            face.OnPointerUp(press);
+            Assert.True(tap.Finished);
+
             Assert.True(Enter(tutorial, new UITutorialScriptControl { Control = UITutorialScriptControl.ControlType.SetTutorialIsDone }).Finished);
             Host.Frames(3);
             Assert.False(mask.gameObject.activeSelf);
