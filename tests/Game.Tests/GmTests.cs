@@ -42,4 +42,22 @@ namespace Game.Tests
             Assert.False(GMTool.HandleSingleCommandAndReturnResult("ChangeRequestIP", "localhost"));
         }
     }
+
+    /// <summary>Job 34 in a battle: the GamePlay scene's GM component casts a hero's skill.</summary>
+    public class GmBattleTests : BattleHost
+    {
+        [Fact]
+        public void HeroCastSendsTheSkillItsParametersAndExecutes()
+        {
+            StartBattle("1-1-1-1");
+            MonsterComponent target = HeroTeamComponent.Current.GetCurrentTarget().GetComponent<MonsterComponent>();
+            float hp = target.CurrentHP;
+            Assert.True(GMTool.HandleSingleCommandAndReturnResult("herocast", "HSNormalAttack", "0", "2"));
+            Frames(1);
+            Transform attack = Battle.Heroes.HeroList[0].transform.Find("HSNormalAttack");
+            Assert.Equal(2, attack.GetComponent<ParameterParserComponent>().GetInt(2));
+            Assert.True(target.CurrentHP < hp);
+            Assert.False(GMTool.HandleSingleCommandAndReturnResult("HeroCast", "NoSuchSkill", "0", "2"));
+        }
+    }
 }

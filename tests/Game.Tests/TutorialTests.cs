@@ -140,6 +140,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLauncherEntersTheTutorialLevel()
+        {
+            TutorialLauncher.Play();
+            Assert.Equal("Success", Reply());
+            Host.Frame();
+            Assert.Equal("GamePlay", Application.loadedLevelName);
+            Assert.True(LevelSystem.Instance.IsTutorialLevel);
+            Assert.Equal(TutorialLauncher.TutorialID, Player.EnteredLevel.ID);
+            Assert.Equal(TutorialLauncher.TutorialID, GameRecoveryManager.Instance.EnterLevelID);
+        }
+
+        [Fact]
         public void TutorialStepsSwitchButtonsCheckThePlayerShowTheBubbleAndReport()
         {
             Push(Scene.Content, "TutorialTargetPage", "Target");
