@@ -183,12 +183,18 @@ namespace Game.Tests
             for (int i = 0; i < count; i++)
             {
                 Host.Frame();
-                foreach (PlayMakerFSM fsm in Object.FindObjectsOfType<PlayMakerFSM>())
-                {
-                    m_Seen.TryGetValue(fsm, out int seen);
-                    for (; seen < fsm.Fsm.ReceivedEvents.Count; m_Seen[fsm] = ++seen)
-                        OnFsmEvent(fsm, fsm.Fsm.ReceivedEvents[seen]);
-                }
+                PlayFsmEvents();
+            }
+        }
+
+        /// <summary>The FSMs' part for the events sent to them since the last call.</summary>
+        protected void PlayFsmEvents()
+        {
+            foreach (PlayMakerFSM fsm in Object.FindObjectsOfType<PlayMakerFSM>())
+            {
+                m_Seen.TryGetValue(fsm, out int seen);
+                for (; seen < fsm.Fsm.ReceivedEvents.Count; m_Seen[fsm] = ++seen)
+                    OnFsmEvent(fsm, fsm.Fsm.ReceivedEvents[seen]);
             }
         }
 
@@ -319,14 +325,15 @@ namespace Game.Tests
             return battle;
         }
 
-        /// <summary>The wheel's slot prefab: a rotation group for the hero, whose prefab carries the
-        /// normal attack skill object.</summary>
+        /// <summary>The wheel's slot prefab: a rotation group for the hero, whose prefab carries its
+        /// team skill's holder and the normal attack skill object.</summary>
         private GameObject SlotPrefab()
         {
             GameObject slot = PageScene.AssetChild("Slot");
             PageScene.AssetChild("RotationGroup", slot.transform);
             GameObject hero = PageScene.AssetChild("Hero");
             hero.AddComponent<HeroComponent>();
+            hero.AddComponent<HeroActiveSkillComponent>();
             GameObject attack = PageScene.AssetChild("HSNormalAttack", hero.transform);
             attack.AddComponent<ParameterParserComponent>();
             attack.AddComponent<PlayMakerFSM>();
@@ -341,7 +348,7 @@ namespace Game.Tests
             GameObject monster = Resources.Load<GameObject>(PathConfig.GAMEPLAY_PREFABS_PATH + "MonsterUISet");
             if (monster.GetComponent<MonsterComponent>() != null) return;
             PageScene.AssetChild("Monster", monster.transform);
-            monster.AddComponent<PlayMakerFSM>();
+            monster.AddComponent<PlayMakerFSM>().FsmName = "Monster";
             monster.AddComponent<MonsterSkillPoolComponent>();
             AssetFields(monster.AddComponent<MonsterComponent>(),
                 ("m_DropTemplate", Resources.Load<GameObject>(PathConfig.GAMEPLAY_PREFABS_PATH + "MonsterDrop")),

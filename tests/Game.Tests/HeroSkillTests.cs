@@ -1,0 +1,90 @@
+using System.Linq;
+using GalriVo.Inverse;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Job 27: hero skills from the wheel's abilities, the leader's team skill and the
+    /// neighbours' normal attacks, on the starter team and a friend's helper.</summary>
+    public class HeroSkillTests : SkillHost
+    {
+        private const uint Helper = 9;
+
+        [Fact]
+        public void AnAbilityFromTheWheelHealsTheTeamAndItsNeighboursStrike()
+        {
+            Battle battle = StartBattle("1-1-1-1");
+            MonsterComponent[] wave = battle.AliveMonsters;
+            Damage(wave[0].gameObject, battle.Heroes.gameObject, 200f);
+            float hurt = battle.Heroes.CurrentHP;
+            Frames(30);
+            DragWheel(60f);
+            // Slot 1's ability (a heal of half its power) lands after its effect, the normal attacks at once.
+            Assert.Equal(1600f - 2 * (50f - 5f), wave.Sum(m => m.CurrentHP));
+            Assert.Equal(hurt, battle.Heroes.CurrentHP);
+            Frames(10);
+            Assert.Equal(hurt + 60f * 0.5f, battle.Heroes.CurrentHP);
+            HeroAbilityComponent ability = battle.Heroes.HeroList[1].GetComponent<HeroAbilityComponent>();
+            Assert.Equal(4f, ability.CDTime);
+            Assert.False(ability.IsTriggerable);
+        }
+
+        [Fact]
+        public void TheLeadersTeamSkillStrikesTheTargetAndSpendsTheActionPoints()
+        {
+            Battle battle = StartBattle("1-1-1-1");
+            MonsterComponent target = battle.Heroes.GetCurrentTarget().GetComponent<MonsterComponent>();
+            battle.Heroes.CurrentActionPoint = 100f;
+            battle.Heroes.GetTeamLeaderActiveSkill().Cast(0);
+            Frames(15);
+            Assert.Equal(0f, battle.Heroes.CurrentActionPoint);
+            Assert.Equal(800f - (50f * 3f - 5f), target.CurrentHP);
+        }
+
+        [Fact]
+        public void AHelpersAbilityStripsTheTargetsBuffBreaksItsCastDrainsItsGaugeAndTurnsTheGems()
+        {
+            Battle battle = StartBattle("1-1-1-1", Helper, 0);
+            GameObject target = battle.Heroes.GetCurrentTarget();
+            var gauge = target.GetComponent<ATBPropertyComponent>();
+            BuffDebuffComponent.ApplyBuff(target, "PowerBuffComponent", 10f, 1, new BasicSkillInfo { IsBuff = true });
+            BuffDebuffComponent.ApplyBuff(battle.Heroes.gameObject, "HealBuffComponent", 10f, 1, new BasicSkillInfo());
+            Frames(60);
+            DragWheel(-60f);
+            float before = gauge.Ratio;
+            Frames(15);
+            Assert.Null(target.GetComponent<PowerBuffComponent>());
+            Assert.Null(battle.Heroes.GetComponent<HealBuffComponent>());
+            Assert.True(target.GetComponent<PlayMakerFSM>().FsmVariables.GetFsmBool("IsInterrupted").Value);
+            Assert.InRange(gauge.Ratio, before - 0.5f, before - 0.3f);
+            GemComponent[] gems = battle.GemPool.GetComponentsInChildren<GemComponent>();
+            Assert.Equal(4, gems.Count(g => g.AssignedGemType == GemComponent.GemType.GEM_TYPE_DEFENCE));
+            Assert.DoesNotContain(gems, g => g.AssignedGemType == GemComponent.GemType.GEM_TYPE_ATTACK);
+        }
+
+        [Fact]
+        public void AHelpersAbilityPoisonsTheTargetTickByTickAndRaisesThePowerForItsTime()
+        {
+            Battle battle = StartBattle("1-1-1-1", Helper, 1);
+            MonsterComponent target = battle.Heroes.GetCurrentTarget().GetComponent<MonsterComponent>();
+            HeroComponent leader = battle.Heroes.HeroList[0].GetComponent<HeroComponent>();
+            Frames(30);
+            DragWheel(-60f);
+            float hp = target.CurrentHP;
+            Frames(15);
+            Assert.Equal(50f * 1.5f, leader.PowerPoint);
+            var poison = target.GetComponent<DamageOverTimeBuffComponent>();
+            Assert.Equal(new[] { 1f, 3f }, new[] { poison.Interval, poison.TriggerCounts });
+            // Each second a tick of 0.3 of the caster's power at the cast (70, the poison came first).
+            Frames(60);
+            Assert.Equal(hp - 2 * (21f - 5f), target.CurrentHP);
+            Frames(40);
+            Assert.Equal(hp - 3 * (21f - 5f), target.CurrentHP);
+            Assert.Null(target.GetComponent<DamageOverTimeBuffComponent>());
+            Frames(200);
+            Assert.Null(battle.Heroes.GetComponent<PowerBuffComponent>());
+            Assert.Equal(50f, leader.PowerPoint);
+        }
+    }
+}
