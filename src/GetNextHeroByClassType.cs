@@ -45,7 +45,7 @@ namespace GalriVo.Inverse
     	void Init()
     	{
     		m_HeroPool = new List<GameObject>( 6 );
-            for (int i = 0; i < HeroTeamComponent.Current.HeroList.Count; ++ i)
+            for (int i = 0; i < 6; ++ i)
             {
                 GameObject goHero = HeroTeamComponent.Current.GetHeroByIndex(i);
                 if (goHero != null)

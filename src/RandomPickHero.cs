@@ -30,7 +30,7 @@ namespace GalriVo.Inverse
             // is 0.
             int num = HeroTeamComponent.Current.HeroList.Count;
             int rnd = UnityEngine.Random.Range(0, num);
-            StoreResult.SetValue(HeroTeamComponent.Current.GetHeroByIndex(rnd));
+            StoreResult.SetValue(num > 0 ? HeroTeamComponent.Current.HeroList[rnd] : null);
             Finish();
         }
     }

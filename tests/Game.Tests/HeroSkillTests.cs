@@ -40,6 +40,27 @@ namespace Game.Tests
             Frames(15);
             Assert.Equal(0f, battle.Heroes.CurrentActionPoint);
             Assert.Equal(800f - (50f * 3f - 5f), target.CurrentHP);
+            // An add-on on the skill object casts it once more after its delay, with the same parameters.
+            Transform skill = battle.Heroes.HeroList[0].transform.Find(battle.Heroes.GetTeamLeaderActiveSkill().BasicSkillInfoList[0].ObjectName);
+            skill.gameObject.AddComponent<DelayedTriggerAddonComponent>().DelayedTime = 1f;
+            Frames(45);
+            Assert.Equal(800f - 2 * (50f * 3f - 5f), target.CurrentHP);
+            Assert.Null(skill.GetComponent<DelayedTriggerAddonComponent>());
+        }
+
+        [Fact]
+        public void AHealOfTheTeamObjectsOwnSkillHasNoHeroToHealByAndDoesNothing()
+        {
+            Battle battle = StartBattle("1-1-1-1");
+            // Index 999 names the team object, which holds no HeroComponent.
+            var skill = Object.Instantiate(Resources.Load<GameObject>(PathConfig.GAMEPLAY_PREFABS_PATH + "SkillCastFlow"));
+            skill.AddComponent<HSHealByHPRatioComponent>();
+            skill.name = "HSHealByHPRatio_99";
+            skill.transform.SetParent(battle.Heroes.transform);
+            Damage(battle.AliveMonsters[0].gameObject, battle.Heroes.gameObject, 200f);
+            GalriVo.Inverse.Utility.Tools.GMTool.HandleSingleCommand("HeroCast", skill.name, "999", "1", "0.1");
+            Frames(15);
+            Assert.Equal(battle.Heroes.TotalHP - 200f, battle.Heroes.CurrentHP);
         }
 
         [Fact]

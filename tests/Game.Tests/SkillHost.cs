@@ -7,10 +7,24 @@ namespace Game.Tests
     /// <summary>
     /// The skill objects' FSM part on a battle: each skill object's Execute state runs its cast
     /// component when the GM command sends it "Execute"; a monster's FSM takes its turn once its
-    /// gauge is full; a friend's hero may help.
+    /// gauge is full; a friend's hero may help; trails carry their hits.
     /// </summary>
     public abstract class SkillHost : BattleHost
     {
+        /// <summary>The trail effects' prefabs fly a hit to its target, where it lands (a reflected hit);
+        /// the monster's shows the icon of its next skill.</summary>
+        protected SkillHost()
+        {
+            foreach (string trail in new[] { "HeroBezierPath", "MonsterBezierPath" })
+            {
+                GameObject prefab = Resources.Load<GameObject>(PathConfig.EFFECT_PREFABS_PATH + trail);
+                if (prefab.GetComponent<BezierPathComponent>() == null) prefab.AddComponent<BezierPathComponent>();
+            }
+            GameObject monster = Resources.Load<GameObject>(PathConfig.GAMEPLAY_PREFABS_PATH + "MonsterUISet");
+            if (monster.GetComponent<ShowMonsterSkillIconComponent>() == null)
+                SetField(monster.AddComponent<ShowMonsterSkillIconComponent>(), "m_SkillIcon", PageScene.AssetChild("SkillIcon", monster.transform).AddComponent<UnityEngine.UI.Image>());
+        }
+
         protected override void OnFsmEvent(PlayMakerFSM fsm, string name)
         {
             BaseSkillCastComponent cast = fsm.GetComponent<BaseSkillCastComponent>();
