@@ -326,7 +326,8 @@ namespace Game.Tests
         }
 
         /// <summary>The wheel's slot prefab: a rotation group for the hero, whose prefab carries its
-        /// team skill's holder and the normal attack skill object.</summary>
+        /// team skill's holder and the normal attack skill object, and the ability's cooldown text
+        /// and mask.</summary>
         private GameObject SlotPrefab()
         {
             GameObject slot = PageScene.AssetChild("Slot");
@@ -337,7 +338,8 @@ namespace Game.Tests
             GameObject attack = PageScene.AssetChild("HSNormalAttack", hero.transform);
             attack.AddComponent<ParameterParserComponent>();
             attack.AddComponent<PlayMakerFSM>();
-            AssetFields(slot.AddComponent<HeroSlotComponent>(), ("m_HeroPrefab", hero));
+            AssetFields(slot.AddComponent<HeroSlotComponent>(), ("m_HeroPrefab", hero),
+                ("m_CDText", PageScene.AssetChild("CDText", slot.transform).AddComponent<Text>()), ("m_CDMask", PageScene.AssetChild("CDMask", slot.transform).AddComponent<Image>()));
             return slot;
         }
 

@@ -26,8 +26,14 @@ namespace Game.Tests
             Frames(10);
             Assert.Equal(hurt + 60f * 0.5f, battle.Heroes.CurrentHP);
             HeroAbilityComponent ability = battle.Heroes.HeroList[1].GetComponent<HeroAbilityComponent>();
-            Assert.Equal(4f, ability.CDTime);
-            Assert.False(ability.IsTriggerable);
+            // Its cooldown of 4 s runs on the slot's text and mask; once over, the trigger casts it again.
+            Assert.InRange(ability.CDTime, 3f, 4f);
+            Assert.True(ability.CDText.enabled && ability.MaskImage.enabled);
+            Frames(90);
+            Assert.Equal(hurt + 30f, battle.Heroes.CurrentHP);
+            Frames(30);
+            Assert.Equal(hurt + 2 * 30f, battle.Heroes.CurrentHP);
+            Assert.InRange(ability.CDTime, 3f, 4f);
         }
 
         [Fact]
