@@ -48,7 +48,14 @@ namespace Game.Tests
             Assert.True(NextWaveOrFinish());
             Assert.Equal(3, battle.AliveMonsters.Length);
             Assert.Equal(2, battle.Level.CurrentWaveIndex);
+            string levelExit = null;
+            Application.LogCallback keep = (text, stack, type) => { if (text.StartsWith("SeedMetrics LevelExit ")) levelExit = text; };
+            Application.logMessageReceived += keep;
             int waves = WinLevel();
+            Application.logMessageReceived -= keep;
+            // The level's end reaches the analytics with its fields (job 36).
+            Assert.Contains("Name: ", levelExit);
+            Assert.Contains("HasCompleted: True", levelExit);
             Assert.Equal(5, dropped.childCount);
             Assert.Equal(1, waves);
             Assert.Equal((int)Player.EnteredLevel.Gold, RewardsComponent.Gold);

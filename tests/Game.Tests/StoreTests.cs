@@ -366,7 +366,8 @@ namespace Game.Tests
             Assert.Equal(id, loggedIn.Attributes["PlayerID"]);
             Assert.Equal(1, loggedIn.Metrics["PlayerRank"]);
 
-            // No game code sends these two; the purchase event's values are fixed in the code.
+            // No game code sends the purchase event (its values are fixed in the code); the level-up
+            // one is sent by the result page after a level, called here for its fields.
             AnalyticsManager.SendMonetizationEvent();
             var purchase = Assert.IsType<MonetizationEvent>(MobileAnalyticsManager.RecordedEvents.Last());
             Assert.Equal("ProductId123", purchase.ProductId);
