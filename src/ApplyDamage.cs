@@ -356,9 +356,7 @@ namespace GalriVo.Inverse
                              new KnockdownRateDataField(heroInfo.UnitContent, 0f),
                              heroInfo.EquipmentInfoObject);
 
-                        // Range(0,99) gives 0 to 98, so a rate of 0.5 passes for rolls 0 to 50, 51
-                        // of 99.
-                        if(knockdownDataField.Value > 0f && UnityEngine.Random.Range(0,99) <= knockdownDataField.Value*100)
+                        if(knockdownDataField.Value > 0f && UnityEngine.Random.Range(0,100) < knockdownDataField.Value*100)
                         {
                             MonsterComponent mc = receiver.GetComponent<MonsterComponent>();
                             if(mc != null)

@@ -126,12 +126,9 @@ namespace GalriVo.Inverse
         #endregion
 
     	#region Property
-        /// <summary>
-        /// Appends to FieldPropertyList without clearing it, so each call adds another full set of
-        /// properties.
-        /// </summary>
         public void ApplyPropertyList()
         {
+            FieldPropertyList.Clear();
             List<UnitEquipmentProperty> data = ContentManager.Instance.GetUnitEquipmentData(UnitContent, Level, m_PropertyIDList.ToArray(), false);
             foreach (UnitEquipmentProperty obj in data)
             {

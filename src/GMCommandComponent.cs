@@ -142,7 +142,7 @@ namespace GalriVo.Inverse
         [GmMethod("GoWave")]
         public bool GMGoWave(string[] parameters)
         {
-            GameObject monsterListGo = GameObject.Find("MonsterList");
+            GameObject monsterListGo = GameObject.Find("MonsterPanel");
             if (null == monsterListGo)
                 return false;
 
@@ -563,6 +563,7 @@ namespace GalriVo.Inverse
                             // The effect keeps the monster's x and y, with z forced to 0.
                             pos.z = 0;
                             go.transform.localPosition = pos;
+                            return true;
                         }
                     }
                 }

@@ -163,13 +163,12 @@ namespace GalriVo.Inverse
 		{
 			get
 			{
-				// Random.Range with ints excludes the maximum, so it rolls 0..98. A rate of 0.25
-				// succeeds on 26 of 99 rolls. Every read rolls again.
+				// Every read rolls again.
 				if (CriticalRate == 0)
 					return 1;
 				else
 				{
-					if (Random.Range(0, 99) <= CriticalRate * 100)
+					if (Random.Range(0, 100) < CriticalRate * 100)
 						return m_DefaultCritical;
 				}
 				return 1;

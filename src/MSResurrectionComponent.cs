@@ -8,8 +8,7 @@ namespace GalriVo.Inverse
     public class MSResurrectionComponent : MonsterSkillCastComponent
     {
         /// <summary>
-        /// Index 2 is parsed into m_Count, but targeting uses every inactive monster regardless of
-        /// it.
+        /// Index 2: how many inactive monsters are raised, picked at random.
         /// </summary>
         protected int m_Count;
 
@@ -47,12 +46,12 @@ namespace GalriVo.Inverse
             if (MonsterTeamComponent.Current != null)
             {
                 // Only inactive monsters are collected, so living monsters are never resurrected.
-                m_TargetList = MonsterTeamComponent.Current.GetInactiveMonsters();
+                m_TargetList = MonsterTeamComponent.Current.GetInactiveMonstersByCount(m_Count);
 
                 if (m_TargetList != null)
                 {
-                    // The list is rebuilt on each targeting pass. If GetInactiveMonsters returns
-                    // null, the old string is kept.
+                    // The list is rebuilt on each targeting pass. If GetInactiveMonstersByCount
+                    // returns null, the old string is kept.
                     m_IndexList = string.Empty;
                     for (int i = 0; i < m_TargetList.Count; i++)
                     {

@@ -619,10 +619,7 @@ namespace GalriVo.Inverse
 
             //cache buffs and debuffs on hero team
             BuffDebuffComponent[] teamBuffDebuffList = HeroTeamComponent.Current.gameObject.GetComponentsInChildren<BuffDebuffComponent>();
-            // TeamBuffDebuffList is only replaced when the team has buffs; with none, an earlier
-            // list from a previous save is kept.
-            if (null != teamBuffDebuffList
-                && teamBuffDebuffList.Length > 0)
+            if (null != teamBuffDebuffList)
             {
                 TeamBuffDebuffList = new List<BuffDebuffSaveData>(teamBuffDebuffList.Length);
                 foreach (BuffDebuffComponent comp in teamBuffDebuffList)

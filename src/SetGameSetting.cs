@@ -41,17 +41,14 @@ namespace GalriVo.Inverse
                     GamePlaySettings.Instance.IsGamePaused = IsEnabled.Value;
                     break;
 
-                // Here true calls ResumeATB and false calls PauseATB, which is the reverse of the
-                // other cases and of SetGroupGameSetting, so scripts built on this case depend on
-                // that mapping.
                 case GameSetting.IsATBPaused:
                     if (IsEnabled.Value)
                     {
-                        GamePlaySettings.Instance.ResumeATB();
+                        GamePlaySettings.Instance.PauseATB();
                     }
                     else
                     {
-                        GamePlaySettings.Instance.PauseATB();
+                        GamePlaySettings.Instance.ResumeATB();
                     }
                     break;
 

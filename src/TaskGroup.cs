@@ -72,7 +72,7 @@ namespace GalriVo.Inverse
 
 		public override bool IsDone()
 		{
-			return (0 == m_TaskList.Count);
+			return (0 == m_TaskList.Count && null == m_CurrentTask);
 		}
 	}
 }

@@ -188,9 +188,7 @@ namespace GalriVo.Inverse
 				HeroComponent heroComp = currentHero.GetComponent<HeroComponent> ();
 				if (heroComp != null && heroComp.GetHeroInfo () != null) {
 					float resetGemProbability = heroComp.GetHeroInfo ().ResetWaitingGemRate;
-					// Range(0, 99) returns 0 to 98, so the chance is slightly above the rate. A
-					// rate of 0.5 fires on 0 to 50, which is 51 of 99.
-					if (resetGemProbability > 0 && UnityEngine.Random.Range (0, 99) <= resetGemProbability * 100) {
+					if (resetGemProbability > 0 && UnityEngine.Random.Range (0, 100) < resetGemProbability * 100) {
 						GemPoolComponent.Current.RandomResetWaitingGem ();
 					}
 				}

@@ -56,8 +56,10 @@ namespace Game.Tests
             Assert.False(settings.IsTargetEnabled);
 
             Assert.True(Enter(new SetGameSetting { Setting = SetGameSetting.GameSetting.IsWheelRotationEnabled, IsEnabled = false }).Finished);
-            Enter(new SetGameSetting { Setting = SetGameSetting.GameSetting.IsATBPaused, IsEnabled = true });
+            Enter(new SetGameSetting { Setting = SetGameSetting.GameSetting.IsATBPaused, IsEnabled = false });
             Assert.True(settings.GetHeroATBDeltaTime() > 0f);
+            Enter(new SetGameSetting { Setting = SetGameSetting.GameSetting.IsATBPaused, IsEnabled = true });
+            Assert.Equal(0f, settings.GetHeroATBDeltaTime());
 
             var stored = new FsmBool { Value = true };
             Assert.True(Enter(new GetGameSetting { Setting = GetGameSetting.GameSetting.IsWheelRotationEnabled, StoreResult = new FsmVar(stored) }).Finished);

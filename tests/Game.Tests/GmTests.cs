@@ -59,5 +59,20 @@ namespace Game.Tests
             Assert.True(target.CurrentHP < hp);
             Assert.False(GMTool.HandleSingleCommandAndReturnResult("HeroCast", "NoSuchSkill", "0", "2"));
         }
+
+        [Fact]
+        public void PlayEffectPlacesItAndGoWaveFellsTheWaveForTheOneNamedAgain()
+        {
+            StartBattle("1-1-1-1");
+            Assert.True(GMTool.HandleSingleCommandAndReturnResult("PlayEffect", "Effect_Slash", "0"));
+            MonsterComponent[] wave = Battle.AliveMonsters;
+            Assert.True(GMTool.HandleSingleCommandAndReturnResult("GoWave", "1"));
+            Assert.All(wave, m => Assert.Equal(0f, m.CurrentHP));
+            Assert.Contains("TriggerHurt", wave[0].GetComponent<PlayMakerFSM>().Fsm.ReceivedEvents);
+            KillDeadMonsters();
+            Assert.True(NextWaveOrFinish());
+            Assert.Equal(1, Battle.Level.CurrentWaveIndex);
+            Assert.Equal(2, Battle.AliveMonsters.Length);
+        }
     }
 }

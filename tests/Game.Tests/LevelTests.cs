@@ -152,6 +152,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATeamBuffGoneBeforeTheLastPauseIsNotRestored()
+        {
+            Battle battle = StartBattle("1-1-1-1");
+            BuffDebuffComponent buff = (BuffDebuffComponent)BuffDebuffComponent.ApplyBuff(battle.Heroes.gameObject, "DefenceBuffComponent", 10f, 3, new BasicSkillInfo { IsBuff = true });
+            Frames(3);
+            ManagerList.Instance.OnApplicationPause(true);
+            Object.Destroy(buff);
+            Frames(3);
+            ManagerList.Instance.OnApplicationPause(true);
+
+            LoginManager login = StartAgain();
+            login.ShowContinueMessageBox();
+            Box().OnYesEvent();
+            login.LevelRetry();
+            Assert.Equal("Success", Answer());
+            login.LoadUnfinishedLevel();
+            Host.Frame();
+            battle = PlayLevelFlow();
+            Assert.Null(battle.Heroes.GetComponent<DefenceBuffComponent>());
+        }
+
+        [Fact]
         public void NoToTheUnfinishedLevelForgetsIt()
         {
             StartBattle("1-1-1-1");

@@ -32,6 +32,9 @@ namespace Game.Tests
             Assert.Equal("Regrow", Next(treant));
             MonsterTurn(treant);
             Assert.Equal(300f, treant.CurrentHP);
+            // Once its one-shot term is spent, it bites on.
+            MonsterTurn(treant);
+            Assert.Equal("Bite", Next(treant));
         }
 
         [Fact]
@@ -67,13 +70,14 @@ namespace Game.Tests
             Assert.DoesNotContain(battle.GemPool.GetComponentsInChildren<GemComponent>(), g => g.AssignedGemType == GemComponent.GemType.GEM_TYPE_ATTACK);
             Assert.Equal("Hex", Next(hexer));
 
-            // Raise brings the fallen back at full health.
+            // Raise brings one of the fallen back at full health.
             Damage(hero, healer.gameObject, 900f);
+            Damage(hero, hexer.gameObject, 900f);
             KillDeadMonsters();
-            Assert.Equal(3, battle.AliveMonsters.Length);
+            Assert.Equal(2, battle.AliveMonsters.Length);
             MonsterTurn(necromancer);
-            Assert.Equal(4, battle.AliveMonsters.Length);
-            Assert.Equal(800f, healer.CurrentHP);
+            Assert.Equal(3, battle.AliveMonsters.Length);
+            Assert.Single(new[] { healer, hexer }, m => m.GetCurrentHPRatio() == 1f);
         }
 
         [Fact]

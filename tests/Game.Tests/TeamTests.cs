@@ -111,6 +111,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHelpersEquipmentAddsItsPropertiesOnce()
+        {
+            var bare = new FriendInfo(new DetailFriendDataSchema { PlayerID = "7", ItemID = 1, UnitLevel = 1 });
+            var data = new DetailFriendDataSchema { PlayerID = "7", ItemID = 1, UnitLevel = 1, EquipmentID = 201, EquipmentLevel = 1, EquipmentData = new EquipmentDataSchema() };
+            data.EquipmentData.PropertyIDList.Add(1);
+            Assert.Equal(bare.LeaderHeroInfo.HP + 100, new FriendInfo(data).LeaderHeroInfo.HP);
+        }
+
+        [Fact]
         public void EquippingAndUnequippingChangesTheHerosStats()
         {
             GameServer.Player player = Player;

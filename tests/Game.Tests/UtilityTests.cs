@@ -183,8 +183,12 @@ namespace Game.Tests
             Assert.False(group.AddTask(one));
             Assert.False(group.AddTask(null));
             group.AddTask(new SimpleActionTask(p => log.Add("two"), null));
-            group.AddTask(new SimpleActionTask(p => log.Add("three"), null));
+            bool threeDone = false;
+            group.AddTask(new ActionTask(p => log.Add("three"), () => threeDone, null));
             tasks.AddTask(group);
+            var after = new WaitForTask(p => log.Add("after group"), null);
+            after.WaitFor(group);
+            tasks.AddTask(after);
 
             Host.Frame();
             Assert.Equal(new[] { "one" }, log);
@@ -193,6 +197,12 @@ namespace Game.Tests
             Assert.Equal(new[] { "one", "two" }, log);
             Host.Frames(3);
             Assert.Equal(new[] { "one", "two", "three" }, log);
+            // The group is done when its last task is, not when that task starts.
+            Host.Frames(5);
+            Assert.Equal(new[] { "one", "two", "three" }, log);
+            threeDone = true;
+            Host.Frames(3);
+            Assert.Equal(new[] { "one", "two", "three", "after group" }, log);
         }
     }
 }
