@@ -310,6 +310,22 @@ namespace GalriVo.Inverse
             return (null != m_TeamInfo) ? m_TeamInfo.TeamSkill : null;
         }
 
+        /// <summary>
+        /// The team skill button: casts the leader's (slot 0) team skill when the action points
+        /// suffice and neither the settings nor a team skill silence hold it; otherwise nothing.
+        /// </summary>
+        public void TriggerTeamSkill()
+        {
+            HeroActiveSkillInfo teamSkill = GetTeamLeaderActiveSkill();
+            if (null != teamSkill && CurrentActionPoint >= teamSkill.RequiredActionPoint
+                && GamePlaySettings.Instance.IsTeamSkillEnabled && !GamePlaySettings.Instance.IsGamePaused
+                && null == GetComponent<SilenceTeamSkillBuffComponent>())
+            {
+                AudioManager.Instance.PlaySound(AudioManager.EventType.TeamSkillTriggered);
+                teamSkill.Cast(0);
+            }
+        }
+
         public TeamInfo.MemberInfo GetMemberInfoByIndex(int index)
         {
             if (m_TeamInfo != null)

@@ -37,12 +37,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLeadersTeamSkillStrikesTheTargetAndSpendsTheActionPoints()
+        public void TheTeamSkillButtonCastsTheLeadersSkillWhenItsActionPointsSufficeAndNothingHoldsIt()
         {
             Battle battle = StartBattle("1-1-1-1");
             MonsterComponent target = battle.Heroes.GetCurrentTarget().GetComponent<MonsterComponent>();
+            var button = new GameObject("TeamSkill").AddComponent<UnityEngine.UI.Button>();
+            button.onClick.AddPersistentListener(battle.Heroes.TriggerTeamSkill);
+            // Short of its 100 points, switched off by a script or silenced, the button does nothing.
+            battle.Heroes.CurrentActionPoint = 40f;
+            button.onClick.Invoke();
             battle.Heroes.CurrentActionPoint = 100f;
-            battle.Heroes.GetTeamLeaderActiveSkill().Cast(0);
+            GamePlaySettings.Instance.IsTeamSkillEnabled = false;
+            button.onClick.Invoke();
+            GamePlaySettings.Instance.IsTeamSkillEnabled = true;
+            var silence = BuffDebuffComponent.ApplyBuff(battle.Heroes.gameObject, "SilenceTeamSkillBuffComponent", 10f, 1, new BasicSkillInfo());
+            button.onClick.Invoke();
+            Frames(15);
+            Assert.Equal(100f, battle.Heroes.CurrentActionPoint);
+            Assert.Equal(800f, target.CurrentHP);
+            Object.Destroy(silence);
+            Frames(1);
+            button.onClick.Invoke();
+            Assert.Equal(1, AudioManager.Instance.GetNumberOfPlayingSfxAudioSourcesFromPoolByName("soundgame_0007"));
             Frames(15);
             Assert.Equal(0f, battle.Heroes.CurrentActionPoint);
             Assert.Equal(800f - (50f * 3f - 5f), target.CurrentHP);
