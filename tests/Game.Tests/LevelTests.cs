@@ -132,17 +132,7 @@ namespace Game.Tests
             var gems = battle.GemPool.GetComponentsInChildren<GemComponent>().Select(g => (g.IsUsed, g.AssignedGemType)).ToArray();
             ManagerList.Instance.OnApplicationPause(true);
 
-            LoginManager login = StartAgain();
-            Assert.Equal(2, login.UnfinishedLevelState);
-            login.ShowContinueMessageBox();
-            Box().OnYesEvent();
-            login.LevelRetry();
-            Assert.Equal("Success", Answer());
-            Assert.Equal("Yes", login.FlowControlFSM.Fsm.ReceivedEvents.Last());
-            login.LoadUnfinishedLevel();
-            Host.Frame();
-            battle = PlayLevelFlow();
-
+            battle = Resume();
             Assert.Equal(2, battle.Level.CurrentWaveIndex);
             Assert.Equal(hp, battle.AliveMonsters.Select(m => m.CurrentHP));
             Assert.Equal(teamHP, battle.Heroes.CurrentHP);
@@ -162,15 +152,22 @@ namespace Game.Tests
             Frames(3);
             ManagerList.Instance.OnApplicationPause(true);
 
+            Assert.Null(Resume().Heroes.GetComponent<DefenceBuffComponent>());
+        }
+
+        /// <summary>A restart that says yes to the unfinished level and plays it from its save.</summary>
+        private Battle Resume()
+        {
             LoginManager login = StartAgain();
+            Assert.Equal(2, login.UnfinishedLevelState);
             login.ShowContinueMessageBox();
             Box().OnYesEvent();
             login.LevelRetry();
             Assert.Equal("Success", Answer());
+            Assert.Equal("Yes", login.FlowControlFSM.Fsm.ReceivedEvents.Last());
             login.LoadUnfinishedLevel();
             Host.Frame();
-            battle = PlayLevelFlow();
-            Assert.Null(battle.Heroes.GetComponent<DefenceBuffComponent>());
+            return PlayLevelFlow();
         }
 
         [Fact]
