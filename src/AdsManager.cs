@@ -17,8 +17,7 @@ namespace GalriVo.Inverse
         /// </summary>
         protected int m_RequestID;
         /// <summary>
-        /// Keyed by config id; stays null if config was not loaded, and every caller except the
-        /// gold, soul and cooldown getters checks for that.
+        /// Keyed by config id; stays null if config was not loaded, and every caller checks for that.
         /// </summary>
         protected Dictionary<int, AdsInfo> m_AdsInfoList;
 

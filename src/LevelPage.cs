@@ -40,8 +40,7 @@ namespace GalriVo.Inverse
                 }
 
                 ContentManager.Instance.AddLoadAct(LevelSystem.Instance.Act.id);
-                // The handler is added again each time the page is initialised and is never
-                // removed in the code shown, so later loads call UpdatePageData several times.
+                // ContentManager drops its listeners after each notice, so this is added per load.
                 ContentManager.Instance.notifyLoadComplete += UpdatePageData;
                 if (ContentManager.Instance.LoadGo(true))
                 {

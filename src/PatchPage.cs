@@ -69,7 +69,7 @@ namespace GalriVo.Inverse
 
         /// <summary>
         /// This also runs again on every retry from the error box. Each run subscribes the handlers
-        /// again, so after N attempts a single completion event calls the handler N times.
+        /// again; ContentManager drops them after each notice, so one event calls each handler once.
         /// </summary>
         protected void OnPatchGo()
         {

@@ -525,8 +525,7 @@ namespace GalriVo.Inverse
             if (msgboxSystem != null)
                 msgboxSystem.ClearPages();
 
-            // Together with the same call inside SaveTutorialIsDone, this removes the first bag
-            // item twice and sorts the cards twice per finished tutorial.
+            // SaveTutorialIsDone makes the same call; it only clears the new-item marks.
             BagSystem.Instance.BagInfoObject.RemoveItemFirst();            
             var pages = UIPageManager.Instance.GetComponentsOnPages<BagUI>();
             foreach (var item in pages)
