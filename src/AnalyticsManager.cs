@@ -401,24 +401,20 @@ namespace GalriVo.Inverse
             }
         }
 
-        /// <summary>
-        /// Every value here is fixed, so it records the same purchase each time and never one the
-        /// player made.
-        /// </summary>
-        public static void SendMonetizationEvent()
+        public static void SendMonetizationEvent(string productId, double price, string formattedPrice, string currency, string orderId)
         {
             if (false == IsEnabled)
                 return;
 
             var monetizationEvent = new MonetizationEvent()
                 {
-                    Quantity = 3,
-                    ItemPrice = 1.99,
-                    ProductId = "ProductId123",
-                    ItemPriceFormatted = "$1.99",
-                    Store = "Your-App-Store",
-                    TransactionId = "TransactionId123",
-                    Currency = "USD"
+                    Quantity = 1,
+                    ItemPrice = price,
+                    ProductId = productId,
+                    ItemPriceFormatted = formattedPrice,
+                    Store = "Google Play",
+                    TransactionId = orderId,
+                    Currency = currency
                 };
             
             RecordEvent(monetizationEvent);

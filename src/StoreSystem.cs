@@ -299,6 +299,7 @@ namespace GalriVo.Inverse
 						// 0.99.
 						pi.price = sku.priceAmountMicros / 1000000f;
 						pi.formattedPrice = sku.price;
+						pi.priceLocale = sku.priceCurrencyCode;
 						pi.description = sku.description;
 						pi.localizedDescription = sku.description;
 
@@ -465,6 +466,8 @@ namespace GalriVo.Inverse
 							// receipt. The consume callback then removes the entry and verifies
 							// the next one.
 							ConsumeProduct(ppur.productId);
+							ProductInfo info = m_IAPProducts[ppur.productId].IAPProductInfo;
+							AnalyticsManager.SendMonetizationEvent(ppur.productId, info.price, info.formattedPrice, info.priceLocale, ppur.orderId);
 							if(group.Contains<ReplyBagCrystal>())
 							{
 								// Crystals gained are the server's new crystal total minus the

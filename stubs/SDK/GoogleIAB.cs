@@ -1,6 +1,7 @@
 // Stand-in for Prime31's Google In-App Billing plug-in (GoogleIAB, GoogleIABManager, GooglePurchase,
-// GoogleSkuInfo; global namespace). It answers unpaid: billing is supported, the store lists only the
-// products a test adds, and a purchase stays pending: nothing is ever paid or completed on its own.
+// GoogleSkuInfo; global namespace). It answers unpaid: billing is supported, the store lists the
+// products of its console's list, GooglePlayProducts.json beside this file (built into the stubs),
+// and a purchase stays pending: nothing is ever paid or completed on its own.
 // Only a test (through the internal hooks below, which the game code cannot reach) completes or
 // cancels a pending purchase. Results arrive as the plug-in's do, at the start of the next frame.
 // GooglePlayPurchases stands in for Google's record of purchases that a game's server reads.
@@ -23,6 +24,7 @@ public class GoogleSkuInfo
     public string description { get; set; }
     public string price { get; set; }
     public long priceAmountMicros { get; set; }
+    public string priceCurrencyCode { get; set; }
 }
 
 // The stand-in never reports billing as unsupported nor a failed query: those two events stay unraised.
@@ -60,8 +62,9 @@ public static class GoogleIAB
     private static readonly List<GooglePurchase> s_Owned = new List<GooglePurchase>();
     private static int s_NextOrder = 1;
 
-    /// <summary>Test-only: the products the store lists (none unless a test adds them).</summary>
-    internal static readonly List<GoogleSkuInfo> Products = new List<GoogleSkuInfo>();
+    /// <summary>The products the store lists, as its console holds them.</summary>
+    internal static readonly List<GoogleSkuInfo> Products = System.Text.Json.JsonSerializer.Deserialize<List<GoogleSkuInfo>>(
+        typeof(GoogleIAB).Assembly.GetManifestResourceStream("GooglePlayProducts.json"));
     /// <summary>Test-only: the product of the purchase waiting for the player, or null.</summary>
     internal static string PendingPurchase { get; private set; }
 

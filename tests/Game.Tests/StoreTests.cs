@@ -31,7 +31,6 @@ namespace Game.Tests
         {
             SSLocalization.Instance.CurrentLangage = "zh-tw";
             SSLocalization.Instance.Load();
-            GoogleIAB.Products.Clear();
             base.Dispose();
         }
 
@@ -238,11 +237,9 @@ namespace Game.Tests
             Assert.Equal(5u, BagSystem.Instance.Crystal);
         }
 
-        /// <summary>The store lists the crystal pack; the store system starts (the login flow's VarifyIAP).</summary>
+        /// <summary>The store system starts (the login flow's VarifyIAP) and the store lists the crystal pack.</summary>
         private static void StartBilling()
         {
-            if (GoogleIAB.Products.Count == 0)
-                GoogleIAB.Products.Add(new GoogleSkuInfo { productId = "crystal_pack_10", title = "Crystal Pouch", price = "$0.99", priceAmountMicros = 990000 });
             StoreSystem.Instance.Initialize();
             Assert.True(Host.RunUntil(() => StoreSystem.Instance.IAPProducts.All(p => p.IsValidProduct), 300));
         }
@@ -366,12 +363,19 @@ namespace Game.Tests
             Assert.Equal(id, loggedIn.Attributes["PlayerID"]);
             Assert.Equal(1, loggedIn.Metrics["PlayerRank"]);
 
-            // No game code sends the purchase event (its values are fixed in the code); the level-up
-            // one is sent by the result page after a level, called here for its fields.
-            AnalyticsManager.SendMonetizationEvent();
-            var purchase = Assert.IsType<MonetizationEvent>(MobileAnalyticsManager.RecordedEvents.Last());
-            Assert.Equal("ProductId123", purchase.ProductId);
-            Assert.Equal(3, purchase.Quantity);
+            // A purchase the server credits records its own values once.
+            ContentHost.Load(Server);
+            StoreSystem.Instance.Initialize();
+            Assert.True(Host.RunUntil(() => StoreSystem.Instance.IAPProducts.All(p => p.IsValidProduct), 300));
+            StoreSystem.Instance.BuyProduct("crystal_pack_10");
+            string order = GoogleIAB.CompletePendingPurchase().orderId;
+            Host.Frame();
+            int before = MobileAnalyticsManager.RecordedEvents.Count;
+            Assert.Equal("Success", Answer());
+            var purchase = MobileAnalyticsManager.RecordedEvents.Skip(before).OfType<MonetizationEvent>().Single();
+            Assert.Equal("MonetizationEvent crystal_pack_10 x1 $0.99 USD (Google Play, " + order + ")", purchase.ToString());
+            Assert.Equal(0.99, purchase.ItemPrice, 5);
+            // The level-up event is sent by the result page after a level, called here for its fields.
             AnalyticsManager.SendLevelUpEvent(1, 3);
             Assert.Matches("^SeedMetrics LevelUp \\S+ attributes { FromLevel: 1 } metrics { PlayerID: " + id + ", PlayerRank: 1, ToLevel: 3, Diff: 2 }$", m_Seeds.Last());
 
