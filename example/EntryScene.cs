@@ -103,7 +103,10 @@ namespace Example
                     if (Login.HasPlayerInfo) { State = "Login"; Login.Login(); }
                     else { State = "NewAccount"; PushPage("CreateNewAccount"); WaitsFor = "a new account's name"; }
                     break;
-                case "NewAccount Create": State = "Login"; WaitsFor = null; break;       // the page asked the server
+                case "NewAccount Create":                                                 // the page asked the server
+                    State = "Login"; WaitsFor = null;
+                    new PageSystemPopPageAction { Behaviour = Content }.OnEnter();       // and goes
+                    break;
                 case "Login Yes": State = "Ready"; Title.CanStartTheGame = true; WaitsFor = "a tap on the title page"; break;
                 case "Ready Start": State = "Game"; WaitsFor = null; Title.StartTheGame(); break;
             }

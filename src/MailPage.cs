@@ -172,6 +172,9 @@ namespace GalriVo.Inverse
                 if (packet.Data.Tag == 1809u)
                 {
                     m_Info.SetRead();
+                    PlayerInfoPage playerInfoPage = UIPageManager.Instance.GetPage<PlayerInfoPage>();
+                    if (null != playerInfoPage)
+                        playerInfoPage.UpdateInfo();
 
                     // With items, the new-hero pages play first and the claim dialog follows; with
                     // none, only the delete button needs refreshing.

@@ -283,7 +283,7 @@ namespace GalriVo.Inverse
 	
 			// Clamped so the window never starts past the last full page of rows; the lower bound
 			// wins when data rows are fewer than visible rows.
-			m_CurrentRow = Mathf.Clamp(itemRow, 0, m_DataEndRow -m_VisiableRows);
+			m_CurrentRow = Mathf.Max(0, Mathf.Min(itemRow, m_DataEndRow -m_VisiableRows));
 			
 			//reset child to match data
 			for (int i = 0; i < ContentRect.childCount; i++) 

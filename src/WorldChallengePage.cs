@@ -331,6 +331,7 @@ namespace GalriVo.Inverse
         public override void ReActivePage()
         {
             base.ReActivePage();
+            UpdateUI();
             SetOuterButtons();
         }
 

@@ -70,19 +70,7 @@ namespace GalriVo.Inverse
                     RankList.GridLayoutGroup.padding.top = 20;
                 }
 
-                // 当前排名.
-                if (RankPoint != null)
-                {
-                    // An unranked player has a rank of 0, which shows the localized no-rank text.
-                    if (WorldChallengeSystem.Instance.CurrentAct.PlayerRank > 0u)
-                    {
-                        RankPoint.text = WorldChallengeSystem.Instance.CurrentAct.PlayerRank.ToString();
-                    }
-                    else
-                    {
-                        RankPoint.text = SSLocalization.Instance.GetString("id_worldchallenge_no_rank");
-                    }
-                }
+                UpdateRankPoint();
             }
 
             // STEP 3 - 去_读_取_排_行_榜.
@@ -91,6 +79,23 @@ namespace GalriVo.Inverse
             SetOuterButtons();
             // The rank list tab is selected as the default view.
             OnRankListButtonClick();
+        }
+
+        // 当前排名.
+        private void UpdateRankPoint()
+        {
+            if (RankPoint != null)
+            {
+                // An unranked player has a rank of 0, which shows the localized no-rank text.
+                if (WorldChallengeSystem.Instance.CurrentAct.PlayerRank > 0u)
+                {
+                    RankPoint.text = WorldChallengeSystem.Instance.CurrentAct.PlayerRank.ToString();
+                }
+                else
+                {
+                    RankPoint.text = SSLocalization.Instance.GetString("id_worldchallenge_no_rank");
+                }
+            }
         }
 
         public void OnRewardListButtonClick()
@@ -285,12 +290,14 @@ namespace GalriVo.Inverse
 
         private void ConnectionSucceededDelegate(ServerRepliedPacketGroup group)
         {
-            // The list is rebuilt from the ranking the reply stored in the system. The padding is
-            // restored by the item callback.
+            // The list and the own rank are rebuilt from the ranking the reply stored in the system.
+            // The padding is restored by the item callback.
             if (WorldChallengeSystem.Instance.CurrentAct != null && RankList != null && WorldChallengeSystem.Instance.CurrentAct.RankList != null)
             {
                 RankList.Init(WorldChallengeSystem.Instance.CurrentAct.RankList, OnRankListItemUpdate);
             }
+            if (WorldChallengeSystem.Instance.CurrentAct != null)
+                UpdateRankPoint();
         }
 
         private void ConnectionFailedDelegate(int erroID, string erroMessage)

@@ -40,6 +40,7 @@ namespace Game.Tests
         public void MailBoxListsTheServersMailsAndAMailClaimsIntoTheBag()
         {
             string player = PlayerID(NewAccount("Mailer"));
+            PlayerInfoPage bar = PageScene.ScenePage<PlayerInfoPage>(Scene.Content.transform.parent);
             (SocialPage social, MailBoxPage box) = FromSocialPage<MailBoxPage>("MailBoxButton");
             Assert.True(social.MailNewMark.gameObject.activeSelf);
             Assert.Equal(new[] { "Reinforcements", "A gift", "Welcome" }, Titles(box));
@@ -64,6 +65,13 @@ namespace Game.Tests
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             Assert.Equal(new[] { "A gift", "Welcome" }, Titles(box));
 
+            // The gold claimed shows on the status bar at once.
+            Assert.Equal("1000", bar.m_Gem1Amount.text);
+            Open(box, "A gift").BtnReceive.onClick.Invoke();
+            Assert.Equal("Success", Answer());
+            Dialog("id_mail_page_read_ok_item_claim_title", "m_OKButton");
+            Assert.Equal("1500", bar.m_Gem1Amount.text);
+            Back();
             Open(box, "Welcome");
             Assert.Equal("Success", Answer());
             Back();
@@ -71,10 +79,10 @@ namespace Game.Tests
             PageScene.Click(box.gameObject, "DeleteButton");
             Dialog("id_mail_box_page_delete_read_yes_no_title", "m_YesButton");
             Assert.Equal("Success", Answer());
-            Assert.Equal(new[] { "A gift" }, Titles(box));
-            Assert.Single(Server.FindPlayer(player).Mails);
+            Assert.Empty(Titles(box));
+            Assert.Empty(Server.FindPlayer(player).Mails);
             Back();
-            Assert.True(social.MailNewMark.gameObject.activeSelf);
+            Assert.False(social.MailNewMark.gameObject.activeSelf);
         }
 
         [Fact]

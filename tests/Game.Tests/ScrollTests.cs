@@ -138,6 +138,10 @@ namespace Game.Tests
             Host.Frame();
             Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Shown(vertical, rows));
             Assert.Equal(0f, vertical.ContentRect.anchoredPosition.y);
+            // Fewer data rows than the window shows (a filtered bag) start at the first row.
+            vertical.UpdateData(Enumerable.Range(0, 2).ToList());
+            vertical.GoToItem(0);
+            Assert.Equal(new[] { 0, 1 }, Shown(vertical, rows).Take(2));
 
             var horizontal = Window<HorizontalInfiniteScrollWindow>(300f, 100f);
             Dictionary<GameObject, int> columns = Bind(horizontal, 20);

@@ -31,6 +31,7 @@ namespace Game.Tests
             Field<GameObject>(page, "m_InputFieldText").AddComponent<Text>().text = "Starter";
             page.CreateAccount();
             Assert.Equal("a tap on the title page", scene.RunUntilPlayer());
+            Assert.True(scene.Title.gameObject.activeInHierarchy);
             Assert.Equal("Starter", PlayerSystem.Instance.PlayerInfo.Name);
             Assert.True(ContentHost.RunUntil(() => BagSystem.Instance.IsReady));
             Assert.Equal(Server.FindPlayer(PlayerSystem.Instance.PlayerInfo.PlayerID).Items.Count, BagSystem.Instance.BagInfoObject.ItemCount);

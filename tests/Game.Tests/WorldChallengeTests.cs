@@ -84,16 +84,19 @@ namespace Game.Tests
             Assert.Equal("Goblin Rush", page.LevelA.LevelName.text);
             Assert.Equal("Ogre Hunt", page.LevelB.LevelName.text);
 
+            // Max falls behind before the rank list is asked: both pages show the new own rank.
+            Server.FindPlayer(max).ChallengePoints[Act] = 100;
             WorldRankPage rank = RankPage(page);
             Assert.Equal("Success", Answer());
             Host.Frame();
             Assert.Equal(new[] { "1", "2" }, Texts<RankItem>(rank.RankList, r => r.RankText));
-            Assert.Equal(new[] { "Max", "Lee" }, Texts<RankItem>(rank.RankList, r => r.PlayerName));
-            Assert.Equal(new[] { "400", "250" }, Texts<RankItem>(rank.RankList, r => r.PlayerPoints));
-            Assert.Equal("2", rank.RankPoint.text);
+            Assert.Equal(new[] { "Lee", "Max" }, Texts<RankItem>(rank.RankList, r => r.PlayerName));
+            Assert.Equal(new[] { "250", "100" }, Texts<RankItem>(rank.RankList, r => r.PlayerPoints));
+            Assert.Equal("1", rank.RankPoint.text);
             Assert.Equal(new[] { "1", "2 ~ 10", "11 ~ 100" }, Texts<RewardItem>(rank.RewardList, r => r.RankPoints));
 
             Back();
+            Assert.Equal("1", page.PlayerRank.text);
             PageScene.Click(page.gameObject, "RewardButton");
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle, 300));
             var reward = Scene.Content.LastPage.GetComponent<WorldChallengeRewardPage>();
@@ -102,7 +105,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "300", "200", "100" }, Texts<RewardItem>(reward.PersonalRewardList, r => r.RewardPoints));
             Assert.Equal(new[] { false, true, true }, Cleared(reward.PersonalRewardList));
             reward.WorldRewardButton.onClick.Invoke();
-            Assert.Equal("650", reward.RankPoints.text);
+            Assert.Equal("350", reward.RankPoints.text);
             Assert.Equal(new[] { "1000", "10000" }, Texts<RewardItem>(reward.WorldRewardList, r => r.RewardPoints));
             Assert.Equal(new[] { false, false }, Cleared(reward.WorldRewardList));
         }
