@@ -238,7 +238,7 @@ namespace Game.Tests
         }
 
         /// <summary>The store system starts (the login flow's VarifyIAP) and the store lists the crystal pack.</summary>
-        private static void StartBilling()
+        internal static void StartBilling()
         {
             StoreSystem.Instance.Initialize();
             Assert.True(Host.RunUntil(() => StoreSystem.Instance.IAPProducts.All(p => p.IsValidProduct), 300));
@@ -365,8 +365,7 @@ namespace Game.Tests
 
             // A purchase the server credits records its own values once.
             ContentHost.Load(Server);
-            StoreSystem.Instance.Initialize();
-            Assert.True(Host.RunUntil(() => StoreSystem.Instance.IAPProducts.All(p => p.IsValidProduct), 300));
+            StoreTests.StartBilling();
             StoreSystem.Instance.BuyProduct("crystal_pack_10");
             string order = GoogleIAB.CompletePendingPurchase().orderId;
             Host.Frame();
