@@ -111,12 +111,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AHelpersEquipmentAddsItsPropertiesOnce()
+        public void AHelpersEquipmentAddsItsPropertiesOnceAndItsCriticalRateHitsAtThatRate()
         {
             var bare = new FriendInfo(new DetailFriendDataSchema { PlayerID = "7", ItemID = 1, UnitLevel = 1 });
             var data = new DetailFriendDataSchema { PlayerID = "7", ItemID = 1, UnitLevel = 1, EquipmentID = 201, EquipmentLevel = 1, EquipmentData = new EquipmentDataSchema() };
             data.EquipmentData.PropertyIDList.Add(1);
-            Assert.Equal(bare.LeaderHeroInfo.HP + 100, new FriendInfo(data).LeaderHeroInfo.HP);
+            data.EquipmentData.PropertyIDList.Add(3);
+            HeroInfo helper = new FriendInfo(data).LeaderHeroInfo;
+            Assert.Equal(bare.LeaderHeroInfo.HP + 100, helper.HP);
+
+            // The blade's 5% critical rate: about 500 of 10000 reads are critical (the 0..98
+            // roll gave about 600).
+            Random.InitState(1);
+            Assert.InRange(Enumerable.Range(0, 10000).Count(i => helper.Critical > 1f), 400, 560);
         }
 
         [Fact]
