@@ -113,7 +113,10 @@ namespace GalriVo.Inverse
 			{
 				// All gem slots are hidden first so slots left over from a previous ability with
 				// more gems do not stay visible.
-				Gems[i].enabled = false;
+				if(Gems[i] != null)
+				{
+					Gems[i].enabled = false;
+				}
 			}
 
 			if(m_Ability != null)
