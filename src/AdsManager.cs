@@ -125,7 +125,7 @@ namespace GalriVo.Inverse
                 // reads back.
                 var prefKey = string.Format(m_AdsInfoList[requestID].PlayerPreferenceKey, m_RequestID);
                 // Saved with the current culture's DateTime format; AdsInfo parses it with the
-                // same culture on the next launch.
+                // culture of the next launch, and a time that no longer parses frees the slot.
                 PlayerPrefs.SetString(prefKey, m_AdsInfoList[requestID].NextAllowedRequestTime.ToString());
                 PlayerPrefs.Save();
 
@@ -349,10 +349,11 @@ namespace GalriVo.Inverse
                     Soul = adsItem.reward.soul;
                     PlayerPreferenceKey = string.Format(m_Prefix, RequestID);
 
-                    // A saved time that cannot be parsed makes DateTime.Parse throw and stops the
-                    // whole table from building. With no saved entry, the slot is available right
+                    // A saved time that cannot be parsed is treated like a missing entry. With no
+                    // saved entry, the slot is available right
                     // away.
-                    NextAllowedRequestTime = (PlayerPrefs.HasKey(PlayerPreferenceKey)) ? DateTime.Parse(PlayerPrefs.GetString(PlayerPreferenceKey)) : DateTime.Now;
+                    DateTime savedTime;
+                    NextAllowedRequestTime = (PlayerPrefs.HasKey(PlayerPreferenceKey) && DateTime.TryParse(PlayerPrefs.GetString(PlayerPreferenceKey), out savedTime)) ? savedTime : DateTime.Now;
                     IsEnabled = adsItem.enabled;
                 }
             }

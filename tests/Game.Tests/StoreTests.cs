@@ -328,6 +328,16 @@ namespace Game.Tests
             Assert.Equal(110u, BagSystem.Instance.Soul);
             Assert.StartsWith("00 : 59 : 5", shop.AdsForSoulCD.text);
         }
+
+        [Fact]
+        public void AnAdCooldownSavedInAnotherCulturesFormatLeavesTheAdOffered()
+        {
+            PlayerPrefs.SetString("Ads_002", "31.12.2026 10:00:00");
+            ShopPage shop = Push<ShopPage>("ShopPage");
+            Host.Frame();
+            Assert.True(shop.AdsForGoldButton.activeSelf);
+            Assert.False(shop.AdsForGoldCDButton.activeSelf);
+        }
     }
 
     /// <summary>Job 36: the login, purchase, level and settings events reach the analytics stand-ins
