@@ -356,14 +356,17 @@ namespace GalriVo.Inverse {
         }
 
         /// <summary>
-        /// Muting goes through the setter and is saved like any other change. Re-enabling restores
-        /// the level saved in m_PreviousMusicVolume.
+        /// Muting goes through the setter and is saved like any other change. Re-enabling muted
+        /// music restores the level saved in m_PreviousMusicVolume; music that is on stays as is.
         /// </summary>
         public void SetMusicActive(bool active)
         {
             if (active == true)
             {
-                MusicVolume = m_PreviousMusicVolume;
+                if (m_MusicVolume == 0.0f)
+                {
+                    MusicVolume = m_PreviousMusicVolume;
+                }
             }
             else
             {
@@ -380,7 +383,10 @@ namespace GalriVo.Inverse {
         {
             if (active == true)
             {
-                SfxVolume = m_PreviousSfxVolume;
+                if (m_SfxVolume == 0.0f)
+                {
+                    SfxVolume = m_PreviousSfxVolume;
+                }
             }
             else
             {

@@ -213,6 +213,10 @@ namespace Game.Tests
             Assert.Equal(0f, PlayerPrefs.GetFloat("MusicVolume"));
             audio.SetMusicActive(true);
             Assert.Equal(1f, music.volume);
+            // The settings menu sets its switch again each time it opens.
+            audio.SetMusicActive(true);
+            Assert.Equal(1f, music.volume);
+            Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
 
             AudioSource click = audio.PlaySound(AudioManager.EventType.ClickGeneric);
             Assert.Equal("soundui_0001", click.clip.name);
