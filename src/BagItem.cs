@@ -348,7 +348,7 @@ namespace GalriVo.Inverse
         {
             if (Mask != null)
             {
-                Mask.gameObject.SetActive(false);
+                Mask.gameObject.SetActive(setMask);
                 Mask.enabled = true;
             }
         }
