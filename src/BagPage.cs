@@ -716,8 +716,8 @@ namespace GalriVo.Inverse
                 ServerConnection serverConnection = ServerConnection.CreateServerConnectionUI(new RequestSellItems(itemIdList), null);
                 if (null != serverConnection)
                 {
-                    // Retries are turned off for both connection failure and timeout; a failure
-                    // goes straight to the relogin page.
+                    // Retries are turned off for both connection failure and timeout; a failure or
+                    // a time-out goes straight to the relogin page.
                     serverConnection.CanConnectionFailedRetryHandler = delegate(int errorID)
                     {
                         return false;
@@ -770,6 +770,7 @@ namespace GalriVo.Inverse
 
                     serverConnection.ConnectionTimeOutHandler = delegate()
                     {
+                        OnForceRelogin();
                     };
                 }
                 else

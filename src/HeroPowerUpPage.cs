@@ -200,8 +200,8 @@ namespace GalriVo.Inverse
                 ServerConnection serverConnection = ServerConnection.CreateServerConnectionUI(new RequestHeroPowerUp(HeroInfo.GUID, itemGUIDs), null);
                 if (serverConnection != null)
                 {
-                    // The power-up request is never retried; any connection failure, or a reply
-                    // with SuccessType of zero or less, sends the player to the relogin page.
+                    // The power-up request is never retried; any connection failure or time-out, or
+                    // a reply with SuccessType of zero or less, sends the player to the relogin page.
                     serverConnection.CanConnectionFailedRetryHandler = (int errorID) => false;
                     serverConnection.CanTimeOutRetryHandler = () => false;
                     serverConnection.ConnectionFailedHandler = (int erroID, string erroMessage) =>
@@ -250,8 +250,8 @@ namespace GalriVo.Inverse
                             }
                         }
                     };
-                    // A time-out is ignored: no retry, no relogin, and the selection stays marked.
-                    serverConnection.ConnectionTimeOutHandler = () => { };
+                    // A time-out, like a failure, sends the player to the relogin page.
+                    serverConnection.ConnectionTimeOutHandler = () => { OnForceRelogin(); };
                 }
                 else
                 {

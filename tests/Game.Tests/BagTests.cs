@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using GalriVo.Inverse;
 using UnityEngine;
 using Xunit;
@@ -133,14 +135,21 @@ namespace Game.Tests
             Assert.Equal("0/8", page.BagItemCount.text);
         }
     
-        [Fact]
-        public void ASaleTheServerRefusesSendsThePlayerToLogInAgain()
+        /// <summary>The bag page in sell mode with the first ore chosen; that ore's id.</summary>
+        private BagPage ChooseAnOreToSell(out ulong ore)
         {
-            ulong ore = Player.Items.First(i => i.ItemID == 101).GUID;
+            ore = Player.Items.First(i => i.ItemID == 101).GUID;
             BagPage page = Open<BagPage>(Scene.Content, "BagPage");
             page.OnSellButtonClick();
             Assert.True(Host.RunUntil(() => page.Confirm.gameObject.activeSelf && page.BagItemCount.text == "0/8", 300));
             Tap(Cell(page.BagUI, ore));
+            return page;
+        }
+
+        [Fact]
+        public void ASaleTheServerRefusesSendsThePlayerToLogInAgain()
+        {
+            BagPage page = ChooseAnOreToSell(out ulong ore);
             Player.FindItem(ore).Locked = true;
             page.OnConfirmButtonClick();
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
@@ -149,6 +158,29 @@ namespace Game.Tests
             Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage.name == "ReloginPage", 300));
             Assert.NotNull(Player.FindItem(ore));
             Assert.NotNull(BagSystem.Instance.BagInfoObject.GetUnitInfoByGUID(ore));
+        }
+
+        [Fact]
+        public void ASaleThatTimesOutSendsThePlayerToLogInAgain()
+        {
+            BagPage page = ChooseAnOreToSell(out _);
+            page.OnConfirmButtonClick();
+            Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            try
+            {
+                ClientRequester.SERVICE_SERVER_IP = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
+                Host.RequestWait = 0f;
+                Host.FrameTime = 1f;
+                PageScene.Click(Scene.Box, "m_YesButton");
+                Assert.Equal("TimeOut", Reply());
+            }
+            finally
+            {
+                silent.Stop();
+            }
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage.name == "ReloginPage", 300));
         }
     }
 }
