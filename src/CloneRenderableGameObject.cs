@@ -32,8 +32,7 @@ namespace GalriVo.Inverse
 
         /// <summary>
         /// Copies every instance field declared on the runtime type onto a new component of that
-        /// type; fields inherited from base classes are not enumerated, so only the most derived
-        /// type's own fields are copied.
+        /// type; private fields of base classes are not enumerated, so those are not copied.
         /// </summary>
         private T CloneComponent<T>(T original, GameObject destination) where T : Component
         {
@@ -67,9 +66,10 @@ namespace GalriVo.Inverse
                     Image imageObject = CloneComponent<Image>(sourceImageObject, destination);
                     if (null != imageObject)
                     {
-                        // Color is set again through the property after the field copy, so the
-                        // graphic takes the source color through its setter.
+                        // Color and material are set again through the properties after the
+                        // field copy, so the graphic takes the source values through their setters.
                         imageObject.color = sourceImageObject.color;
+                        imageObject.material = sourceImageObject.material;
                     }
                 }
 
@@ -77,6 +77,13 @@ namespace GalriVo.Inverse
                 if ((null != sourceTextObject) && sourceTextObject.enabled)
                 {
                     Text textObject = CloneComponent<Text>(sourceTextObject, destination);
+                    if (null != textObject)
+                    {
+                        // Color and material are set again through the properties after the
+                        // field copy, so the text takes the source values through their setters.
+                        textObject.color = sourceTextObject.color;
+                        textObject.material = sourceTextObject.material;
+                    }
                 }
 
                 RectTransform sourceRectTransformObject = source.GetComponent<RectTransform>();
