@@ -166,14 +166,17 @@ namespace GalriVo.Inverse
 				m_ExecDownloadList.Add(loader);
 			}
 			
-			// Clearing happens before the completion call and listeners are dropped after it, so
+			// Clearing and dropping listeners happen before the completion call, so
 			// each subscription hears completion at most once.
 			if (m_WaitDownloadQueue.Count == 0 && m_ExecDownloadList.Count == 0) {
 				Clear();
-				NotifyComplete();
+				handleComplete completeHandlers = notifyComplete;
 				notifyProgress = null;
 				notifyComplete = null;
 				m_Running = false;
+				if (completeHandlers != null) {
+					completeHandlers(m_HasError);
+				}
 			}
 		}
 		
