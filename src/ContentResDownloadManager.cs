@@ -129,9 +129,9 @@ namespace GalriVo.Inverse
 				if (m_ExecDownloadList[i].IsDone()) {
 					hasStateChange = true;
 					
-					// A failed save marks the whole run as errored but still counts as finished;
-					// only saved resources are dropped from the need-patch set.
-					if (m_ExecDownloadList[i].IsFailSave()) {
+					// A failed save or check marks the whole run as errored but still counts as
+					// finished; only saved resources are dropped from the need-patch set.
+					if (m_ExecDownloadList[i].IsFailSave() || m_ExecDownloadList[i].IsFailVerify()) {
 						m_HasError = true;
 					}
 					else {

@@ -54,7 +54,7 @@ namespace GalriVo.Inverse
 			www.notifyComplete += new SimpleWWW.handleComplete(Done);
 			
 			www.timeout = 30.0f;
-			// No built-in retries here; a failed check makes Done call Go again instead.
+			// No built-in retries here; a failed check is reported through IsFailVerify instead.
 			www.retryCount = 0;
 			www.allowEmpty = true;
 			
@@ -77,12 +77,11 @@ namespace GalriVo.Inverse
 				m_IsFailVerify = true;
 			}
 			
-			// On a failed check or a missing response the download restarts from scratch and
-			// IsDone stays false, so the manager keeps waiting.
+			// On a failed check or a missing response the download ends with IsFailVerify set,
+			// so the manager can see the failure.
 			if (m_IsFailVerify) {
-				m_IsDone = false;
+				m_IsDone = true;
 				
-				Go();
 				return;
 			}
 			

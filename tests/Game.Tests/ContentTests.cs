@@ -76,8 +76,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFileWhoseMd5DoesNotMatchIsFetchedAgainAndNotKept()
+        public void AFileWhoseMd5DoesNotMatchIsNotKeptAndTheErrorBoxOKFetchesItAgain()
         {
+            new GameObject("MessageBox").AddComponent<UIPageSystem>();
+            new GameObject("MessageBoxCanvas");
             string key = ContentHelper.GetResourceKey(1, 21, "df.pb");
             byte[] good = StandInServer.Content.Files[key];
             byte[] bad = (byte[])good.Clone();
@@ -85,16 +87,19 @@ namespace Game.Tests
             string file = new Uri(ContentHelper.GetDocumentPath(1, 21, "df.pb")).LocalPath;
             StandInServer.Content.Files[key] = bad;
             LoginManager login;
+            MessageBoxComponent box = null;
             try
             {
                 login = StartAndPatch();
-                Assert.True(ContentHost.RunUntil(() => Server.ServedFiles.Count(f => f == key) >= 2));
+                Assert.True(ContentHost.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<MessageBoxComponent>()) != null));
+                Assert.Single(Server.ServedFiles, f => f == key);
                 Assert.False(File.Exists(file));
             }
             finally
             {
                 StandInServer.Content.Files[key] = good;
             }
+            box.OnOKEvent();
             Assert.True(ContentHost.RunUntil(() => IsPatched(login)));
             AssertEveryFileSaved();
             Assert.Equal("Ardin", ContentManager.Instance.GetUnitContent(1).baseContent.name);
