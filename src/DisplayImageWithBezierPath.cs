@@ -45,11 +45,11 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// When the object cannot be created, Finish is never called and OnUpdate still runs
-        /// against a null object.
+        /// When the object cannot be created, the action finishes at once.
         /// </summary>
         public override void OnEnter()
         {
+            m_CurrentTime = 0.0f;
             if ((ParentObject.IsNone) || (null == ParentObject.Value))
             {
                 ParentObject.Value = GameObject.Find("TutorialObjectList/ObjectList");
@@ -100,6 +100,10 @@ namespace GalriVo.Inverse
                         m_BezierPath.AddControlPoint(TargetPosition.Value);
                     }
                 }
+            }
+            else
+            {
+                Finish();
             }
         }
 
