@@ -141,7 +141,7 @@ namespace GalriVo.Inverse
                 {
                     ContentResLoadManager.Instance.LoadImage(hero.Image, HeroFace[i], null);
 
-                    AbilityIcon[i].gameObject.SetActive(true);
+                    AbilityIcon[i].gameObject.SetActive(member.SelectAbility != null);
                     if (member.SelectAbility != null)
                         ContentResLoadManager.Instance.LoadImage(member.SelectAbility.IconName, AbilityIcon[i],
                             (image) =>
@@ -233,6 +233,13 @@ namespace GalriVo.Inverse
                                 UnityEngine.GameObject.Destroy(
                                     HeroGems[i].transform.GetChild(HeroGems[i].transform.childCount - 1 - r).gameObject);
                             }
+                        }
+                    }
+                    else
+                    {
+                        for (int g = 0; g < HeroGems[i].transform.childCount; g++)
+                        {
+                            GameObject.Destroy(HeroGems[i].transform.GetChild(g).gameObject);
                         }
                     }
                 }
