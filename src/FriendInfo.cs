@@ -71,11 +71,11 @@ namespace GalriVo.Inverse
             PlayerLevel = rhs.PlayerLevel;
             PlayerName = rhs.PlayerName;
             LastLoginTime = rhs.LastLoginTime;
-            // The hero is shared with rhs, not copied. The EquipmentID setter below replaces its
-            // EquipmentInfoObject, and rhs sees that change too.
+            // The hero is shared with rhs, not copied. Its EquipmentInfoObject is kept as is,
+            // so the ID is stored directly rather than through the EquipmentID setter.
             LeaderHeroInfo = rhs.LeaderHeroInfo;
 
-            EquipmentID = rhs.EquipmentID;
+            m_EquipmentID = rhs.EquipmentID;
             EquipmentLevel = rhs.EquipmentLevel;
             ApplyEquipmentProperty();
         }
