@@ -23,9 +23,11 @@ namespace GalriVo.Inverse
 
 		private int m_LoadFriendCollectionCount = 0;
 		private Coroutine m_WaitingRoutine = null;
+		private ReplyFriendCollection m_PendingFriendCollection = null;
 
 		private int m_LoadReplyFriendListCount = 0;
 		private Coroutine m_WaitingReplyFriendListRoutine = null;
+		private List<ReplyFriendList> m_PendingReplyFriendList = null;
 
 		private List<FriendInfo> m_FriendList = new List<FriendInfo>();
 		private List<FriendInfo> m_StrangerList = new List<FriendInfo>();
@@ -249,10 +251,12 @@ namespace GalriVo.Inverse
 			// The used-player list is replaced outright, not merged.
 			m_UsedPlayerIDList = new List<string>(packet.Data.UsePlayerIDList);
 
-			// Only one waiting routine runs at a time. It reads the packet it was started with.
-			if (m_WaitingRoutine == null)
+			// Only one waiting routine runs at a time. It reads the latest packet.
+			bool waiting = m_PendingFriendCollection != null;
+			m_PendingFriendCollection = packet;
+			if (!waiting)
 			{
-				m_WaitingRoutine = StartCoroutine(WaitForReady(packet));
+				m_WaitingRoutine = StartCoroutine(WaitForReady());
 			}
 
 			return true;
@@ -268,12 +272,14 @@ namespace GalriVo.Inverse
 		/// already present by PlayerID are skipped. Strangers are added without a duplicate check,
 		/// which relies on Process clearing the lists first.
 		/// </summary>
-		private IEnumerator WaitForReady(ReplyFriendCollection packet)
+		private IEnumerator WaitForReady()
 		{
 			while (m_LoadFriendCollectionCount > 0)
 			{
 				yield return null;
 			}
+
+			ReplyFriendCollection packet = m_PendingFriendCollection;
 
 			foreach (DetailFriendDataSchema data in packet.Data.FriendList)
 			{
@@ -299,6 +305,7 @@ namespace GalriVo.Inverse
 				}
 			}
 
+			m_PendingFriendCollection = null;
 			m_WaitingRoutine = null;
 		}
 		///////////////////////////////ReplyFriendList com from server/////////////////////////
@@ -320,9 +327,14 @@ namespace GalriVo.Inverse
 				}
 			}
 
-			if (m_WaitingReplyFriendListRoutine == null)
+			if (m_PendingReplyFriendList == null)
 			{
-				m_WaitingReplyFriendListRoutine = StartCoroutine(WaitForReplyFriendListReady(packets));
+				m_PendingReplyFriendList = new List<ReplyFriendList>(packets);
+				m_WaitingReplyFriendListRoutine = StartCoroutine(WaitForReplyFriendListReady(m_PendingReplyFriendList));
+			}
+			else
+			{
+				m_PendingReplyFriendList.AddRange(packets);
 			}
 		}
 
@@ -456,6 +468,7 @@ namespace GalriVo.Inverse
 				}
 			}
 
+			m_PendingReplyFriendList = null;
 			m_WaitingReplyFriendListRoutine = null;
 		}
 

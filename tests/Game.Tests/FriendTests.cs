@@ -250,5 +250,26 @@ namespace Game.Tests
             LogInAs(kim);
             Assert.Equal(0, PlayerSystem.Instance.RewardGold);
         }
+
+        [Fact]
+        public void AnEmptyReplyLeavesTheNextReplyOfItsKindApplied()
+        {
+            // The first player's collection is empty; the next login's lists Max as a stranger.
+            string max = PlayerID(NewAccount("Max"));
+            string ned = NewAccount("Ned"), nedID = PlayerID(ned);
+            Assert.Equal(new[] { max }, FriendSystem.Instance.Strangers.Select(f => f.PlayerID));
+
+            LogInAs(ned);
+            (SocialPage social, InvitedFriendListPage invited) = FromSocialPage<InvitedFriendListPage>("InvitationButton");
+            Assert.Equal("Success", Answer());
+            Host.Frame();
+            Assert.Empty(Names(invited.FriendUI.ScrollWindow));
+            Back();
+            Server.FindPlayer(nedID).Invitations.Add(max);
+            invited = FromSocialPage<InvitedFriendListPage>("InvitationButton").page;
+            Assert.Equal("Success", Answer());
+            Host.Frame();
+            Assert.Equal(new[] { "Max" }, Names(invited.FriendUI.ScrollWindow));
+        }
     }
 }
