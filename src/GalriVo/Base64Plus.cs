@@ -10,7 +10,7 @@ namespace GalriVo
         /// </summary>
         public static string ToBase64(string s)
         {
-            byte[] b = Encoding.ASCII.GetBytes(s);
+            byte[] b = Encoding.UTF8.GetBytes(s);
             return Convert.ToBase64String(b);
         }
 
@@ -20,7 +20,7 @@ namespace GalriVo
         public static string FromBase64(string s)
         {
             byte[] b = Convert.FromBase64String(s);
-            return Encoding.ASCII.GetString(b);
+            return Encoding.UTF8.GetString(b);
         }
 
         /// <summary>
