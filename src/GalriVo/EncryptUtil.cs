@@ -104,7 +104,9 @@ namespace GalriVo
             CryptoStream cStream = new CryptoStream(mStream, provider.CreateDecryptor(), CryptoStreamMode.Read);
             StreamReader dstream = new StreamReader(cStream);
 
-            string str = dstream.ReadLine();
+            string str = dstream.ReadToEnd();
+            if (str.EndsWith("\r\n", System.StringComparison.Ordinal)) str = str.Substring(0, str.Length - 2);
+            else if (str.EndsWith("\n", System.StringComparison.Ordinal)) str = str.Substring(0, str.Length - 1);
             dstream.Close();
             cStream.Close();
             mStream.Close();
