@@ -42,9 +42,6 @@ namespace GalriVo.Inverse
 
     	void Init()
     	{
-            // The limit comes from HeroList.Count while the pool scans slots 0 to 5, so the two
-            // counts can differ.
-            m_HeroCount = HeroTeamComponent.Current.HeroList.Count;
     		m_HeroPool = new List<GameObject>( 6 );
             for (int i = 0; i < 6; ++ i)
             {
@@ -54,6 +51,9 @@ namespace GalriVo.Inverse
                     m_HeroPool.Add(goHero);
                 }
             }
+            // The limit is taken from the pool built from slots 0 to 5, so it matches the heroes
+            // that can be picked.
+            m_HeroCount = m_HeroPool.Count;
             // This writes the clamped value back into the FSM variable, so PickCount stays changed
             // after the walk.
             PickCount.Value = Mathf.Clamp(PickCount.Value, 0, m_HeroCount);
