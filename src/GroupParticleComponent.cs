@@ -43,9 +43,13 @@ namespace GalriVo.Inverse
 			ParticleSystem[] ps = gameObject.GetComponentsInChildren<ParticleSystem>();
 			foreach (ParticleSystem p in ps)
 			{
-				// Only the last system in the list decides. An object with no particle systems
+				// The object stays alive while any system is alive. An object with no particle systems
 				// stays alive and is never recycled.
 				isAlive = p.IsAlive();
+				if (isAlive)
+				{
+					break;
+				}
 			}
 
 			if (!isAlive)
