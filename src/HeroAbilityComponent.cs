@@ -136,11 +136,11 @@ namespace GalriVo.Inverse
 
         public bool SetupAbility(HeroAbilityInfo abilityInfo)
         {
-            if (abilityInfo != null)
+            if (abilityInfo != null && abilityInfo.BasicSkillInfoList != null)
             {
                 m_HeroAbilityInfo = abilityInfo;
-				// BasicSkillInfoList must not be null here, because SetupAbility checks only
-				// abilityInfo itself.
+				// BasicSkillInfoList is known to be non-null here, because SetupAbility checks
+				// it along with abilityInfo itself.
 				foreach (BasicSkillInfo bsInfo in m_HeroAbilityInfo.BasicSkillInfoList)
 				{
 					AttachSkillObject(bsInfo);
