@@ -166,11 +166,20 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// A new layout object is made on every call; earlier ones and the gem list are not
-        /// cleared, so gems add up if a slot is set up again.
+        /// A new layout object is made on every call; the earlier one and its gems are destroyed
+        /// and the gem list is cleared first.
         /// </summary>
         private void SetupAbilityLayout(TeamInfo.MemberInfo memberInfo, float iconRadius)
         {
+            if (m_AbilityLayoutObject != null)
+            {
+                if (null != m_AbilityImageObject && m_AbilityImageObject.transform.parent == m_AbilityLayoutObject.transform)
+                {
+                    m_AbilityImageObject.transform.SetParent(this.transform, false);
+                }
+                Object.Destroy(m_AbilityLayoutObject);
+            }
+            m_AbilityGemList.Clear();
             //Create Sub-gameObject for move and clear.
             m_AbilityLayoutObject = new GameObject();
             if (m_AbilityLayoutObject != null && HeroAbilityListObject != null && memberInfo.SelectAbility != null)
