@@ -227,7 +227,20 @@ namespace GalriVo.Inverse
 
                 float currentHP = m_HPComponent.Value + m_TeamInfo.TotalHP - oldTotalHP;
                 m_HPComponent.Initialize(currentHP, 0, m_TeamInfo.TotalHP);
-                m_APComponent.Initialize(m_APComponent.Value, 0.0f, m_DefaultActionPoint);
+                // Max AP is built again from the default with each hero's equipment, as
+                // AddTeamMember adds it, so the new member counts and the replaced one no longer.
+                float maxAP = m_DefaultActionPoint;
+                foreach (GameObject hero in HeroList)
+                {
+                    HeroComponent heroComponent = (null != hero) ? hero.GetComponent<HeroComponent>() : null;
+                    if (null != heroComponent && null != heroComponent.GetHeroInfo())
+                    {
+                        HeroInfo heroInfo = heroComponent.GetHeroInfo();
+                        maxAP = ((MaxActionPointDataField)EquipmentSystem.Instance.ApplyEquipBuffDebuff(
+                            new MaxActionPointDataField(heroInfo.UnitContent, maxAP), heroInfo.EquipmentInfoObject)).Value;
+                    }
+                }
+                m_APComponent.Initialize(m_APComponent.Value, 0.0f, maxAP);
             }
         }
 
