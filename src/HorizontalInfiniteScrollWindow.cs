@@ -249,6 +249,9 @@ namespace GalriVo.Inverse
 				// sight.
 				m_TotalColumns = Mathf.Clamp(m_VisiableColumns + 3, 0, m_DataEndColumns);
 				ClearItems();
+				m_CurrentColumn = 0;
+				ContentRect.anchoredPosition = new Vector2(0, ContentRect.anchoredPosition.y);
+				m_lastX = 0;
 				// No more items than data are created; a short list gets a partial pool.
 				int count = GridLayoutGroup.constraintCount * m_TotalColumns;
 				for (int i = 0; i < count; i++)
@@ -298,18 +301,9 @@ namespace GalriVo.Inverse
 			{
 				return;
 			}
-			// The clamp uses a column count as the bound on an item index; the index is then
-			// turned into a rounded-up column.
-			index = Mathf.Clamp(index, 0, m_DataEndColumns - m_TotalColumns);
-			int col = 0;
-			if (index % GridLayoutGroup.constraintCount > 0)
-			{
-				col = index / GridLayoutGroup.constraintCount + 1;
-			}
-			else
-			{
-				col = index / GridLayoutGroup.constraintCount;
-			}
+			// The column that holds the item, clamped so the window never starts past the last
+			// full page of columns.
+			int col = Mathf.Max(0, Mathf.Min(index / GridLayoutGroup.constraintCount, m_DataEndColumns - m_VisiableColumns));
 
 			if (NoEnd)
 			{//循环
@@ -320,7 +314,7 @@ namespace GalriVo.Inverse
 				{
 					m_CurrentColumn = 0;
 					// Near the start the pool is not shifted and only the content moves.
-					ContentRect.anchoredPosition = new Vector2(-m_ItemWidth * index, ContentRect.anchoredPosition.y);
+					ContentRect.anchoredPosition = new Vector2(-m_ItemWidth * col, ContentRect.anchoredPosition.y);
 				}
 				else if (col < m_DataEndColumns - m_TotalColumns)
 				{
@@ -447,12 +441,12 @@ namespace GalriVo.Inverse
 
 						if (m_CurrentColumn < 0)
 						{
-							// Before the start of the data, the wrapped column index is used in
-							// place of an item index.
-							dataIndex = m_DataEndColumns + m_CurrentColumn;
+							// Before the start of the data, the index wraps to the matching item
+							// of the wrapped column.
+							dataIndex = (m_DataEndColumns + m_CurrentColumn) * GridLayoutGroup.constraintCount + i;
 						}
 
-						if (dataIndex > -1)
+						if (dataIndex > -1 && dataIndex < DataList.Count)
 						{
 							child.gameObject.SetActive(true);
 							if (OnItemUpdate != null)

@@ -212,6 +212,9 @@ namespace GalriVo.Inverse
 			m_TotalRows = Mathf.Clamp(m_VisiableRows + ColumnBufferLines, 0, m_DataEndRow);
 			
 			ClearItems();
+			m_CurrentRow = 0;
+			ContentRect.anchoredPosition = new Vector2(ContentRect.anchoredPosition.x, 0);
+			m_LastY = 0;
 			
 			// The clamped value is overwritten by the next line; the i < DataList.Count check
 			// below limits how many items are created.
@@ -271,15 +274,7 @@ namespace GalriVo.Inverse
 
 		public override void GoToItem(int index)
 		{
-			var itemRow = 0;
-			if (index % GridLayoutGroup.constraintCount > 0)
-			{
-				itemRow = (index / GridLayoutGroup.constraintCount) + 1;
-			}
-			else
-			{
-				itemRow = (index / GridLayoutGroup.constraintCount);
-			}
+			var itemRow = index / GridLayoutGroup.constraintCount;
 	
 			// Clamped so the window never starts past the last full page of rows; the lower bound
 			// wins when data rows are fewer than visible rows.
