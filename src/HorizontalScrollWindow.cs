@@ -19,8 +19,8 @@ namespace GalriVo.Inverse
 		/// <returns></returns>
 		public override GameObject CreateItem()
 		{
-			// Items with a LayoutElement that takes part in layout start at its minimum size, so
-			// the width summed in UpdateContentRectSize matches the placed item.
+			// Items with a LayoutElement that takes part in layout start at its minimum size where
+			// one is set, so the width summed in UpdateContentRectSize matches the placed item.
 			GameObject itemGameObject = base.CreateItem();
 			if(itemGameObject != null)
 			{
@@ -28,7 +28,7 @@ namespace GalriVo.Inverse
 				if(element != null && !element.ignoreLayout)
 				{
 					RectTransform trans = itemGameObject.transform as RectTransform; 
-					trans.sizeDelta = new Vector2(element.minWidth, element.minHeight);
+					trans.sizeDelta = new Vector2(element.minWidth >= 0f ? element.minWidth : trans.sizeDelta.x, element.minHeight >= 0f ? element.minHeight : trans.sizeDelta.y);
 				}
 			}
 			return itemGameObject;
@@ -56,7 +56,8 @@ namespace GalriVo.Inverse
 						// Each child adds its width plus one spacing; the trailing spacing is
 						// removed after the loop. Example: widths 100 and 120 with spacing 10 give
 						// 230.
-						maxWidth += child.GetComponent<LayoutElement>().minWidth + spacing;
+						float minWidth = child.GetComponent<LayoutElement>().minWidth;
+						maxWidth += (minWidth >= 0f ? minWidth : child.sizeDelta.x) + spacing;
 					}
 					else
 					{

@@ -59,7 +59,8 @@ namespace GalriVo.Inverse
                     RectTransform childRect = ContentRect.GetChild(i) as RectTransform;
                     if (childRect != null && childRect.GetComponent<LayoutElement>())
                     {
-                        height += childRect.GetComponent<LayoutElement>().minHeight + spacing;
+                        float minHeight = childRect.GetComponent<LayoutElement>().minHeight;
+                        height += (minHeight >= 0f ? minHeight : childRect.sizeDelta.y) + spacing;
                     }
                     else if (childRect != null && childRect.GetComponent<Text>())
                     {
