@@ -104,6 +104,16 @@ namespace GalriVo.Inverse
 			ContentRect.DetachChildren();
 		}
 
+		private void OnEnable()
+		{
+			// A resize that was stopped by deactivation is queued again.
+			if (m_UpdateWindow != null)
+			{
+				m_UpdateWindow = null;
+				UpdateWindow();
+			}
+		}
+
 		protected void UpdateWindow()
 		{
 			// A resize already queued is not queued again; an inactive object cannot run
