@@ -360,10 +360,10 @@ namespace GalriVo.Inverse
                     // click do nothing more.
                     AskForRestoreStamina(() =>
                         {
-                            // After a refill the stage opens without checking gold, soul or the
-                            // new stamina again.
+                            // After a refill the stage opens only if gold, soul and the new
+                            // stamina all suffice.
                             ButtonReference ButtonFunction = GetComponent<ButtonReference>();
-                            if (null != ButtonFunction)
+                            if (null != ButtonFunction && IsTriggerable)
                             {
                                 LevelSystem.Instance.IsDynamicDifficultyLevel = IsDynamicDifficultyLevel;
                                 ButtonFunction.OnBtnClick();

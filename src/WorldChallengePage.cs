@@ -211,10 +211,11 @@ namespace GalriVo.Inverse
             else
             {
                 // If the level cannot be started yet, the player is asked to restore stamina, and
-                // the level page opens only from the callback.
+                // the level page opens only from the callback, once the level can be started.
                 LevelA.AskForRestoreStamina(delegate
                     {
-                        PushPage("LevelFriendPage", string.Format("{0}-{1}", PageID, WorldChallengeSystem.Instance.CurrentAct.LevelAID.ToString()));
+                        if (LevelA.IsTriggerable)
+                            PushPage("LevelFriendPage", string.Format("{0}-{1}", PageID, WorldChallengeSystem.Instance.CurrentAct.LevelAID.ToString()));
                     });
             }
         }
@@ -229,7 +230,8 @@ namespace GalriVo.Inverse
             {
                 LevelB.AskForRestoreStamina(delegate
                     {
-                        PushPage("LevelFriendPage", string.Format("{0}-{1}", PageID, WorldChallengeSystem.Instance.CurrentAct.LevelBID.ToString()));
+                        if (LevelB.IsTriggerable)
+                            PushPage("LevelFriendPage", string.Format("{0}-{1}", PageID, WorldChallengeSystem.Instance.CurrentAct.LevelBID.ToString()));
                     });
             }
         }
