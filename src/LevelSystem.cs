@@ -421,9 +421,9 @@ namespace GalriVo.Inverse
 		}
 
 		/// <summary>
-		/// Rebuilds today's window from the start time of day plus the duration, and clips it to
-		/// the overall end date. For example, start 20:00 with a 3h duration runs until 23:00
-		/// today.
+		/// Rebuilds the latest window that has opened from the start time of day plus the duration,
+		/// and clips it to the overall end date. For example, start 20:00 with a 3h duration runs
+		/// until 23:00 today, and start 22:00 with 5h still runs at 01:00 the next day.
 		/// </summary>
 		public static bool IsWithinGivenEveryDayTimeRange(LevelFlowContent.LevelActTrigger trigger, ref TimeSpan remainTime)
 		{
@@ -432,6 +432,9 @@ namespace GalriVo.Inverse
 				DateTime nowDate = GetNowDate(trigger);
 				DateTime startDate = GetStartDate(trigger);
 				DateTime startTime = nowDate.Date.AddHours(startDate.Hour).AddMinutes(startDate.Minute);
+				if (startTime > nowDate) {
+					startTime = startTime.AddDays(-1);
+				}
 				DateTime endTime = startTime.AddHours(trigger.durationHours).AddMinutes(trigger.durationMinutes);
 				DateTime endDate = GetEndDate(trigger);
 				if (endTime > endDate) {
@@ -448,7 +451,8 @@ namespace GalriVo.Inverse
 		/// <summary>
 		/// trigger.value is the start weekday (1 = Monday). diff is the number of days since the
 		/// most recent such day. For example, if today is Wednesday (3) and value is 1, diff is 2,
-		/// so the window opened two days ago and still counts if durationHours exceeds 48.
+		/// so the window opened two days ago at its start time and still counts until that time plus
+		/// the duration has passed.
 		/// </summary>
 		public static bool IsWithinGivenWeekTimeRange(LevelFlowContent.LevelActTrigger trigger, ref TimeSpan remainTime)
 		{
@@ -460,7 +464,7 @@ namespace GalriVo.Inverse
 				if (diff < 0) {
 					diff += 7;
 				}
-				if (diff * 24 < trigger.durationHours) {
+				if ((diff - 1) * 24 <= trigger.durationHours) {
 					DateTime startDate = GetStartDate(trigger);
 					DateTime startTime = nowDate.Date.AddDays(-diff);
 					startTime = startTime.AddHours(startDate.Hour).AddMinutes(startDate.Minute);
@@ -479,8 +483,8 @@ namespace GalriVo.Inverse
 		}
 
 		/// <summary>
-		/// trigger.value is the day of the month. The DateTime constructor throws if that day does
-		/// not exist in the current month, such as 31 in April.
+		/// trigger.value is the day of the month. A day that does not exist in the current month,
+		/// such as 31 in April, never matches.
 		/// </summary>
 		public static bool IsWithinGivenDayTimeRange(LevelFlowContent.LevelActTrigger trigger, ref TimeSpan remainTime)
 		{
@@ -488,6 +492,9 @@ namespace GalriVo.Inverse
 			if (IsValidTrigger(trigger)) {
 				DateTime nowDate = GetNowDate(trigger);
 				DateTime startDate = GetStartDate(trigger);
+				if ((int)(trigger.value) > DateTime.DaysInMonth(nowDate.Year, nowDate.Month)) {
+					return false;
+				}
 				DateTime startTime = new DateTime(nowDate.Year, nowDate.Month, (int)(trigger.value)).AddHours(startDate.Hour).AddMinutes(startDate.Minute);
 				DateTime endTime = startTime.AddHours(trigger.durationHours).AddMinutes(trigger.durationMinutes);
 				DateTime endDate = GetEndDate(trigger);
