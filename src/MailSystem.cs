@@ -48,6 +48,11 @@ namespace GalriVo.Inverse
 		private int[] m_LoadingCount = new int[2];
 
 		/// <summary>
+		/// Content of the most recent full mail list.
+		/// </summary>
+		private List<MailContentSchema> m_LatestMailList = null;
+
+		/// <summary>
 		/// True only when neither batch has any unit-content loads pending.
 		/// </summary>
 		public bool IsReady
@@ -74,15 +79,16 @@ namespace GalriVo.Inverse
 					// A full mail list replaces everything held so far.
 					m_ContainMails.Clear();
 					List<MailContentSchema> content_list = group.ReplyPacket<ReplyMailListPacket>().Data.Content;
+					m_LatestMailList = content_list;
 
 					foreach (var c in content_list)
 					{
 						// The callback fires when the batch counter returns to zero and then adds
-						// the whole list. Repeated adds are skipped because AddToMailContainer
+						// the latest whole list. Repeated adds are skipped because AddToMailContainer
 						// ignores indexes it already holds.
 						LoadMail(c, 0, () => 
 						           {
-							foreach (var mail in content_list)
+							foreach (var mail in m_LatestMailList)
 							{
 								AddToMailContainer(mail);
 							}
