@@ -38,10 +38,11 @@ namespace GalriVo.Inverse
         private GameObject m_UIGroup;
         private SpineAnimationController m_SpineAnimationController;
         /// <summary>
-        /// Starts at 0, so RebuildMonster called with difficulty 0 on a fresh monster returns early
-        /// and applies no stats.
+        /// Starts at 0; together with m_BuiltMonsterInfo it tells RebuildMonster which stats are
+        /// already applied.
         /// </summary>
         private int m_Difficulty;
+        private MonsterInfo m_BuiltMonsterInfo;
 
         public int SerialID;
 
@@ -252,12 +253,13 @@ namespace GalriVo.Inverse
 
 
         /// <summary>
-        /// Rebuilding for the same difficulty returns true without touching any stats. With isRenew
-        /// false the old HP ratio is kept, so a monster at 50% HP stays at 50% of its new maximum.
+        /// Rebuilding the same monster info for the same difficulty returns true without touching
+        /// any stats. With isRenew false the old HP ratio is kept, so a monster at 50% HP stays at
+        /// 50% of its new maximum.
         /// </summary>
         public bool RebuildMonster(int newDifficulty,bool isRenew=true)
         {
-            if (m_Difficulty == newDifficulty)
+            if (m_Difficulty == newDifficulty && m_BuiltMonsterInfo == m_ClonedMonsterInfo)
             {
                 return true;
             }
@@ -321,6 +323,7 @@ namespace GalriVo.Inverse
             // The difficulty is recorded even when skill setup fails, so a repeat call at the same
             // difficulty returns true.
             m_Difficulty = newDifficulty;
+            m_BuiltMonsterInfo = m_ClonedMonsterInfo;
             return result;
         }
 
