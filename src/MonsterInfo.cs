@@ -271,11 +271,11 @@ namespace GalriVo.Inverse
 
 		/// <summary>
 		/// Difficulty starts at 1 and is clamped, so 0 maps to the first entry and 9 with three
-		/// entries maps to the last. An empty list makes the clamp yield -1 and the indexer throws.
+		/// entries maps to the last. An empty list gives null.
 		/// </summary>
 		protected MonsterDifficultyInfo GetMonsterInfoByDifficulty(int difficulty)
 		{
-			if (null != MonsterDifficultyInfoList)
+			if (null != MonsterDifficultyInfoList && MonsterDifficultyInfoList.Count > 0)
 			{
 				int levelPos = Mathf.Clamp(difficulty - 1, 0, MonsterDifficultyInfoList.Count - 1);
 				return MonsterDifficultyInfoList[levelPos];
