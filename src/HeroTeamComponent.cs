@@ -413,8 +413,8 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// Random comparer used to shuffle; it is not consistent, so List.Sort may throw or give an
-        /// uneven order.
+        /// Random comparer; it is not consistent, so List.Sort with it may throw or give an uneven
+        /// order.
         /// </summary>
         public int Comparision(GameObject lhs, GameObject rhs)
         {
@@ -429,7 +429,13 @@ namespace GalriVo.Inverse
                 count = Mathf.Clamp(count, 0, HeroList.Count);
 
                 List<GameObject> heroes = new List<GameObject>(HeroList);
-                heroes.Sort(Comparision);
+                for (int i = heroes.Count - 1; i > 0; i--)
+                {
+                    int j = Random.Range(0, i + 1);
+                    GameObject tmp = heroes[i];
+                    heroes[i] = heroes[j];
+                    heroes[j] = tmp;
+                }
 
                 if (heroes.Count > count)
                 {

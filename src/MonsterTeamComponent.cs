@@ -200,6 +200,10 @@ public class MonsterTeamComponent : MonoBehaviour
 			bool result = false;
             foreach (GameObject monster in MonsterList)
             {
+				if (monster == null)
+				{
+					continue;
+				}
 				MonsterComponent monsterComponent = monster.GetComponent<MonsterComponent>();
 				if (monsterComponent != null)
 				{
@@ -290,7 +294,7 @@ public class MonsterTeamComponent : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shuffles by a random comparer, then keeps at most count entries. Returns null while no
+	/// Shuffles uniformly, then keeps at most count entries. Returns null while no
 	/// Current instance exists.
 	/// </summary>
 	public List<GameObject> GetInactiveMonstersByCount(int count)
@@ -299,7 +303,13 @@ public class MonsterTeamComponent : MonoBehaviour
 		{
 			List<GameObject> monsters = GetInactiveMonsters();
 			count = Mathf.Clamp(count, 0, monsters.Count);
-			monsters.Sort(Comparision);
+			for (int i = monsters.Count - 1; i > 0; i--)
+			{
+				int j = UnityEngine.Random.Range(0, i + 1);
+				GameObject tmp = monsters[i];
+				monsters[i] = monsters[j];
+				monsters[j] = tmp;
+			}
 			if (monsters.Count > count)
 			{
 				monsters.RemoveRange(count, monsters.Count - count);
