@@ -134,6 +134,7 @@ namespace GalriVo.Inverse
 				if (null != newObject)
 				{
 					m_InUsedObjects.Add(newObject);
+					newObject.SetActive(activateObject);
 					InitializeRecyclableObject(newObject);
 					ShowDebugInfo();
 					return newObject;
