@@ -236,8 +236,15 @@ namespace GalriVo.Inverse
                     // A negative elapsed time falls through to the failure result with stamina 0.
                     if (elapsedTime >= 0.0f)
                     {
-                        // With StaminaRecoveryTime 0 this division gives infinity or NaN; set the
-                        // cycle before reading stamina.
+                        // Until the recovery cycle is known, no recovery is projected and the next
+                        // recovery time is NaN, which PlayerInfoPage skips.
+                        if (StaminaRecoveryTime <= 0f)
+                        {
+                            stamina = m_CurrentStamina;
+                            nextRecoverTime = float.NaN;
+                            return true;
+                        }
+
                         double ratio = elapsedTime / StaminaRecoveryTime;
 
                         // Example: cycle 300 s, elapsed 1000 s gives 3 points recovered and 200 s
