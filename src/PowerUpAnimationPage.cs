@@ -252,6 +252,7 @@ namespace GalriVo.Inverse
                 // one level-up.
                 int leftExp         = m_TotalExp - (int)m_Info.NextLevelExperience;
                 int curLevel        = m_Info.Level;
+                bool noMoreRows     = false;
 
                 while (leftExp > 0)
                 {
@@ -288,6 +289,7 @@ namespace GalriVo.Inverse
                     else
                     {
                         leftExp                     = 0;
+                        noMoreRows                  = true;
                         break;
                     }
                 }
@@ -320,7 +322,7 @@ namespace GalriVo.Inverse
                         yield return null;
                     }
                 }
-                else if (leftExp == 0)
+                else if (leftExp == 0 && !noMoreRows)
                 {
                     // Exactly reaching the level before MaxLevel fills the bar visibly before
                     // counting the final level.
