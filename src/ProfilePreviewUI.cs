@@ -36,6 +36,7 @@ namespace GalriVo.Inverse
 		protected CanvasGroup	m_CanvasGroup = null;
 
 		private SpineAnimationController	m_Controller		= null;
+		private string						m_TitleTemplate		= null;
 		private Image						m_BlockScreenImage	= null;
 		
 		private void Start()
@@ -122,9 +123,11 @@ namespace GalriVo.Inverse
 					int id						= ContentManager.Instance.GetIDFromSpineName(m_UnitInfo.SkeletonData);
 					if (id != 0)
 					{
-                        // Only the first preview replaces the "Hero Name" placeholder; later calls
-                        // find no placeholder left.
-                        Title.text              = Title.text.Replace("Hero Name", ContentLocaleTable.GetUnitName(m_UnitInfo.UnitContent.baseContent.id));
+                        // The original title with its "Hero Name" placeholder is kept so every
+                        // preview replaces it again.
+                        if (null == m_TitleTemplate)
+                            m_TitleTemplate     = Title.text;
+                        Title.text              = m_TitleTemplate.Replace("Hero Name", ContentLocaleTable.GetUnitName(m_UnitInfo.UnitContent.baseContent.id));
                         Description.text        = ContentLocaleTable.GetUnitDesc(m_UnitInfo.UnitContent.baseContent.id);
 						string resourceName		= ContentManager.Instance.GetSpineResourceName(id);
 						if (ContentManager.Instance.IsResourceExists(resourceName))
@@ -134,6 +137,15 @@ namespace GalriVo.Inverse
 								GameObject skeletonResource	    = resource.GetData<GameObject>(string.Empty);
 								if (null != skeletonResource)
 								{
+									if (null != m_Controller)
+									{
+										if (null != m_Controller.SpineAnimation)
+										{
+											ReplaceSpineShader(m_Controller.SpineAnimation.skeleton, Shader.Find("Sprites/Default"));
+										}
+										GameObject.Destroy(m_Controller.gameObject);
+										m_Controller		= null;
+									}
 									GameObject skeletonAnimation	= GameObject.Instantiate(skeletonResource) as GameObject;
 									if (null != skeletonAnimation)
 									{
