@@ -58,6 +58,7 @@ namespace GalriVo.Inverse
                     }
                 }
             }
+            Finish();
         }
     }
 }

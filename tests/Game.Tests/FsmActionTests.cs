@@ -116,7 +116,7 @@ namespace Game.Tests
             new GameObject("Arrow").transform.SetParent(list.transform);
             new GameObject("Hand").transform.SetParent(list.transform);
 
-            Enter(new RemoveObjectByName { ParentObject = new FsmGameObject(), NameArray = new FsmString[] { "Arrow", "Hand" } });
+            Assert.True(Enter(new RemoveObjectByName { ParentObject = new FsmGameObject(), NameArray = new FsmString[] { "Arrow", "Hand" } }).Finished);
             Host.Frame();
             Assert.Equal(1, list.transform.childCount);
             Assert.Equal("Arrow", list.transform.GetChild(0).name);
