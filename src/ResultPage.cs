@@ -177,7 +177,6 @@ namespace GalriVo.Inverse
                             return false;
                         }
 
-                        GameRecoveryManager.Instance.ClearData();
 						return true;	
 					};
 

@@ -255,6 +255,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnExitRetriedAfterItsReplyWasLostShowsTheSavedDrops()
+        {
+            StartBattle("1-1-1-1");
+            WinLevel();
+            Player.EnteredLevel = null;
+            LoginManager login = StartAgain();
+            PageScene.Prefab<ResultPage>(PathConfig.UI_PAGES_PATH + "ResultPage").DropItemsView.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/Items/MonsterDrop");
+            login.ShowResult();
+            Assert.True(ContentHost.RunUntil(() => Menu != null && Menu.Cover.IsIdle && Menu.Cover.LastPage != null));
+            ResultPage page = Menu.Cover.LastPage.GetComponent<ResultPage>();
+            ServerConnection exit = Pending<RequestExitLevel>();
+            // The server closed the level but the reply was lost: the connection graph retries.
+            Assert.True(exit.CanFailedRetry());
+            Assert.Equal(GameServer.StandInServer.ERROR_LEVEL_ALREADY_PLAYED, Refuse(exit));
+            Assert.Contains("Done", page.AnimationFlowControl.Fsm.ReceivedEvents);
+            Assert.True(Host.RunUntil(() => page.DropItemsView.Items.Length == 1, 30));
+        }
+
+        [Fact]
         public void AResumeTheServerNoLongerHasIsDropped()
         {
             StartBattle("1-1-1-1");
