@@ -66,6 +66,15 @@ namespace GalriVo.Inverse
         {
             UpdateWindow();
         }
+        void OnEnable()
+        {
+            // A resize that was stopped by deactivation is queued again.
+            if (m_UpdateWindow != null)
+            {
+                m_UpdateWindow = null;
+                UpdateWindow();
+            }
+        }
         public abstract void UpdateContentRectSize();
         public virtual GameObject CreateItem()
         {

@@ -90,6 +90,27 @@ namespace Game.Tests
             Assert.Equal(new Vector2(0f, 1f), grid.ScrollRect.normalizedPosition);
         }
 
+        [Fact]
+        public void AResizeCutOffByHidingTheWindowIsDoneOnceItIsShownAgain()
+        {
+            // A page hidden and shown again in the frame its list changed.
+            var vertical = Simple<VerticalScrollWindow>(300f, 120f, 5);
+            vertical.CreateItem();
+            vertical.gameObject.SetActive(false);
+            vertical.gameObject.SetActive(true);
+            Host.Frame();
+            Assert.Equal(300f, vertical.ContentRect.sizeDelta.y);
+
+            var infinite = Window<VerticalInfiniteScrollWindow>(300f, 300f);
+            Bind(infinite, 50);
+            Assert.NotEqual(300f, infinite.ContentRect.sizeDelta.y);
+            infinite.Init(Enumerable.Range(0, 2).ToList(), (index, item) => { });
+            infinite.gameObject.SetActive(false);
+            infinite.gameObject.SetActive(true);
+            Host.Frame();
+            Assert.Equal(300f, infinite.ContentRect.sizeDelta.y);
+        }
+
         private static Dictionary<GameObject, int> Bind<T>(T window, int count) where T : InfiniteScrollWindow
         {
             var shown = new Dictionary<GameObject, int>();
