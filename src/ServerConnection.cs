@@ -544,13 +544,13 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// Shows no box at all when PlayerInfo is null, because the content needs the player ID.
+        /// When PlayerInfo is null, the box is still shown with an empty player ID in the content.
         /// </summary>
         public void OnShowPlayerIDAndResetPlayerDataMessageBox()
         {
             //show messagebox
             var messageBox = MessageBoxComponent.CreateMessageBox("FailedToRelogin", true); ;
-            if (null != messageBox && PlayerSystem.Instance.PlayerInfo != null)
+            if (null != messageBox)
             {
                 messageBox.SetMessageBoxActive(true);
                 // set title
@@ -559,7 +559,7 @@ namespace GalriVo.Inverse
                 string errorMessageID = String.Format("id_server_error_code_{0}", m_ErrorID);
                 // The template takes {0} = the localized text for the error code and {1} = the
                 // player ID.
-                messageContent = string.Format(messageContent, SSLocalization.Instance.GetString(errorMessageID), PlayerSystem.Instance.PlayerInfo.PlayerID);
+                messageContent = string.Format(messageContent, SSLocalization.Instance.GetString(errorMessageID), PlayerSystem.Instance.PlayerInfo != null ? PlayerSystem.Instance.PlayerInfo.PlayerID : string.Empty);
                 messageBox.SetContentText(messageContent);
                 messageBox.SetFrameType(MessageBoxComponent.FrameType.FRAME_TYPE_GENERAL);
                 messageBox.SetMessageBoxType(MessageBoxComponent.MessageBoxType.MESSAGE_BOX_TYPE_OK);
