@@ -48,6 +48,7 @@ namespace GalriVo.Inverse
             set
             {
                 m_Data = value;
+                m_Unit = null;
                 UpdateUI();
             }
             get
@@ -57,7 +58,7 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// The unit is looked up lazily once and cached; replacing Data does not clear the cache.
+        /// The unit is looked up lazily once and cached; replacing Data clears the cache.
         /// </summary>
         public UnitContent Unit
         {
