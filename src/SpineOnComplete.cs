@@ -46,6 +46,14 @@ namespace GalriVo.Inverse
             m_Animation.state.Complete += new AnimationState.CompleteDelegate(SpineComplete);
         }
 
+        public override void OnExit()
+        {
+            if (m_Animation != null)
+            {
+                m_Animation.state.Complete -= new AnimationState.CompleteDelegate(SpineComplete);
+            }
+        }
+
         public void SpineComplete(AnimationState state, int trackIndex, int loopCount)
         {
             Finish();
