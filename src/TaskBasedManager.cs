@@ -119,7 +119,8 @@ namespace GalriVo.Inverse
 				Image iamgeComponent = m_Image.Target as Image;
 				if(iamgeComponent != null)
 				{
-					iamgeComponent.sprite = Sprite.Create(www.texture as Texture2D,new Rect(0f,0f,www.texture.width,www.texture.height),new Vector2(0.5f,0.5f));
+					Texture2D texture = www.texture;
+					iamgeComponent.sprite = Sprite.Create(texture,new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f));
 				}		
 			}		
 		}
