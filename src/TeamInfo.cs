@@ -349,9 +349,9 @@ namespace GalriVo.Inverse
                 {
                     m_Team[slotIndex] = new MemberInfo();
                 }
-                // When a hero is removed, its IsInTeam flag stays set if another team still holds
-                // it.
-                if (null != m_Team[slotIndex].Info && null == hero)
+                // When a hero leaves the slot, removed or replaced, its IsInTeam flag stays set if
+                // another team still holds it.
+                if (null != m_Team[slotIndex].Info && hero != m_Team[slotIndex].Info)
                 {
                     m_Team[slotIndex].Info.SetStatus(UnitInfo.Status.IsInTeam, false);
                     foreach (TeamInfo team in TeamSystem.Instance.TeamList)
@@ -420,14 +420,14 @@ namespace GalriVo.Inverse
                 {
                     if (memberBIndex > -1 && memberBIndex < m_Team.Length)
                     {
-                        if ((false == m_Team[memberAIndex].IsHelper && false == m_Team[memberBIndex].IsHelper)
-                            || (m_Team[memberAIndex].IsHelper && memberBIndex > 0)
-                            || (m_Team[memberBIndex].IsHelper && memberAIndex > 0))
+                        if (((null == m_Team[memberAIndex] || false == m_Team[memberAIndex].IsHelper) && (null == m_Team[memberBIndex] || false == m_Team[memberBIndex].IsHelper))
+                            || (null != m_Team[memberAIndex] && m_Team[memberAIndex].IsHelper && memberBIndex > 0)
+                            || (null != m_Team[memberBIndex] && m_Team[memberBIndex].IsHelper && memberAIndex > 0))
                         {
                             MemberInfo temp = m_Team[memberAIndex];
                             m_Team[memberAIndex] = m_Team[memberBIndex];
                             m_Team[memberBIndex] = temp;
-                            result = (null != m_Team[0].Info);
+                            result = (null != m_Team[0] && null != m_Team[0].Info);
                         }
                     }
                 }
