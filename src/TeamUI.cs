@@ -122,14 +122,15 @@ namespace GalriVo.Inverse
 				}
 				else if (index == TeamInfo.Count - 1)
 				{
+					int lastPage = Mathf.Min(2, TeamInfo.Count - 1);
 					if (currentItemRect != null)
 					{
-						SetTeamInfo(currentItemRect, TeamInfo[Mathf.Clamp(index - 2, 0, TeamInfo.Count - 1)]);
+						SetTeamInfo(currentItemRect, TeamInfo[Mathf.Clamp(index - lastPage, 0, TeamInfo.Count - 1)]);
 					}
 
 					if (leftItemRect != null)
 					{
-						SetTeamInfo(leftItemRect, TeamInfo[Mathf.Clamp(index - 1, 0, TeamInfo.Count - 1)]);
+						SetTeamInfo(leftItemRect, TeamInfo[Mathf.Clamp(index - lastPage + 1, 0, TeamInfo.Count - 1)]);
 					}
 
 					if (rightItemRect != null)
@@ -137,7 +138,7 @@ namespace GalriVo.Inverse
 						SetTeamInfo(rightItemRect, TeamInfo[Mathf.Clamp(index, 0, TeamInfo.Count - 1)]);
 					}
 
-					ScrollWindow.SetToItem(2);
+					ScrollWindow.SetToItem(lastPage);
 				}
 				else
 				{

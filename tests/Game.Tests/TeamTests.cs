@@ -62,6 +62,19 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void OfTwoTeamsTheSecondAsMainIsTheOneShown()
+        {
+            Player.Teams = Player.Teams.Take(2).ToList();
+            Player.MainTeam = 1;
+            Assert.Equal("Success", RunConnection(ServerConnection.CreateServerConnectionUI(new RequestLogin())));
+            Assert.True(Host.RunUntil(() => TeamSystem.Instance.IsTeamSystemReady && TeamSystem.Instance.ActiveTeamIndex == 1, 300));
+            Menu.SwitchPage("EditTeamPage");
+            Assert.True(Host.RunUntil(() => Scene.Content.IsIdle && Scene.Content.LastPage != null, 300));
+            var window = (FixedHorizontalScrollWindow)Scene.Content.LastPage.GetComponent<EditTeamPage>().TeamUI.ScrollWindow;
+            Assert.Same(TeamSystem.Instance.TeamList[1], window.ContentRect.GetChild(window.CurrentItemIndex).GetComponent<EditTeamItem>().Team);
+        }
+
+        [Fact]
         public void ATeamOverTheCostLimitIsRefusedOnLeavingAndNotSynced()
         {
             Player.Cost = 8;
