@@ -24,7 +24,7 @@ namespace GalriVo.Inverse
 
                     // One coroutine drains the queue; later increases just add to it. Without an
                     // Animator or Text nothing starts and the text is not updated.
-                    if (null == m_Coroutine && null != TextAnimator && null != Text)
+                    if (null == m_Coroutine && null != TextAnimator && null != Text && isActiveAndEnabled)
                     {
                         m_Coroutine = StartCoroutine(AnimateCount());
                     }
@@ -50,6 +50,23 @@ namespace GalriVo.Inverse
         {
             m_AnimationQueue = new Queue<int>();
             TextAnimator = GetComponent<Animator>();
+        }
+
+        private void OnEnable()
+        {
+            if (null == m_Coroutine && m_AnimationQueue.Count > 0 && null != TextAnimator && null != Text)
+            {
+                m_Coroutine = StartCoroutine(AnimateCount());
+            }
+        }
+
+        private void OnDisable()
+        {
+            if (null != m_Coroutine)
+            {
+                StopCoroutine(m_Coroutine);
+                m_Coroutine = null;
+            }
         }
 
         private void Start()
