@@ -106,6 +106,7 @@ namespace GalriVo.Inverse
 			//move tutorial bubble
 			if(Yoffset != YOffset)
 			{
+				StopAllCoroutines();
 				StartCoroutine(ChangeYPosAnimation(text, Yoffset));
 			}
 			else
