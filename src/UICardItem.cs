@@ -284,7 +284,7 @@ namespace GalriVo.Inverse
 			// last.
 			if (Type == CardItemType.CleanItem)
 			{
-				return -1;
+				return rhs.Type == CardItemType.CleanItem ? 0 : -1;
 			}
 			else if (rhs.Type == CardItemType.CleanItem)
 			{
@@ -294,7 +294,7 @@ namespace GalriVo.Inverse
 			// return what's critical
 			if (SortType == BagUI.SortType.FIRST)
 			{
-				return -1;
+				return rhs.SortType == BagUI.SortType.FIRST ? 0 : -1;
 			}
 			else if (rhs.SortType == BagUI.SortType.FIRST)
 			{
@@ -302,7 +302,7 @@ namespace GalriVo.Inverse
 			}
 			else if (SortType == 0)
 			{
-				return 1;
+				return rhs.SortType == 0 ? 0 : 1;
 			}
 			else if (rhs.SortType == 0)
 			{
