@@ -54,14 +54,15 @@ namespace GalriVo.Inverse
 		}
 
 		/// <summary>
-		/// Both updaters run. The one whose cast fails gets null and resets the slot, so the order
-		/// matters: the material pass runs last and can blank what the hero pass drew. Only a
-		/// MaterialInfo, or a type matching neither, is left with a consistent slot.
+		/// A HeroInfo goes to the hero updater; anything else goes to the material updater, which
+		/// resets the slot when the cast fails.
 		/// </summary>
 		public static void UpdateImagesWithUnitData(UnitInfo info, UIImageGrounp images)
 		{
-            UIImageFormat.UpdateImagesWithHeroInfo(info as HeroInfo, images);
-            UIImageFormat.UpdateImagesWithMaterialInfo(info as MaterialInfo, images);
+            if (info is HeroInfo)
+                UIImageFormat.UpdateImagesWithHeroInfo(info as HeroInfo, images);
+            else
+                UIImageFormat.UpdateImagesWithMaterialInfo(info as MaterialInfo, images);
 		}
 
 		/// <summary>
