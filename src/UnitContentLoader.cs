@@ -66,6 +66,7 @@ namespace GalriVo.Inverse
             catch (Exception)
             {
                 Debug.Log("Exception Occurred!!! id: " + id);
+                m_IsUnitContentReady = true;
             }
         }
 
