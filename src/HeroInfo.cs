@@ -89,7 +89,7 @@ namespace GalriVo.Inverse
 			{
 				m_Level = value;
 				// Out-of-range levels still change m_Level but keep the previous level's stats.
-				if (m_Level > 0 && m_Level <= UnitContent.unitPropertyData.Count)
+				if (UnitContent != null && m_Level > 0 && m_Level <= UnitContent.unitPropertyData.Count)
 					m_Property = ContentManager.Instance.GetUnitLevelProperty(UnitContent, Level);
 			}
 		}

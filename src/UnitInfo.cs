@@ -17,6 +17,7 @@ namespace GalriVo.Inverse
 
         private bool[] m_Status = new bool[(int)Status.Count];
         protected UnitLevelProperty m_Property;
+        private int m_CachedPropertyLevel;
 
         private uint m_ItemID;
         public ulong GUID { get; protected set; }
@@ -162,9 +163,10 @@ namespace GalriVo.Inverse
         {
             get
             {
-                if (m_Property == null && PropertyLevel > 0 && PropertyLevel <= UnitContent.unitPropertyData.Count)
+                if ((m_Property == null || m_CachedPropertyLevel != PropertyLevel) && UnitContent != null && PropertyLevel > 0 && PropertyLevel <= UnitContent.unitPropertyData.Count)
                 {
                     m_Property = ContentManager.Instance.GetUnitLevelProperty(UnitContent, PropertyLevel);
+                    m_CachedPropertyLevel = PropertyLevel;
                 }
                 return m_Property;
             }
@@ -228,6 +230,7 @@ namespace GalriVo.Inverse
         public virtual void InitItemData(uint ItemID)
         {
             UnitContent = ContentManager.Instance.GetUnitContent((int)ItemID);
+            m_Property = null;
 			UnitType = string.Empty;
             if (UnitContent != null)
             {
