@@ -30,7 +30,7 @@ namespace GalriVo.Inverse
         {
             parameter = new List<string>(1);
 
-            parameter.Add(ATBRate.ToString());
+            parameter.Add(SerializeFloat(ATBRate));
         }
 
         public override void Deserialize(List<string> parameter)
@@ -38,7 +38,7 @@ namespace GalriVo.Inverse
             if (null != parameter && parameter.Count > 0)
             {
                 // Parses with the current culture, the same culture ToString used in Serialize.
-                ATBRate = float.Parse(parameter[0]);
+                ATBRate = DeserializeFloat(parameter[0]);
             }
         }
 

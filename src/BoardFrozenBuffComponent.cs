@@ -66,11 +66,11 @@ namespace GalriVo.Inverse
         public override void Serialize(out List<string> parameter)
         {
             parameter = new List<string>(6);
-            parameter.Add(Power.ToString());
-            parameter.Add(EquipmentPower.ToString());
-            parameter.Add(FrozenDamageRatio.ToString());
+            parameter.Add(SerializeFloat(Power));
+            parameter.Add(SerializeFloat(EquipmentPower));
+            parameter.Add(SerializeFloat(FrozenDamageRatio));
             parameter.Add(ClickCount.ToString());
-            parameter.Add(IceBreakingDamageRatio.ToString());
+            parameter.Add(SerializeFloat(IceBreakingDamageRatio));
             parameter.Add(m_ClickedCount.ToString());
         }
 
@@ -79,11 +79,11 @@ namespace GalriVo.Inverse
             // All six fields are required; a shorter list is ignored and keeps the current values.
             if (null != parameter && parameter.Count > 5)
             {
-                Power = float.Parse(parameter[0]);
-                EquipmentPower = float.Parse(parameter[1]);
-                FrozenDamageRatio = float.Parse(parameter[2]);
+                Power = DeserializeFloat(parameter[0]);
+                EquipmentPower = DeserializeFloat(parameter[1]);
+                FrozenDamageRatio = DeserializeFloat(parameter[2]);
                 ClickCount = int.Parse(parameter[3]);
-                IceBreakingDamageRatio = float.Parse(parameter[4]);
+                IceBreakingDamageRatio = DeserializeFloat(parameter[4]);
                 m_ClickedCount = int.Parse(parameter[5]);
             }
         }

@@ -584,6 +584,25 @@ namespace GalriVo.Inverse
         {
         }
 
+        /// <summary>
+        /// Writes a value for Serialize in the invariant culture, so a saved battle reads back the
+        /// same after the device's locale changes.
+        /// </summary>
+        protected static string SerializeFloat(float value)
+        {
+            return value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Reads a value SerializeFloat wrote; a value saved earlier in the device's own culture is
+        /// read in that culture.
+        /// </summary>
+        protected static float DeserializeFloat(string value)
+        {
+            float result;
+            return float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result) ? result : float.Parse(value);
+        }
+
         public virtual void ParseParameters()
         {
         }

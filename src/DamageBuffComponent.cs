@@ -22,14 +22,14 @@ namespace GalriVo.Inverse
         public override void Serialize(out System.Collections.Generic.List<string> parameter)
         {
             parameter = new System.Collections.Generic.List<string>(1);
-            parameter.Add(DamageTimes.ToString());
+            parameter.Add(SerializeFloat(DamageTimes));
         }
 
         public override void Deserialize(System.Collections.Generic.List<string> parameter)
         {
             if (null != parameter && parameter.Count > 0)
             {
-                DamageTimes = float.Parse(parameter[0]);
+                DamageTimes = DeserializeFloat(parameter[0]);
             }
         }
 

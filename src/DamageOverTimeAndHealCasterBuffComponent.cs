@@ -40,10 +40,10 @@ namespace GalriVo.Inverse
         public override void Serialize(out System.Collections.Generic.List<string> parameter)
         {
             parameter = new System.Collections.Generic.List<string>(6);
-            parameter.Add(Power.ToString());
-            parameter.Add(EquipmentPower.ToString());
-            parameter.Add(PowerTimes.ToString());
-            parameter.Add(HealTimes.ToString());
+            parameter.Add(SerializeFloat(Power));
+            parameter.Add(SerializeFloat(EquipmentPower));
+            parameter.Add(SerializeFloat(PowerTimes));
+            parameter.Add(SerializeFloat(HealTimes));
             parameter.Add(MonsterIndex.ToString());
             parameter.Add(WaveIndex.ToString());
         }
@@ -52,10 +52,10 @@ namespace GalriVo.Inverse
         {
             if (null != parameter && parameter.Count > 5)
             {
-                Power = float.Parse(parameter[0]);
-                EquipmentPower = float.Parse(parameter[1]);
-                PowerTimes = float.Parse(parameter[2]);
-                HealTimes = float.Parse(parameter[3]);
+                Power = DeserializeFloat(parameter[0]);
+                EquipmentPower = DeserializeFloat(parameter[1]);
+                PowerTimes = DeserializeFloat(parameter[2]);
+                HealTimes = DeserializeFloat(parameter[3]);
                 MonsterIndex = int.Parse(parameter[4]);
                 WaveIndex = int.Parse(parameter[5]);
             }

@@ -19,18 +19,18 @@ namespace GalriVo.Inverse
         public override void Serialize(out System.Collections.Generic.List<string> parameter)
         {
             parameter = new System.Collections.Generic.List<string>(3);
-            parameter.Add(Power.ToString());
-            parameter.Add(EquipmentPower.ToString());
-            parameter.Add(PowerTimes.ToString());
+            parameter.Add(SerializeFloat(Power));
+            parameter.Add(SerializeFloat(EquipmentPower));
+            parameter.Add(SerializeFloat(PowerTimes));
         }
 
         public override void Deserialize(System.Collections.Generic.List<string> parameter)
         {
             if (null != parameter && parameter.Count > 2)
             {
-                Power = float.Parse(parameter[0]);
-                EquipmentPower = float.Parse(parameter[1]);
-                PowerTimes = float.Parse(parameter[2]);
+                Power = DeserializeFloat(parameter[0]);
+                EquipmentPower = DeserializeFloat(parameter[1]);
+                PowerTimes = DeserializeFloat(parameter[2]);
             }
         }
 

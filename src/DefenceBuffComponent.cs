@@ -22,14 +22,14 @@ namespace GalriVo.Inverse
         public override void Serialize(out System.Collections.Generic.List<string> parameter)
         {
             parameter = new System.Collections.Generic.List<string>(1);
-            parameter.Add(DefenceTimes.ToString());
+            parameter.Add(SerializeFloat(DefenceTimes));
         }
 
         public override void Deserialize(System.Collections.Generic.List<string> parameter)
         {
             if (null != parameter && parameter.Count > 0)
             {
-                DefenceTimes = float.Parse(parameter[0]);
+                DefenceTimes = DeserializeFloat(parameter[0]);
             }
         }
 

@@ -19,14 +19,14 @@ namespace GalriVo.Inverse
         public override void Serialize(out System.Collections.Generic.List<string> parameter)
         {
             parameter = new System.Collections.Generic.List<string>(1);
-            parameter.Add(GemCDTimes.ToString());
+            parameter.Add(SerializeFloat(GemCDTimes));
         }
 
         public override void Deserialize(System.Collections.Generic.List<string> parameter)
         {
             if (null != parameter && parameter.Count > 0)
             {
-                GemCDTimes = float.Parse(parameter[0]);
+                GemCDTimes = DeserializeFloat(parameter[0]);
             }
         }
 

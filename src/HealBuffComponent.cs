@@ -19,14 +19,14 @@ namespace GalriVo.Inverse
         public override void Serialize(out System.Collections.Generic.List<string> parameter)
         {
             parameter = new System.Collections.Generic.List<string>(1);
-            parameter.Add(HealTimes.ToString());
+            parameter.Add(SerializeFloat(HealTimes));
         }
 
         public override void Deserialize(System.Collections.Generic.List<string> parameter)
         {
             if (null != parameter && parameter.Count > 0)
             {
-                HealTimes = float.Parse(parameter[0]);
+                HealTimes = DeserializeFloat(parameter[0]);
             }
         }
 

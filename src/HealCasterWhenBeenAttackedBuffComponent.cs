@@ -19,14 +19,14 @@ namespace GalriVo.Inverse
         public override void Serialize(out System.Collections.Generic.List<string> parameter)
         {
             parameter = new System.Collections.Generic.List<string>(1);
-            parameter.Add(TotalHPRatio.ToString());
+            parameter.Add(SerializeFloat(TotalHPRatio));
         }
 
         public override void Deserialize(System.Collections.Generic.List<string> parameter)
         {
             if (null != parameter && parameter.Count > 0)
             {
-                TotalHPRatio = float.Parse(parameter[0]);
+                TotalHPRatio = DeserializeFloat(parameter[0]);
             }
         }
 

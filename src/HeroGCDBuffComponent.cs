@@ -30,7 +30,7 @@ namespace GalriVo.Inverse
         {
             parameter = new List<string>(1);
 
-            parameter.Add(GCDTimes.ToString());
+            parameter.Add(SerializeFloat(GCDTimes));
         }
 
         public override void Deserialize(List<string> parameter)
@@ -39,7 +39,7 @@ namespace GalriVo.Inverse
             {
                 // Parses with the current culture, the same culture ToString used in Serialize; a
                 // list that is null or empty keeps the previous value.
-                GCDTimes = float.Parse(parameter[0]);
+                GCDTimes = DeserializeFloat(parameter[0]);
             }
         }
 

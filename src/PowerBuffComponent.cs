@@ -29,14 +29,14 @@ namespace GalriVo.Inverse
         {
             parameter = new List<string>(1);
 
-            parameter.Add(PowerTimes.ToString());
+            parameter.Add(SerializeFloat(PowerTimes));
         }
 
         public override void Deserialize(List<string> parameter)
         {
             if (null != parameter && parameter.Count > 0)
             {
-                PowerTimes = float.Parse(parameter[0]);
+                PowerTimes = DeserializeFloat(parameter[0]);
             }
         }
 

@@ -35,14 +35,14 @@ namespace GalriVo.Inverse
         {
             parameter = new List<string>(1);
 
-            parameter.Add(ReflectRate.ToString());
+            parameter.Add(SerializeFloat(ReflectRate));
         }
 
         public override void Deserialize(List<string> parameter)
         {
             if (null != parameter && parameter.Count > 0)
             {
-                ReflectRate = float.Parse(parameter[0]);
+                ReflectRate = DeserializeFloat(parameter[0]);
             }
         }
 

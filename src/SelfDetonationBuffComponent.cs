@@ -24,18 +24,18 @@ namespace GalriVo.Inverse
             // needs all three.
             parameter = new List<string>(3);
 
-            parameter.Add(ExplosionInterval.ToString());
-            parameter.Add(ExplosionDamage.ToString());
-            parameter.Add(CriticalTimes.ToString());
+            parameter.Add(SerializeFloat(ExplosionInterval));
+            parameter.Add(SerializeFloat(ExplosionDamage));
+            parameter.Add(SerializeFloat(CriticalTimes));
         }
 
         public override void Deserialize(List<string> parameter)
         {
             if (null != parameter && parameter.Count > 2)
             {
-                ExplosionInterval = float.Parse(parameter[0]);
-                ExplosionDamage = float.Parse(parameter[1]);
-                CriticalTimes = float.Parse(parameter[2]);
+                ExplosionInterval = DeserializeFloat(parameter[0]);
+                ExplosionDamage = DeserializeFloat(parameter[1]);
+                CriticalTimes = DeserializeFloat(parameter[2]);
             }
         }
 

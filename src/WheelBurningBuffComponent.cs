@@ -49,8 +49,8 @@ namespace GalriVo.Inverse
         {
             parameter = new List<string>(4);
 
-            parameter.Add(DamageAmount.ToString());
-            parameter.Add(ExtraDamageRatio.ToString());
+            parameter.Add(SerializeFloat(DamageAmount));
+            parameter.Add(SerializeFloat(ExtraDamageRatio));
             parameter.Add(TotalSkillMatchCount.ToString());
             // The running match count is saved too, so a restored buff carries on from the same
             // progress.
@@ -61,8 +61,8 @@ namespace GalriVo.Inverse
         {
             if (null != parameter && parameter.Count > 3)
             {
-                DamageAmount = float.Parse(parameter[0]);
-                ExtraDamageRatio = float.Parse(parameter[1]);
+                DamageAmount = DeserializeFloat(parameter[0]);
+                ExtraDamageRatio = DeserializeFloat(parameter[1]);
                 TotalSkillMatchCount = int.Parse(parameter[2]);
                 m_SkillMatchCount = int.Parse(parameter[3]);
             }

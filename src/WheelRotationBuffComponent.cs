@@ -50,7 +50,7 @@ namespace GalriVo.Inverse
         {
             parameter = new List<string>(1);
 
-            parameter.Add(RotateRate.ToString());
+            parameter.Add(SerializeFloat(RotateRate));
 
         }
 
@@ -58,7 +58,7 @@ namespace GalriVo.Inverse
         {
             if (null != parameter && parameter.Count > 0)
             {
-                RotateRate = float.Parse(parameter[0]);
+                RotateRate = DeserializeFloat(parameter[0]);
             }
         }
 
