@@ -30,13 +30,19 @@ namespace GalriVo.Inverse
                 {
                     if (null != LevelSystem.Instance.Faction)
                     {
-                        // If no act matches, Act becomes null and the next lines throw. When
+                        // If no act matches, Act becomes null and the page loads nothing. When
                         // parsing fails, the earlier Act is kept.
                         LevelSystem.Instance.Act = LevelSystem.Instance.Faction.acts.Find(act =>
                             {
                                 return act.id == levelID;
                             });
                     }
+                }
+
+                if (LevelSystem.Instance.Act == null)
+                {
+                    SetOuterButtons();
+                    return;
                 }
 
                 ContentManager.Instance.AddLoadAct(LevelSystem.Instance.Act.id);

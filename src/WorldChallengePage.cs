@@ -42,6 +42,11 @@ namespace GalriVo.Inverse
                     }
                 }
 
+                if (LevelSystem.Instance.Act == null)
+                {
+                    return;
+                }
+
                 // STEP 2 - 下载资源.
                 ContentManager.Instance.AddLoadAct(LevelSystem.Instance.Act.id);
                 // The page data is only filled in once the act content has finished loading. The
