@@ -28,7 +28,7 @@ namespace GalriVo.Inverse
 
                 // Expected layout: [0] created callback, [1] yes handler, [2] no handler, [3]
                 // title key, [4] content key, [5] content prefab name, [6] alert type; index 6 is
-                // read, so at least 7 entries are needed despite the check.
+                // optional and only read when present.
                 if (pageContent.Count > 5)
                 {
                     // OnYesOrNo is added before the caller's handler, so the page is popped before
@@ -46,7 +46,10 @@ namespace GalriVo.Inverse
 
                     // AlertType is read in the box's Start, so it must be set here, before the
                     // first frame, for the matching sound to play.
-                    m_MessageBox.AlertType = (MessageBoxComponent.MessageAlertType)pageContent[6];
+                    if (pageContent.Count > 6)
+                    {
+                        m_MessageBox.AlertType = (MessageBoxComponent.MessageAlertType)pageContent[6];
+                    }
 
                     if (pageContent[0] != null)
                     {
