@@ -18,7 +18,7 @@ namespace GalriVo.Inverse
 			
         public static byte[] ZipString(string str)
         {
-            byte[] bt = Encoding.ASCII.GetBytes(str);
+            byte[] bt = Encoding.UTF8.GetBytes(str);
             byte[] outbuf = null;
             System.IO.MemoryStream outStream = new System.IO.MemoryStream();
             ICSharpCode.SharpZipLib.BZip2.BZip2OutputStream zOut = new ICSharpCode.SharpZipLib.BZip2.BZip2OutputStream(outStream);
@@ -58,7 +58,7 @@ namespace GalriVo.Inverse
 
             byte[] allData = outStream.ToArray();
             outStream.Close();
-            return Encoding.ASCII.GetString(allData);
+            return Encoding.UTF8.GetString(allData);
         }
     }
 }
