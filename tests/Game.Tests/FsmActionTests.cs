@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 38: the generic FSM actions, each entered as a PlayMaker state would.</summary>
-    public class FsmActionTests : SceneTest
+    /// <summary>The generic FSM actions, each entered as a PlayMaker state would.</summary>
+    public partial class FsmActionTests : SceneTest
     {
         private readonly PlayMakerFSM m_Fsm = new GameObject("FsmOwner").AddComponent<PlayMakerFSM>();
 

@@ -7,18 +7,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 38, the remaining actions: game settings, Spine, cloned and animated tutorial images, curves.</summary>
-    public class FsmActionTests2 : SceneTest
+    /// <summary>The remaining actions: game settings, Spine, cloned and animated tutorial images, curves.</summary>
+    public partial class FsmActionTests
     {
-        private readonly PlayMakerFSM m_Fsm = new GameObject("FsmOwner").AddComponent<PlayMakerFSM>();
-
-        private T Enter<T>(T action) where T : FsmStateAction
-        {
-            action.Fsm = m_Fsm.Fsm;
-            action.OnEnter();
-            return action;
-        }
-
         /// <summary>Runs the action's updates, a frame each, until it finishes.</summary>
         private static int UpdateUntilFinished(FsmStateAction action, int maxFrames = 300)
         {
