@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 26: the battle core.</summary>
+    /// <summary>The battle core.</summary>
     public class BattleTests : BattleHost
     {
         [Fact]
@@ -53,7 +53,7 @@ namespace Game.Tests
             Application.logMessageReceived += keep;
             int waves = WinLevel();
             Application.logMessageReceived -= keep;
-            // The level's end reaches the analytics with its fields (job 36).
+            // The level's end reaches the analytics with its fields.
             Assert.Contains("Name: ", levelExit);
             Assert.Contains("HasCompleted: True", levelExit);
             Assert.Equal(5, dropped.childCount);

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 29: buffs on the battle's units and the battle's FSM actions, each entered as
+    /// <summary>Buffs on the battle's units and the battle's FSM actions, each entered as
     /// a skill's FSM state would.</summary>
     public class BuffTests : SkillHost
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 3 (patch and load), localization and fonts, job 35 (sprites) and audio (part of job 10).</summary>
+    /// <summary>The patch and the load, localization and fonts, sprites and audio.</summary>
     public class ContentTests : ServerTest
     {
         /// <summary>The entry scene's login manager, with its flow FSM, runs its "Patch" state.</summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 9: dialogs and the loading spinner.</summary>
+    /// <summary>Dialogs and the loading spinner.</summary>
     public class DialogTests : SceneTest
     {
         private readonly PageScene m_Scene;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 23: friends and invitations from the server, search and invite, accept and reject,
+    /// <summary>Friends and invitations from the server, search and invite, accept and reject,
     /// helpers for a level with the helper's skill, the gold earned by helping.</summary>
     public class FriendTests : SocialHost
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 34: GM commands by name, from the FSM's command action, to the [GmMethod] methods.</summary>
+    /// <summary>GM commands by name, from the FSM's command action, to the [GmMethod] methods.</summary>
     public class GmTests : AccountHost
     {
         private static void Command(string command, params string[] parameters)
@@ -43,7 +43,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Job 34 in a battle: the GamePlay scene's GM component casts a hero's skill.</summary>
+    /// <summary>In a battle, the GamePlay scene's GM component casts a hero's skill.</summary>
     public class GmBattleTests : BattleHost
     {
         [Fact]

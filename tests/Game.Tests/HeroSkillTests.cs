@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 27: hero skills from the wheel's abilities, the leader's team skill and the
+    /// <summary>Hero skills from the wheel's abilities, the leader's team skill and the
     /// neighbours' normal attacks, on the starter team and a friend's helper.</summary>
     public class HeroSkillTests : SkillHost
     {

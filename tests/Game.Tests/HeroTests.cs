@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 15: a hero's power-up with its animation, and unlocking its next ability.</summary>
+    /// <summary>A hero's power-up with its animation, and unlocking its next ability.</summary>
     public class HeroTests : BagHost
     {
         private HeroDetailPage Detail(BagPage bag, ulong hero)

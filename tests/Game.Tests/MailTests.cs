@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 22: the mailbox, reading and claiming a mail, deleting one or every read mail.</summary>
+    /// <summary>The mailbox, reading and claiming a mail, deleting one or every read mail.</summary>
     public class MailTests : SocialHost
     {
         public MailTests()

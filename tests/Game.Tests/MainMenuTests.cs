@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 10: the main menu's new-item marks and shop button, and the status bar.</summary>
+    /// <summary>The main menu's new-item marks and shop button, and the status bar.</summary>
     public class MainMenuTests : ServerTest
     {
         private readonly PageScene m_Scene;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 28: monster skills, picked from the content's pools and cast on each full gauge.</summary>
+    /// <summary>Monster skills, picked from the content's pools and cast on each full gauge.</summary>
     public class MonsterSkillTests : SkillHost
     {
         private static string Next(MonsterComponent monster)

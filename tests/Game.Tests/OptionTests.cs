@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 11: settings, options with the promotion code, and the information pages.</summary>
+    /// <summary>Settings, options with the promotion code, and the information pages.</summary>
     public class OptionTests : ServerTest
     {
         private readonly PageScene m_Scene;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 38 (page part): the page FSM actions, each entered as a PlayMaker state would.</summary>
+    /// <summary>The page FSM actions, each entered as a PlayMaker state would.</summary>
     public class PageActionTests : SceneTest
     {
         private readonly PageScene m_Scene;

@@ -17,7 +17,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Job 8: page navigation on the scene's page systems.</summary>
+    /// <summary>Page navigation on the scene's page systems.</summary>
     public class PageTests : SceneTest
     {
         private readonly PageScene m_Scene;

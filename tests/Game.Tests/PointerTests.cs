@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 12: pointer events, as the EventSystem hands them to the CustomPointerEvent
+    /// <summary>Pointer events, as the EventSystem hands them to the CustomPointerEvent
     /// subclasses, turned into clicks, swipes, drags and long-press drags.</summary>
     public class PointerTests : SceneTest
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 12: the scroll windows.</summary>
+    /// <summary>The scroll windows.</summary>
     public class ScrollTests : SceneTest
     {
         private static T Window<T>(float width, float height) where T : Component

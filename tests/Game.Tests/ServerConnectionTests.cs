@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 7: server requests through ServerConnection.</summary>
+    /// <summary>Server requests through ServerConnection.</summary>
     public class ServerConnectionTests : ServerTest
     {
         /// <summary>A request whose packet id no server handler knows.</summary>

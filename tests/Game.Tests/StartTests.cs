@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 1: the program's start, as the example runs it, against the server stand-in.</summary>
+    /// <summary>The program's start, as the example runs it, against the server stand-in.</summary>
     public class StartTests : AccountHost
     {
         [Fact]

@@ -340,7 +340,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Job 36: the login, purchase, level and settings events reach the analytics stand-ins
+    /// <summary>The login, purchase, level and settings events reach the analytics stand-ins
     /// with their fields (the SeedMetrics events as the log lines they are sent as).</summary>
     public class AnalyticsTests : AccountHost
     {

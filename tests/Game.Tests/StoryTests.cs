@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 32: the story scene of a level, from its content, played on touches or skipped.</summary>
+    /// <summary>The story scene of a level, from its content, played on touches or skipped.</summary>
     public class StoryTests : ServerTest
     {
         private GameObject m_NextHint;

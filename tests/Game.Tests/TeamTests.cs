@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 16: editing teams, their members from the bag, the sync, the helper's skill and
+    /// <summary>Editing teams, their members from the bag, the sync, the helper's skill and
     /// equipment.</summary>
     public class TeamTests : BagHost
     {

@@ -14,7 +14,7 @@ namespace Game.Tests
     /// <summary>A page prefab holding the button a tutorial step names.</summary>
     public class TutorialTargetPage : UIPage { }
 
-    /// <summary>Job 33: first-run tutorials registered by pages, their steps, and the tutorial level.</summary>
+    /// <summary>First-run tutorials registered by pages, their steps, and the tutorial level.</summary>
     public class TutorialTests : BagHost
     {
         private const string TUTORIAL = "UI_TUTORIAL_ENTER_LEVEL";

@@ -10,7 +10,7 @@ using Serializer = GalriVo.Utility.Serializer;
 
 namespace Game.Tests
 {
-    /// <summary>Job 37: the utilities.</summary>
+    /// <summary>The utilities.</summary>
     public class UtilityTests : SceneTest
     {
         [Fact]

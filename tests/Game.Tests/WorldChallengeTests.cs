@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 24: the world challenge act page, the rank list and the reward tables.</summary>
+    /// <summary>The world challenge act page, the rank list and the reward tables.</summary>
     public class WorldChallengeTests : SocialHost
     {
         private const string Act = "1-1-2";
