@@ -499,11 +499,11 @@ namespace GalriVo.Inverse
         {
             if (parameters.Length >= 2)
             {
-                int monsterIndex = 0;
-                if (int.TryParse(parameters[1], out monsterIndex))
+                int heroIndex = 0;
+                if (int.TryParse(parameters[1], out heroIndex))
                 {
                     return CastSkill(
-                        HeroTeamComponent.Current.GetHeroByIndex(monsterIndex),
+                        HeroTeamComponent.Current.GetHeroByIndex(heroIndex),
                              parameters);
                 }
             }
