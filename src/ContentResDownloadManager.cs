@@ -170,13 +170,8 @@ namespace GalriVo.Inverse
 			// each subscription hears completion at most once.
 			if (m_WaitDownloadQueue.Count == 0 && m_ExecDownloadList.Count == 0) {
 				Clear();
-				handleComplete completeHandlers = notifyComplete;
-				notifyProgress = null;
-				notifyComplete = null;
 				m_Running = false;
-				if (completeHandlers != null) {
-					completeHandlers(m_HasError);
-				}
+				NotifyComplete();
 			}
 		}
 		
@@ -192,10 +187,16 @@ namespace GalriVo.Inverse
 			}
 		}
 		
+		/// <summary>
+		/// Listeners are dropped before they are called, so one may subscribe again and call Go.
+		/// </summary>
 		protected void NotifyComplete()
 		{
-			if (notifyComplete != null) {
-				notifyComplete(m_HasError);
+			handleComplete completeHandlers = notifyComplete;
+			notifyProgress = null;
+			notifyComplete = null;
+			if (completeHandlers != null) {
+				completeHandlers(m_HasError);
 			}
 		}
 	}

@@ -79,12 +79,6 @@ namespace GalriVo.Inverse
 			
 			// On a failed check or a missing response the download ends with IsFailVerify set,
 			// so the manager can see the failure.
-			if (m_IsFailVerify) {
-				m_IsDone = true;
-				
-				return;
-			}
-			
 			m_IsDone = true;
 		}
 		
