@@ -22,11 +22,9 @@ namespace GalriVo.Inverse
 
 
 		private int m_LoadFriendCollectionCount = 0;
-		private Coroutine m_WaitingRoutine = null;
 		private ReplyFriendCollection m_PendingFriendCollection = null;
 
 		private int m_LoadReplyFriendListCount = 0;
-		private Coroutine m_WaitingReplyFriendListRoutine = null;
 		private List<ReplyFriendList> m_PendingReplyFriendList = null;
 
 		private List<FriendInfo> m_FriendList = new List<FriendInfo>();
@@ -256,7 +254,7 @@ namespace GalriVo.Inverse
 			m_PendingFriendCollection = packet;
 			if (!waiting)
 			{
-				m_WaitingRoutine = StartCoroutine(WaitForReady());
+				StartCoroutine(WaitForReady());
 			}
 
 			return true;
@@ -306,7 +304,6 @@ namespace GalriVo.Inverse
 			}
 
 			m_PendingFriendCollection = null;
-			m_WaitingRoutine = null;
 		}
 		///////////////////////////////ReplyFriendList com from server/////////////////////////
 
@@ -330,7 +327,7 @@ namespace GalriVo.Inverse
 			if (m_PendingReplyFriendList == null)
 			{
 				m_PendingReplyFriendList = new List<ReplyFriendList>(packets);
-				m_WaitingReplyFriendListRoutine = StartCoroutine(WaitForReplyFriendListReady(m_PendingReplyFriendList));
+				StartCoroutine(WaitForReplyFriendListReady(m_PendingReplyFriendList));
 			}
 			else
 			{
@@ -469,7 +466,6 @@ namespace GalriVo.Inverse
 			}
 
 			m_PendingReplyFriendList = null;
-			m_WaitingReplyFriendListRoutine = null;
 		}
 
 		public void Process(ServerRepliedPacketGroup group)
