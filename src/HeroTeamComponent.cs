@@ -235,9 +235,7 @@ namespace GalriVo.Inverse
                     HeroComponent heroComponent = (null != hero) ? hero.GetComponent<HeroComponent>() : null;
                     if (null != heroComponent && null != heroComponent.GetHeroInfo())
                     {
-                        HeroInfo heroInfo = heroComponent.GetHeroInfo();
-                        maxAP = ((MaxActionPointDataField)EquipmentSystem.Instance.ApplyEquipBuffDebuff(
-                            new MaxActionPointDataField(heroInfo.UnitContent, maxAP), heroInfo.EquipmentInfoObject)).Value;
+                        maxAP = AddMaxActionPoint(heroComponent.GetHeroInfo(), maxAP);
                     }
                 }
                 m_APComponent.Initialize(m_APComponent.Value, 0.0f, maxAP);
@@ -258,13 +256,20 @@ namespace GalriVo.Inverse
                     if (null != heroInfo)
                     {
                         //Add Max AP
-                        MaxActionPointDataField maxAP = (MaxActionPointDataField)EquipmentSystem.Instance.ApplyEquipBuffDebuff(
-                            new MaxActionPointDataField(heroInfo.UnitContent, m_APComponent.Max), heroInfo.EquipmentInfoObject);
-
-                        m_APComponent.Initialize(m_APComponent.Value, 0, maxAP.Value);
+                        m_APComponent.Initialize(m_APComponent.Value, 0, AddMaxActionPoint(heroInfo, m_APComponent.Max));
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The given maximum AP with the hero's equipment bonus applied.
+        /// </summary>
+        private static float AddMaxActionPoint(HeroInfo heroInfo, float maxAP)
+        {
+            MaxActionPointDataField field = (MaxActionPointDataField)EquipmentSystem.Instance.ApplyEquipBuffDebuff(
+                new MaxActionPointDataField(heroInfo.UnitContent, maxAP), heroInfo.EquipmentInfoObject);
+            return field.Value;
         }
 
         //共有4种Hero在队伍中：1.直接放置的Hero 2.增加了BUFF的Hero 3.Summon 4.Member/Special Hero
