@@ -43,8 +43,8 @@ namespace GalriVo.Inverse
 			ParticleSystem[] ps = gameObject.GetComponentsInChildren<ParticleSystem>();
 			foreach (ParticleSystem p in ps)
 			{
-				// The object stays alive while any system is alive. An object with no particle systems
-				// stays alive and is never recycled.
+				// The object stays alive while any system is alive. An object with no particle
+				// systems stays alive and is never recycled.
 				isAlive = p.IsAlive();
 				if (isAlive)
 				{
