@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using GalriVo.Inverse;
 using UnityEngine;
@@ -166,13 +165,9 @@ namespace Game.Tests
             BagPage page = ChooseAnOreToSell(out _);
             page.OnConfirmButtonClick();
             Assert.True(Host.RunUntil(() => Scene.MessageBox.IsIdle && Scene.MessageBox.LastPage != null, 300));
-            var silent = new TcpListener(IPAddress.Loopback, 0);
-            silent.Start();
+            TcpListener silent = SilentServer();
             try
             {
-                ClientRequester.SERVICE_SERVER_IP = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
-                Host.RequestWait = 0f;
-                Host.FrameTime = 1f;
                 PageScene.Click(Scene.Box, "m_YesButton");
                 Assert.Equal("TimeOut", Reply());
             }

@@ -1,4 +1,3 @@
-using System.Net;
 using System.Net.Sockets;
 using GalriVo.Inverse;
 using UnityEngine;
@@ -61,11 +60,7 @@ namespace Game.Tests
         [Fact]
         public void AServerThatDoesNotAnswerTimesOut()
         {
-            var silent = new TcpListener(IPAddress.Loopback, 0);
-            silent.Start();
-            ClientRequester.SERVICE_SERVER_IP = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
-            Host.RequestWait = 0f;
-            Host.FrameTime = 1f;
+            TcpListener silent = SilentServer();
             try
             {
                 ServerConnection connection = ServerConnection.CreateServerConnectionUI(new RequestCreateNewAccount("Tester"));

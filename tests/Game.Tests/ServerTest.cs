@@ -34,6 +34,18 @@ namespace Game.Tests
             Server.Dispose();
         }
 
+        /// <summary>A listener that takes requests and never answers, with the client pointed at it
+        /// and its time-out reached within a few frames; the caller stops it.</summary>
+        protected static TcpListener SilentServer()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            ClientRequester.SERVICE_SERVER_IP = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
+            Host.RequestWait = 0f;
+            Host.FrameTime = 1f;
+            return silent;
+        }
+
         protected static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
