@@ -232,8 +232,9 @@ namespace Game.Tests
             Assert.Equal(1, PlayerSystem.Instance.PlayerInfo.LevelProgress);
         }
 
-        [Fact]
-        public void AWonLevelCutOffBeforeItsExitShowsItsSavedDropsWhenTheServerHasClosedIt()
+        /// <summary>Level 1-1-1-1 won and cut off before its exit, the server having closed it,
+        /// then the result shown after a restart; its result page.</summary>
+        private ResultPage ResultOfAWonLevelTheServerHasClosed()
         {
             StartBattle("1-1-1-1");
             WinLevel();
@@ -245,7 +246,13 @@ namespace Game.Tests
             PageScene.Prefab<ResultPage>(PathConfig.UI_PAGES_PATH + "ResultPage").DropItemsView.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/Items/MonsterDrop");
             login.ShowResult();
             Assert.True(ContentHost.RunUntil(() => Menu != null && Menu.Cover.IsIdle && Menu.Cover.LastPage != null));
-            ResultPage page = Menu.Cover.LastPage.GetComponent<ResultPage>();
+            return Menu.Cover.LastPage.GetComponent<ResultPage>();
+        }
+
+        [Fact]
+        public void AWonLevelCutOffBeforeItsExitShowsItsSavedDropsWhenTheServerHasClosedIt()
+        {
+            ResultPage page = ResultOfAWonLevelTheServerHasClosed();
             Assert.Equal("1-1-1-1", LevelSystem.Instance.LevelID);
             Assert.Equal(GameServer.StandInServer.ERROR_LEVEL_ALREADY_PLAYED, Refuse(Pending<RequestExitLevel>()));
             Assert.Contains("Done", page.AnimationFlowControl.Fsm.ReceivedEvents);
@@ -257,14 +264,7 @@ namespace Game.Tests
         [Fact]
         public void AnExitRetriedAfterItsReplyWasLostShowsTheSavedDrops()
         {
-            StartBattle("1-1-1-1");
-            WinLevel();
-            Player.EnteredLevel = null;
-            LoginManager login = StartAgain();
-            PageScene.Prefab<ResultPage>(PathConfig.UI_PAGES_PATH + "ResultPage").DropItemsView.ItemTemplate = Resources.Load<GameObject>("Prefabs/UI/Items/MonsterDrop");
-            login.ShowResult();
-            Assert.True(ContentHost.RunUntil(() => Menu != null && Menu.Cover.IsIdle && Menu.Cover.LastPage != null));
-            ResultPage page = Menu.Cover.LastPage.GetComponent<ResultPage>();
+            ResultPage page = ResultOfAWonLevelTheServerHasClosed();
             ServerConnection exit = Pending<RequestExitLevel>();
             // The server closed the level but the reply was lost: the connection graph retries.
             Assert.True(exit.CanFailedRetry());
