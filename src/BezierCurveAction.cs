@@ -72,10 +72,10 @@ namespace GalriVo.Inverse
                 m_Path.AddControlPoint(Vector3To.Value);
             }
 
-            // When EveryFrame is off the action finishes on entry, so OnUpdate never samples and
-            // StoreResult is not written.
+            // When EveryFrame is off the curve is sampled once, at its start, and the action finishes.
             if (!EveryFrame)
             {
+                OnUpdate();
                 Finish();
             }
         }

@@ -168,6 +168,11 @@ namespace Game.Tests
             Assert.Equal(Vector3.zero, curve.StoreResult.Value);
             Assert.InRange(UpdateUntilFinished(curve), 14, 17);
             Assert.Equal(new Vector3(0f, 0f, 10f), curve.StoreResult.Value);
+
+            // Not every frame: the curve is sampled once, at its start, and the action finishes.
+            var once = Enter(new BezierCurveAction { Vector3From = new Vector3(1f, 2f, 3f), Vector3To = new Vector3(0f, 0f, 10f), Time = 0.5f, ControlPoints = new FsmVector3[0], StoreResult = new FsmVector3() });
+            Assert.True(once.Finished);
+            Assert.Equal(new Vector3(1f, 2f, 3f), once.StoreResult.Value);
         }
     }
 }
