@@ -217,14 +217,14 @@ namespace GalriVo.Inverse
             return inputField;
         }
         /// <summary>
-        /// Only the first parameter is read, and an empty list leaves Amount at 0. float.Parse uses
-        /// the current culture and throws on text it cannot read.
+        /// Only the first parameter is read, and an empty list leaves Amount at 0. Content numbers
+        /// use a dot whatever the device's culture; float.Parse throws on text it cannot read.
         /// </summary>
         public override void ParseParameters(System.Collections.Generic.List<string> parameters)
         {
             if (parameters.Count > 0)
             {
-                m_Amount = float.Parse(parameters[0]);
+                m_Amount = float.Parse(parameters[0], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }
@@ -249,7 +249,7 @@ namespace GalriVo.Inverse
         {
             if (parameters.Count > 0)
             {
-                m_Amount = float.Parse(parameters[0]);
+                m_Amount = float.Parse(parameters[0], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }

@@ -55,10 +55,10 @@ namespace GalriVo.Inverse
                 IsInstantTriggered = false;
 
                 // Skip 0 and 1
-                PowerTimes = float.Parse(m_Data.SkillInfo.Parameters[2]);
+                PowerTimes = float.Parse(m_Data.SkillInfo.Parameters[2], System.Globalization.CultureInfo.InvariantCulture);
 
                 // 3 for interval
-                Interval = float.Parse(m_Data.SkillInfo.Parameters[3]);
+                Interval = float.Parse(m_Data.SkillInfo.Parameters[3], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 

@@ -90,6 +90,18 @@ namespace Game.Tests
             Assert.Equal(1.5f, buff.PowerTimes);
             Assert.Equal(4f, buff.Interval);
             Assert.Equal(4f, buff.Duration);
+
+            // The same on a device whose decimal mark is a comma.
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1.5f, ((PowerBuffComponent)BuffDebuffComponent.ApplyBuff(new GameObject("Hero"), "PowerBuffComponent", skill)).PowerTimes);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -137,6 +137,18 @@ namespace Game.Tests
             // roll gave about 600).
             Random.InitState(1);
             Assert.InRange(Enumerable.Range(0, 10000).Count(i => helper.Critical > 1f), 400, 560);
+
+            // The content's amounts read the same on a device whose decimal mark is a comma.
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(new[] { 100f, 0.05f }, new FriendInfo(data).LeaderHeroInfo.EquipmentInfoObject.FieldPropertyList.Select(p => p.Amount));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
