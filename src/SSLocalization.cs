@@ -279,15 +279,9 @@ namespace GalriVo.Inverse
         {
             string result = string.Empty;
 
+            // TryGetString has already applied BuildString.
             if(TryGetString(key, out result))
             {
-                if(null != BuildString)
-                {
-                    // BuildString runs here again after TryGetString already applied it, so the
-                    // text is transformed twice.
-                    return BuildString(result);
-                }
-
                 return result;
             }
 

@@ -163,6 +163,9 @@ namespace Game.Tests
                 Assert.Equal("OK", action.StoreResult.Value);
 
                 Assert.Equal("Fix me: id_nowhere", localization.GetString("id_nowhere"));
+                localization.BuildString = text => "[" + text + "]";
+                Assert.Equal("[OK]", localization.GetString("id_ok"));
+                localization.BuildString = null;
                 Assert.Equal("Goblin", ContentLocaleTable.GetUnitName(48));
                 title.FontKey = "font_nowhere";
                 Assert.Equal("Arial.ttf", title.FontName);
