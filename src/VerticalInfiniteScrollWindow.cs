@@ -306,7 +306,7 @@ namespace GalriVo.Inverse
 		{
 			// Waits one frame so the layout has settled before the position is reset.
 			yield return null;
-			if (m_CurrentRow >= 0 && m_CurrentRow < m_TotalRows)
+			if (m_CurrentRow >= 0)
 			{
 				ContentRect.anchoredPosition = new Vector2 (ContentRect.anchoredPosition.x, 0);
 			}

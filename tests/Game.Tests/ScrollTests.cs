@@ -159,6 +159,12 @@ namespace Game.Tests
             Host.Frame();
             Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Shown(vertical, rows));
             Assert.Equal(0f, vertical.ContentRect.anchoredPosition.y);
+            // A row past the pooled rows, too, starts the window at the top.
+            Drag(translator, new Vector2(0f, 50f), 8);
+            vertical.GoToItem(30);
+            Host.Frame();
+            Assert.Equal(new[] { 30, 31, 32, 33, 34 }, Shown(vertical, rows));
+            Assert.Equal(0f, vertical.ContentRect.anchoredPosition.y);
             // Fewer data rows than the window shows (a filtered bag) start at the first row.
             vertical.UpdateData(Enumerable.Range(0, 2).ToList());
             vertical.GoToItem(0);
