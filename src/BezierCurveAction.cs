@@ -72,7 +72,8 @@ namespace GalriVo.Inverse
                 m_Path.AddControlPoint(Vector3To.Value);
             }
 
-            // When EveryFrame is off the curve is sampled once, at its start, and the action finishes.
+            // When EveryFrame is off the curve is sampled once, at its start, and the action
+            // finishes.
             if (!EveryFrame)
             {
                 OnUpdate();
